@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CameraWindow: MonoBehaviour
+{
+    public int layer;
+    public SelectedModule module;
+}

@@ -1,0 +1,9 @@
+namespace FluffyUnderware.Curvy.Utils
+{
+	public enum CurvySerializationSpace
+	{
+		World = 0,
+		Self = 1,
+		WorldSpline = 2,
+	}
+}

@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+#pragma warning disable CS1591, CS0612, NotNullConditionIsAlwaysTrue, NotNullConditionIsAlwaysTrue, NotNullConditionIsAlwaysTrue
+namespace Elvizo
+{
+	[global::System.Serializable]
+	public class CombatReadyReq
+	{
+		public CombatReadyReq() {}
+
+		public static global::Elvizo.CombatReadyReq Deserialize(global::System.IO.Stream stream)
+		{
+			var instance = new global::Elvizo.CombatReadyReq();
+			Deserialize(stream, instance);
+			return instance;
+		}
+
+		public static global::Elvizo.CombatReadyReq DeserializeLengthDelimited(global::System.IO.Stream stream)
+		{
+			var instance = new global::Elvizo.CombatReadyReq();
+			DeserializeLengthDelimited(stream, instance);
+			return instance;
+		}
+		public static global::Elvizo.CombatReadyReq DeserializeLength(global::System.IO.Stream stream, int length)
+		{
+			var instance = new global::Elvizo.CombatReadyReq();
+			DeserializeLength(stream, length, instance);
+			return instance;
+		}
+
+		public static global::Elvizo.CombatReadyReq Deserialize(byte[] buffer)
+		{
+			var instance = new global::Elvizo.CombatReadyReq();
+			using (var ms = new global::System.IO.MemoryStream(buffer))
+				Deserialize(ms, instance);
+			return instance;
+		}
+
+		public static global::Elvizo.CombatReadyReq Deserialize(byte[] buffer, global::Elvizo.CombatReadyReq instance)
+		{
+			using (var ms = new global::System.IO.MemoryStream(buffer))
+				Deserialize(ms, instance);
+			return instance;
+		}
+
+		public static global::Elvizo.CombatReadyReq Deserialize(global::System.IO.Stream stream, global::Elvizo.CombatReadyReq instance)
+		{
+					while (true)
+                    {
+                        int keyByte = stream.ReadByte();
+                        if (keyByte == -1)
+                        {
+                            break;
+                        }
+                        
+                        
+			var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
+			if (key.Field == 0)
+				throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
+			global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
+                    }
+					return instance;
+		}
+	
+		public static global::Elvizo.CombatReadyReq DeserializeLengthDelimited(global::System.IO.Stream stream, global::Elvizo.CombatReadyReq instance)
+		{
+			long limit = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+			limit += stream.Position;
+					while (stream.Position < limit)
+                    {
+                        int keyByte = stream.ReadByte();
+                        if (keyByte == -1)
+                        {
+                            throw new global::System.IO.EndOfStreamException();
+                        }
+                        
+                        
+			var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
+			if (key.Field == 0)
+				throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
+			global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
+                    }
+			if (stream.Position != limit)
+                        throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
+					return instance;
+		}
+
+		public static global::Elvizo.CombatReadyReq DeserializeLength(global::System.IO.Stream stream, int length, global::Elvizo.CombatReadyReq instance)
+		{
+			long limit = stream.Position + length;
+					while (stream.Position < limit)
+                    {
+                        int keyByte = stream.ReadByte();
+                        if (keyByte == -1)
+                        {
+                            throw new global::System.IO.EndOfStreamException();
+                        }
+                        
+                        
+			var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
+			if (key.Field == 0)
+				throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
+			global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
+                    }
+			if (stream.Position != limit)
+                        throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
+					return instance;
+		}
+
+		public static void Serialize(global::System.IO.Stream stream, global::Elvizo.CombatReadyReq instance)
+		{
+			var msField = global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
+
+			global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Push(msField);
+		}
+
+		public static byte[] SerializeToBytes(global::Elvizo.CombatReadyReq instance)
+		{
+			using (var ms = new global::System.IO.MemoryStream())
+			{
+				Serialize(ms, instance);
+				return ms.ToArray();
+			}
+		}
+
+		public static void SerializeLengthDelimited(global::System.IO.Stream stream, global::Elvizo.CombatReadyReq instance)
+		{
+			var data = SerializeToBytes(instance);
+			global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt32(stream, (uint)data.Length);
+			stream.Write(data, 0, data.Length);
+		}
+
+	}
+	
+}
+
+#pragma warning restore CS1591, CS0612, NotNullConditionIsAlwaysTrue, NotNullConditionIsAlwaysTrue, NotNullConditionIsAlwaysTrue

@@ -1,0 +1,11 @@
+[FullSerializer.fsObject]
+public class LevelUnlock
+{
+  [FullSerializer.fsProperty("uc")]
+  public bool isUnlockedExtraConditionMet;
+
+  public LevelUnlock()
+  {
+    this.isUnlockedExtraConditionMet = false;
+  }
+}

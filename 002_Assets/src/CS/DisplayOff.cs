@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class HideObj : MonoBehaviour {
+    void Awake()
+    {
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,32 @@
+namespace hotupdate
+{
+    public enum EUpdateStep
+    {
+        UPDATE_STEP_INVALID = 0,
+        UPDATE_STEP_DOWN_VERSION_FILE = 1,
+        UPDATE_STEP_DOWN_MD5LIST_FILE = 2,
+        UPDATE_STEP_DOWN_RESOURCE_FILES = 3,
+        UPDATE_STEP_COPY_RESOURCE_FILES = 4,
+        UPDATE_STEP_FINISHED = 5,
+    }
+
+    enum EDownloadStatus
+    {
+        DOWNLOAD_STATUS_NOT_START = 0,
+        DOWNLOAD_STATUS_IN_PROGRESS = 1,
+        DOWNLOAD_STATUS_FINISHED = 2,
+    }
+
+    public enum EUpdateErrCode
+    {
+        ERR_SUCCESS = 0,
+        ERR_DOWNLOAD_ERROR = 1,
+        ERR_DOWNLOAD_VERSION_FILE_FAILED = 2,
+        ERR_DOWNLOAD_MD5LIST_FILE_FAILED = 3,
+        ERR_DOWNLOAD_RESOURCE_FILE_FAILED,
+        ERR_READ_VERSION_FILE_FAILED,
+        ERR_READ_MD5LIST_FILE_FAILED,
+        ERR_UNZIP_RESOURCE_FILE_FAILED,
+        ERR_COPY_RESOURCE_FILE_FAILED
+    }
+}

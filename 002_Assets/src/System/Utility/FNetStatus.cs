@@ -1,0 +1,8 @@
+namespace pelvivel
+{
+    public enum Endian
+    {
+        Big,
+        Little
+    }
+}

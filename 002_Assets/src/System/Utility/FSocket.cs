@@ -1,0 +1,4 @@
+namespace pelvivel
+{
+	public delegate void GameMsgFunc<T>(T arg);
+}
