@@ -1,0 +1,123 @@
+// Engine stand-in: asset types (text, scriptable objects) and Resources, which reads the game's Resources folders:
+// a text or bytes file, a prefab from a plain prefab file ("path/of/child: ComponentA, ComponentB" a line, root path empty),
+// else, for art, a blank placeholder.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        readonly byte[] data;
+
+        public TextAsset() : this("") { }
+
+        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
+
+        internal TextAsset(byte[] bytes) { data = bytes; }
+
+        public string text { get { return Encoding.UTF8.GetString(data); } }
+
+        public byte[] bytes { get { return data; } }
+
+        public override string ToString() { return text; }
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            so.name = "";
+            return so;
+        }
+    }
+
+    public class ResourceRequest : AsyncOperation
+    {
+        public Object asset { get; internal set; }
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+
+        public static Object Load(string path, Type type)
+        {
+            string file = Engine.FindResource(path);
+            if (typeof(Component).IsAssignableFrom(type))
+                return LoadPrefab(path, file)?.GetComponent(type);
+            if (type == typeof(GameObject) || type == typeof(Object) && (file == null || file.EndsWith(".prefab")))
+                return LoadPrefab(path, file);
+            if (type == typeof(TextAsset) || type == typeof(Object))
+                return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(path) };
+            if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type) || typeof(ScriptableObject).IsAssignableFrom(type) && type.Assembly != typeof(Engine).Assembly)
+                return null;
+            return Engine.Placeholder(type, Path.GetFileName(path));
+        }
+
+        static GameObject LoadPrefab(string path, string file)
+        {
+            string key = path.Replace('\\', '/');
+            if (prefabs.TryGetValue(key, out GameObject cached) && cached != null) return cached;
+            Engine.creatingAsset = true;
+            Engine.Suspend();
+            try
+            {
+                var root = new GameObject(Path.GetFileName(key));
+                if (file != null && file.EndsWith(".prefab"))
+                {
+                    foreach (string line in File.ReadAllLines(file))
+                    {
+                        if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#")) continue;
+                        int colon = line.IndexOf(':');
+                        string childPath = (colon < 0 ? line : line.Substring(0, colon)).Trim();
+                        GameObject go = childPath.Length == 0 ? root : Engine.EnsurePath(root, childPath);
+                        if (colon < 0) continue;
+                        foreach (string typeName in line.Substring(colon + 1).Split(',').Select(s => s.Trim()).Where(s => s.Length > 0))
+                        {
+                            Type t = Engine.FindType(typeName);
+                            if (t == null) Debug.LogWarning("Prefab " + path + ": " + typeName + " is not in the build");
+                            else if (go.GetComponent(t) == null) go.AddComponent(t);
+                        }
+                    }
+                    Engine.Wire(new List<GameObject> { root });
+                }
+                return prefabs[key] = root;
+            }
+            finally
+            {
+                Engine.creatingAsset = false;
+                Engine.Resume();
+            }
+        }
+
+        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
+
+        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
+
+        public static Object[] LoadAll(string path, Type type)
+        {
+            return Engine.ResourceFolderFiles(path).Select(p => Load(p, type)).Where(o => o != null).ToArray();
+        }
+
+        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
+
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
+
+        public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest { asset = Load(path, type) }; }
+
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+
+        public static void UnloadAsset(Object asset) { }
+    }
+}

@@ -1,0 +1,86 @@
+// Engine stand-in: where the player finds the game's shipped files (the Resources and StreamingAssets folders of both parts).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static partial class Engine
+    {
+        static string projectRoot;
+        static List<string> resourceFolders;
+
+        /// <summary>The folder holding the game's two parts; found upwards from the working folder or the program.</summary>
+        public static string ProjectRoot
+        {
+            get
+            {
+                if (projectRoot != null) return projectRoot;
+                foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+                    for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+                        if (File.Exists(Path.Combine(d.FullName, "Game.csproj"))) return projectRoot = d.FullName;
+                return projectRoot = Directory.GetCurrentDirectory();
+            }
+            set { projectRoot = value; resourceFolders = null; }
+        }
+
+        static IEnumerable<string> Parts() { return new[] { "001_Assets", "002_Assets" }.Select(p => Path.Combine(ProjectRoot, p)).Where(Directory.Exists); }
+
+        static List<string> ResourceFolders()
+        {
+            return resourceFolders ??= Parts().SelectMany(p => Directory.GetDirectories(p, "Resources", SearchOption.AllDirectories)).ToList();
+        }
+
+        internal static string StreamingAssetsFolder()
+        {
+            return Parts().SelectMany(p => Directory.GetDirectories(p, "StreamingAssets", SearchOption.AllDirectories)).FirstOrDefault()
+                ?? Path.Combine(ProjectRoot, "002_Assets", "StreamingAssets");
+        }
+
+        /// <summary>The shipped file for a Resources path (any extension but .cs), or null.</summary>
+        internal static string FindResource(string path)
+        {
+            path = path.Replace('\\', '/');
+            foreach (string folder in ResourceFolders())
+            {
+                string full = Path.Combine(folder, path);
+                string dir = Path.GetDirectoryName(full);
+                if (!Directory.Exists(dir)) continue;
+                string name = Path.GetFileName(full);
+                string hit = Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name && !f.EndsWith(".cs") && !f.EndsWith(".meta"))
+                    ?? (File.Exists(full) ? full : null);
+                if (hit != null) return hit;
+            }
+            return null;
+        }
+
+        internal static IEnumerable<string> ResourceFolderFiles(string path)
+        {
+            foreach (string folder in ResourceFolders())
+            {
+                string dir = Path.Combine(folder, path.Replace('\\', '/'));
+                if (!Directory.Exists(dir)) continue;
+                foreach (string f in Directory.GetFiles(dir).Where(f => !f.EndsWith(".cs") && !f.EndsWith(".meta")))
+                    yield return (path.TrimEnd('/') + "/" + Path.GetFileNameWithoutExtension(f)).TrimStart('/');
+            }
+        }
+
+        internal static GameObject EnsurePath(GameObject root, string path)
+        {
+            GameObject current = root;
+            foreach (string part in path.Split('/').Where(p => p.Length > 0))
+            {
+                Transform next = current.transform.Find(part);
+                if (next == null)
+                {
+                    var child = new GameObject(part);
+                    child.transform.SetParent(current.transform, false);
+                    next = child.transform;
+                }
+                current = next.gameObject;
+            }
+            return current;
+        }
+    }
+}
