@@ -4,7 +4,7 @@ using Client.GameMain;
 using Client.UI;
 using Client.UI.UICommon;
 using Common;
-using Data;
+using static Data;
 using Game;
 using Elvizo;
 using JetBrains.Annotations;

@@ -59,6 +59,7 @@ public enum CharacterId
 	Snowman = 21,
 	Panda = 22,
 	Unicorn = 23,
+	Classic = 0,
 }
 
 public enum CloudSaveAutoSync
@@ -125,6 +126,7 @@ public enum EffectType
 	extraCoins = 5,
 	ghostState = 6,
 	revivable = 7,
+	autoRevivable = 8,
 }
 
 public enum EnumAdRewardType : uint
@@ -201,6 +203,15 @@ public enum GameCondition
 	leagueGameStart = 51,
 	JumpForward = 52,
 	JumpUp = 53,
+	clearElementByNorScale = 51,
+	singleJumpCount = 52,
+	continuousJumpCount = 53,
+	obtainedHoops = 54,
+	pickedCoins = 55,
+	combo2Time = 56,
+	combo3Time = 57,
+	combo5Time = 58,
+	combo10Time = 59,
 }
 
 public enum GameState
@@ -301,6 +312,10 @@ public enum InputEventType
 	HoldDown = 1,
 	HoldUp = 2,
 	Back = 3,
+	Select = 4,
+	Tap = 5,
+	Input = 6,
+	BeatDown = 7,
 }
 
 public enum LOGID
@@ -475,6 +490,7 @@ public enum PickupType
 	Coin = 1,
 	Point = 2,
 	Relay = 3,
+	None = 4,
 }
 
 public enum QualityPreset
@@ -528,6 +544,7 @@ public enum SharedGameFunction
 	rankUp = 3,
 	newCharacter = 4,
 	passLevel = 5,
+	None = 6,
 }
 
 public enum SoundPlayMode
@@ -657,4 +674,8 @@ public enum VoiceType
 	Jump002 = 41,
 	Jump003 = 42,
 	Jump004 = 43,
+	ia_appear = 44,
+	leia_appear = 45,
+	lenido_appear = 46,
+	pablo_am_appear = 47,
 }

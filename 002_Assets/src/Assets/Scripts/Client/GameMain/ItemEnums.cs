@@ -12,6 +12,7 @@ namespace Client.GameMain
 		eTreasureBox = 15,
 		eHeadIcon = 20,
 		eNationalFlag = 21,
+		eCharacterDebris = 16,
 	}
 
 	public enum EQuality

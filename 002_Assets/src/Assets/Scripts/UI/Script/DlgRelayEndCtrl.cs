@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UILib;
 using Client.GameMain;
-using GameData;
+using static GameData;
 using Client.UI.UICommon;
 using Client.UI;
 using Common;
