@@ -1,5 +1,4 @@
-// Engine stand-in: the transfer behind WWW and UnityWebRequest, a real HTTP request (System.Net.Http) or a file:// read on a
-// background task.
+// Engine stand-in: the transfer behind WWW, a real HTTP request (System.Net.Http) or a file:// read on a background task.
 using System;
 using System.Collections.Generic;
 using System.IO;
