@@ -452,7 +452,7 @@ namespace UnityEngine
         internal static void Wire(IList<GameObject> trees)
         {
             var all = trees.SelectMany(Tree).ToList();
-            foreach (GameObject go in all)
+            foreach (GameObject go in all.ToArray())
                 foreach (Component c in go.components.ToArray())
                 {
                     if (c.GetType().Assembly == standIn) continue;

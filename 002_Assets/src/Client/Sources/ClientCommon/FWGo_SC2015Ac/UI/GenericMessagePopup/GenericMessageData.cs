@@ -26,7 +26,7 @@ public class GenericMessageData {
     public bool onlyInteractableOnLastPageReached = false;
     public System.Action<int> OnPageChange = delegate { };
 
-    public GenericMessageData Okay(System.Action OnOkayPress) {
+    public GenericMessageData Okay(System.Action OnOkayPress = null) {
         this.OnOkayPress = OnOkayPress;
         okayButton = true;
         return this;
