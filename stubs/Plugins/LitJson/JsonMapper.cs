@@ -1,0 +1,10 @@
+// Stand-in for LitJson's JsonMapper: maps JSON text onto the public fields and properties of a type; Newtonsoft.Json does the parsing.
+using Newtonsoft.Json;
+
+namespace LitJson
+{
+    public static class JsonMapper
+    {
+        public static T ToObject<T>(string json) { return JsonConvert.DeserializeObject<T>(json); }
+    }
+}
