@@ -1,5 +1,4 @@
-// Stand-in for SmartLocalization's LanguageManager: loads the game's language resources from Resources/Localization
-// (Language.resx is the root language, Language.<code>.resx each other one; SmartCultureInfoCollection lists the cultures' names).
+// Stand-in for SmartLocalization's LanguageManager: reads Resources/Localization (Language.resx root, Language.<code>.resx, SmartCultureInfoCollection).
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
