@@ -78,11 +78,11 @@ namespace Client.UI
             m_Bg.SetActive(true);
 
 			var sprite = null as Sprite;
-            if (dataItem.ItemType == (int)Game.EItemType.Coin)
+            if (dataItem.ItemType == (int)EItemType.eCoin)
             {
 				sprite = GameManager.singleton.LoadSprite("ItemIcons/item_icon_coinPack");
             }
-            else if (dataItem.ItemType == (int)Game.EItemType.Gem)
+            else if (dataItem.ItemType == (int)EItemType.eDiamond)
             {
 				sprite = GameManager.singleton.LoadSprite("ItemIcons/item_icon_gemPack");
             }

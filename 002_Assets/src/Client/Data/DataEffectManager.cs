@@ -1,0 +1,6 @@
+namespace Game
+{
+    public class DataEffectManager : DataTableManager<DataEffectManager, DataEffect>
+    {
+    }
+}

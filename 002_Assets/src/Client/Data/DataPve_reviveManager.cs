@@ -1,0 +1,6 @@
+namespace Game
+{
+    public class DataPve_reviveManager : DataTableManager<DataPve_reviveManager, DataPve_revive>
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Game
+{
+    public class DataSpellManager : DataTableManager<DataSpellManager, DataSpell>
+    {
+        public DataSpell GetDataBySpellId(int spellId)
+        {
+            return DataList.Find(data => data.SpellId == spellId);
+        }
+    }
+}
