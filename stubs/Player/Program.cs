@@ -86,6 +86,8 @@ public static class Program
             case InputField field: return "input=\"" + field.text + "\"";
             case Toggle toggle: return toggle.isOn ? "on" : "off";
             case Button button: return button.interactable ? "interactable" : "not-interactable";
+            case Dropdown dropdown: return "option=" + dropdown.value + (dropdown.value < dropdown.options.Count ? " \"" + dropdown.options[dropdown.value].text + "\"" : "");
+            case Slider slider: return "value=" + slider.value.ToString(System.Globalization.CultureInfo.InvariantCulture);
             default: return null;
         }
     }

@@ -24,9 +24,40 @@ namespace UnityEngine.EventSystems
 
     public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
 
+    public interface ICancelHandler : IEventSystemHandler { void OnCancel(BaseEventData eventData); }
+
+    public interface IInitializePotentialDragHandler : IEventSystemHandler { void OnInitializePotentialDrag(PointerEventData eventData); }
+
+    public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
+
+    public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
+
+    public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
+
+    public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
+
+    public interface IUpdateSelectedHandler : IEventSystemHandler { void OnUpdateSelected(BaseEventData eventData); }
+
+    public interface IMoveHandler : IEventSystemHandler { void OnMove(AxisEventData eventData); }
+
+    public enum MoveDirection { Left, Up, Right, Down, None }
+
+    [RequireComponent(typeof(RectTransform))]
     public class UIBehaviour : MonoBehaviour
     {
+        protected virtual void Awake() { }
+
+        protected virtual void OnEnable() { }
+
+        protected virtual void Start() { }
+
+        protected virtual void OnDisable() { }
+
+        protected virtual void OnDestroy() { }
+
         public virtual bool IsActive() { return isActiveAndEnabled; }
+
+        public bool IsDestroyed() { return this == null; }
     }
 
     public class BaseEventData
@@ -37,7 +68,37 @@ namespace UnityEngine.EventSystems
 
         public void Use() { used = true; }
 
-        public GameObject selectedObject { get; set; }
+        public GameObject selectedObject
+        {
+            get { return EventSystem.current?.currentSelectedGameObject; }
+            set { EventSystem.current?.SetSelectedGameObject(value); }
+        }
+    }
+
+    public class AxisEventData : BaseEventData
+    {
+        public AxisEventData(EventSystem eventSystem) : base(eventSystem) { }
+
+        public Vector2 moveVector { get; set; }
+
+        public MoveDirection moveDir { get; set; } = MoveDirection.None;
+    }
+
+    public struct RaycastResult
+    {
+        public GameObject gameObject { get; set; }
+
+        public float distance;
+
+        public int depth;
+
+        public Vector3 worldPosition;
+
+        public Vector2 screenPosition;
+
+        public bool isValid { get { return gameObject != null; } }
+
+        public void Clear() { this = default(RaycastResult); }
     }
 
     public class PointerEventData : BaseEventData
@@ -63,7 +124,33 @@ namespace UnityEngine.EventSystems
         public GameObject pointerEnter { get; set; }
 
         public GameObject pointerDrag { get; set; }
+
+        public GameObject rawPointerPress { get; set; }
+
+        public GameObject lastPress { get; set; }
+
+        public List<GameObject> hovered { get; } = new List<GameObject>();
+
+        public RaycastResult pointerCurrentRaycast { get; set; }
+
+        public RaycastResult pointerPressRaycast { get; set; }
+
+        public Vector2 scrollDelta { get; set; }
+
+        public bool dragging { get; set; }
+
+        public bool eligibleForClick { get; set; }
+
+        public bool useDragThreshold { get; set; } = true;
+
+        public float clickTime { get; set; }
+
+        public bool IsPointerMoving() { return delta.sqrMagnitude > 0f; }
+
+        public bool IsScrolling() { return scrollDelta.sqrMagnitude > 0f; }
     }
+
+    public abstract class BaseRaycaster : UIBehaviour { }
 
     public class EventSystem : UIBehaviour
     {
@@ -71,7 +158,35 @@ namespace UnityEngine.EventSystems
 
         public GameObject currentSelectedGameObject { get; private set; }
 
-        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
+        public GameObject firstSelectedGameObject { get; set; }
+
+        public bool sendNavigationEvents { get; set; } = true;
+
+        public int pixelDragThreshold { get; set; } = 10;
+
+        public bool alreadySelecting { get; private set; }
+
+        protected override void OnEnable()
+        {
+            current = this;
+            if (currentSelectedGameObject == null && firstSelectedGameObject != null) SetSelectedGameObject(firstSelectedGameObject);
+        }
+
+        protected override void OnDisable() { if (current == this) current = null; }
+
+        /// <summary>Moves the selection: the old object gets OnDeselect, the new one OnSelect.</summary>
+        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
+        {
+            if (alreadySelecting || selected == currentSelectedGameObject) return;
+            alreadySelecting = true;
+            GameObject old = currentSelectedGameObject;
+            if (old != null) ExecuteEvents.Execute(old, pointer, ExecuteEvents.deselectHandler);
+            currentSelectedGameObject = selected;
+            if (selected != null) ExecuteEvents.Execute(selected, pointer, ExecuteEvents.selectHandler);
+            alreadySelecting = false;
+        }
+
+        public void SetSelectedGameObject(GameObject selected) { SetSelectedGameObject(selected, new BaseEventData(this)); }
 
         public bool IsPointerOverGameObject() { return false; }
 
@@ -90,9 +205,52 @@ namespace UnityEngine.EventSystems
 
         public static EventFunction<ISubmitHandler> submitHandler { get; } = (h, d) => h.OnSubmit(d);
 
+        public static EventFunction<ICancelHandler> cancelHandler { get; } = (h, d) => h.OnCancel(d);
+
+        public static EventFunction<IPointerEnterHandler> pointerEnterHandler { get; } = (h, d) => h.OnPointerEnter((PointerEventData)d);
+
+        public static EventFunction<IPointerExitHandler> pointerExitHandler { get; } = (h, d) => h.OnPointerExit((PointerEventData)d);
+
+        public static EventFunction<IInitializePotentialDragHandler> initializePotentialDrag { get; } = (h, d) => h.OnInitializePotentialDrag((PointerEventData)d);
+
+        public static EventFunction<IBeginDragHandler> beginDragHandler { get; } = (h, d) => h.OnBeginDrag((PointerEventData)d);
+
+        public static EventFunction<IDragHandler> dragHandler { get; } = (h, d) => h.OnDrag((PointerEventData)d);
+
+        public static EventFunction<IEndDragHandler> endDragHandler { get; } = (h, d) => h.OnEndDrag((PointerEventData)d);
+
+        public static EventFunction<IDropHandler> dropHandler { get; } = (h, d) => h.OnDrop((PointerEventData)d);
+
+        public static EventFunction<IScrollHandler> scrollHandler { get; } = (h, d) => h.OnScroll((PointerEventData)d);
+
+        public static EventFunction<ISelectHandler> selectHandler { get; } = (h, d) => h.OnSelect(d);
+
+        public static EventFunction<IDeselectHandler> deselectHandler { get; } = (h, d) => h.OnDeselect(d);
+
+        public static EventFunction<IUpdateSelectedHandler> updateSelectedHandler { get; } = (h, d) => h.OnUpdateSelected(d);
+
+        public static EventFunction<IMoveHandler> moveHandler { get; } = (h, d) => h.OnMove((AxisEventData)d);
+
+        public static T ValidateEventData<T>(BaseEventData data) where T : class { return data as T; }
+
+        public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler
+        {
+            foreach (Component c in go.GetComponents<Component>())
+                if (c is T && (!(c is Behaviour b) || b.isActiveAndEnabled)) return true;
+            return false;
+        }
+
+        public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
+        {
+            for (Transform t = root == null ? null : root.transform; t != null; t = t.parent)
+                if (CanHandleEvent<T>(t.gameObject)) return t.gameObject;
+            return null;
+        }
+
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
             var handlers = new List<T>();
+            if (target == null) return false;
             foreach (Component c in target.GetComponents<Component>())
                 if (c is T h && (!(c is Behaviour b) || b.isActiveAndEnabled)) handlers.Add(h);
             foreach (T h in handlers)
@@ -105,7 +263,7 @@ namespace UnityEngine.EventSystems
 
         public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
         {
-            for (Transform t = root.transform; t != null; t = t.parent)
+            for (Transform t = root == null ? null : root.transform; t != null; t = t.parent)
                 if (Execute(t.gameObject, eventData, callbackFunction)) return t.gameObject;
             return null;
         }

@@ -60,4 +60,20 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0, T1 arg1) { foreach (UnityAction<T0, T1> a in listeners.ToArray()) a(arg0, arg1); }
     }
+
+    [System.Serializable]
+    public abstract class UnityEvent<T0, T1, T2> : UnityEventBase
+    {
+        readonly List<UnityAction<T0, T1, T2>> listeners = new List<UnityAction<T0, T1, T2>>();
+
+        public void AddListener(UnityAction<T0, T1, T2> call) { listeners.Add(call); }
+
+        public void RemoveListener(UnityAction<T0, T1, T2> call) { listeners.Remove(call); }
+
+        public void RemoveAllListeners() { listeners.Clear(); }
+
+        public override int GetPersistentEventCount() { return 0; }
+
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (UnityAction<T0, T1, T2> a in listeners.ToArray()) a(arg0, arg1, arg2); }
+    }
 }

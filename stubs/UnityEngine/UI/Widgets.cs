@@ -17,9 +17,29 @@ namespace UnityEngine.UI
         public virtual void SetVerticesDirty() { }
 
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color = new Color(color.r, color.g, color.b, alpha); }
+
+        public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { color = useAlpha ? targetColor : new Color(targetColor.r, targetColor.g, targetColor.b, color.a); }
+
+        public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
+
+        /// <summary>The mesh of a plain graphic: one quad over its rect, in its colour.</summary>
+        protected virtual void OnPopulateMesh(VertexHelper vh)
+        {
+            Rect r = rectTransform != null ? rectTransform.rect : new Rect(0f, 0f, 0f, 0f);
+            vh.Clear();
+            vh.AddVert(new Vector3(r.xMin, r.yMin), color, new Vector2(0f, 0f));
+            vh.AddVert(new Vector3(r.xMin, r.yMax), color, new Vector2(0f, 1f));
+            vh.AddVert(new Vector3(r.xMax, r.yMax), color, new Vector2(1f, 1f));
+            vh.AddVert(new Vector3(r.xMax, r.yMin), color, new Vector2(1f, 0f));
+            vh.AddTriangle(0, 1, 2);
+            vh.AddTriangle(2, 3, 0);
+        }
     }
 
-    public abstract class MaskableGraphic : Graphic { }
+    public abstract class MaskableGraphic : Graphic
+    {
+        public bool maskable { get; set; } = true;
+    }
 
     public class Text : MaskableGraphic
     {
@@ -48,13 +68,25 @@ namespace UnityEngine.UI
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
 
+        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+
         public Sprite sprite { get; set; }
 
         public Sprite overrideSprite { get { return sprite; } set { sprite = value; } }
 
         public Type type { get; set; }
 
-        public float fillAmount { get; set; } = 1f;
+        float m_FillAmount = 1f;
+
+        public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
+
+        public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
+
+        public int fillOrigin { get; set; }
+
+        public bool fillClockwise { get; set; } = true;
+
+        public bool fillCenter { get; set; } = true;
 
         public bool preserveAspect { get; set; }
 
@@ -70,7 +102,17 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
     {
+        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+
         [SerializeField] bool m_Interactable = true;
+
+        public Transition transition { get; set; } = Transition.ColorTint;
+
+        public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
+
+        public Navigation navigation { get; set; } = Navigation.defaultNavigation;
+
+        public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
 
         public bool interactable
         {
@@ -80,7 +122,18 @@ namespace UnityEngine.UI
 
         public Graphic targetGraphic { get; set; }
 
-        public virtual bool IsInteractable() { return m_Interactable; }
+        /// <summary>Interactable itself and not switched off by a CanvasGroup above it.</summary>
+        public virtual bool IsInteractable()
+        {
+            if (!m_Interactable) return false;
+            for (Transform t = transform; t != null; t = t.parent)
+                foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
+                {
+                    if (g.enabled && !g.interactable) return false;
+                    if (g.enabled && g.ignoreParentGroups) return true;
+                }
+            return true;
+        }
 
         public virtual void Select() { EventSystem.current?.SetSelectedGameObject(gameObject); }
 
@@ -117,18 +170,39 @@ namespace UnityEngine.UI
 
         public ToggleEvent onValueChanged = new ToggleEvent();
 
-        public ToggleGroup group { get; set; }
+        [SerializeField] ToggleGroup m_Group;
+
+        public Graphic graphic { get; set; }
+
+        public ToggleGroup group
+        {
+            get { return m_Group; }
+            set
+            {
+                if (m_Group != null) m_Group.UnregisterToggle(this);
+                m_Group = value;
+                if (value != null) { value.RegisterToggle(this); if (m_IsOn) value.NotifyToggleOn(this); }
+            }
+        }
 
         public bool isOn
         {
             get { return m_IsOn; }
-            set
-            {
-                if (m_IsOn == value) return;
-                m_IsOn = value;
-                if (value && group != null) group.NotifyToggleOn(this);
-                onValueChanged.Invoke(value);
-            }
+            set { Set(value, true); }
+        }
+
+        public void SetIsOnWithoutNotify(bool value) { Set(value, false); }
+
+        protected override void OnEnable() { if (m_Group != null) m_Group.RegisterToggle(this); }
+
+        protected override void OnDisable() { if (m_Group != null) m_Group.UnregisterToggle(this); }
+
+        void Set(bool value, bool notify)
+        {
+            if (m_IsOn == value) return;
+            m_IsOn = value;
+            if (value && m_Group != null) m_Group.NotifyToggleOn(this, notify);
+            if (notify) onValueChanged.Invoke(value);
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
@@ -147,13 +221,24 @@ namespace UnityEngine.UI
 
         public void RegisterToggle(Toggle toggle) { if (!toggles.Contains(toggle)) toggles.Add(toggle); }
 
-        internal void NotifyToggleOn(Toggle on)
+        public void UnregisterToggle(Toggle toggle) { toggles.Remove(toggle); }
+
+        /// <summary>Turns the group's other toggles off when one comes on.</summary>
+        public void NotifyToggleOn(Toggle on, bool sendCallback = true)
         {
             RegisterToggle(on);
-            foreach (Toggle t in toggles.ToArray()) if (t != on) t.isOn = false;
+            foreach (Toggle t in toggles.ToArray())
+                if (t != on) { if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false); }
         }
 
-        public void SetAllTogglesOff() { foreach (Toggle t in toggles.ToArray()) t.isOn = false; }
+        public bool AnyTogglesOn() { return toggles.Exists(t => t.isOn); }
+
+        public System.Collections.Generic.IEnumerable<Toggle> ActiveToggles() { return toggles.FindAll(t => t.isOn); }
+
+        public void SetAllTogglesOff(bool sendCallback = true)
+        {
+            foreach (Toggle t in toggles.ToArray()) { if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false); }
+        }
     }
 
     public class InputField : Selectable
@@ -163,6 +248,28 @@ namespace UnityEngine.UI
 
         [System.Serializable]
         public class OnChangeEvent : UnityEvent<string> { }
+
+        public delegate char OnValidateInput(string text, int charIndex, char addedChar);
+
+        public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
+
+        public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
+
+        public enum InputType { Standard, AutoCorrect, Password }
+
+        public ContentType contentType { get; set; }
+
+        public LineType lineType { get; set; }
+
+        public InputType inputType { get; set; }
+
+        public bool multiLine { get { return lineType != LineType.SingleLine; } }
+
+        public Graphic placeholder { get; set; }
+
+        public OnValidateInput onValidateInput { get; set; }
+
+        public bool readOnly { get; set; }
 
         [SerializeField] string m_Text = "";
 
@@ -196,9 +303,36 @@ namespace UnityEngine.UI
         /// <summary>What typing into the field and ending the edit does.</summary>
         public void TypeAndEndEdit(string value)
         {
+            if (readOnly) return;
+            if (onValidateInput != null || contentType != ContentType.Standard)
+            {
+                var typed = new System.Text.StringBuilder();
+                foreach (char c in value ?? "")
+                {
+                    char ch = onValidateInput != null ? onValidateInput(typed.ToString(), typed.Length, c) : Validate(typed.ToString(), c);
+                    if (ch != '\0') typed.Append(ch);
+                }
+                value = typed.ToString();
+            }
             text = value;
             isFocused = false;
             onEndEdit.Invoke(m_Text);
+        }
+
+        /// <summary>The character that the content type lets in ('\0' for none).</summary>
+        char Validate(string typed, char c)
+        {
+            switch (contentType)
+            {
+                case ContentType.IntegerNumber: case ContentType.Pin:
+                    return char.IsDigit(c) || c == '-' && typed.Length == 0 && contentType == ContentType.IntegerNumber ? c : '\0';
+                case ContentType.DecimalNumber:
+                    return char.IsDigit(c) || c == '-' && typed.Length == 0 || c == '.' && !typed.Contains(".") ? c : '\0';
+                case ContentType.Alphanumeric:
+                    return char.IsLetterOrDigit(c) ? c : '\0';
+                default:
+                    return c;
+            }
         }
     }
 }

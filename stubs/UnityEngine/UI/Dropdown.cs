@@ -1,0 +1,94 @@
+// Engine stand-in: UnityEngine.UI.Dropdown, a list of options and the chosen index, shown in its caption; a click picks the next option.
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Dropdown : Selectable, IPointerClickHandler, ISubmitHandler
+    {
+        [System.Serializable]
+        public class OptionData
+        {
+            [SerializeField] string m_Text;
+            [SerializeField] Sprite m_Image;
+
+            public OptionData() { }
+
+            public OptionData(string text) { m_Text = text; }
+
+            public OptionData(Sprite image) { m_Image = image; }
+
+            public OptionData(string text, Sprite image) { m_Text = text; m_Image = image; }
+
+            public string text { get { return m_Text; } set { m_Text = value; } }
+
+            public Sprite image { get { return m_Image; } set { m_Image = value; } }
+        }
+
+        [System.Serializable]
+        public class DropdownEvent : UnityEvent<int> { }
+
+        [SerializeField] List<OptionData> m_Options = new List<OptionData>();
+        [SerializeField] int m_Value;
+        [SerializeField] DropdownEvent m_OnValueChanged = new DropdownEvent();
+
+        public Text captionText { get; set; }
+
+        public Image captionImage { get; set; }
+
+        public Text itemText { get; set; }
+
+        public Image itemImage { get; set; }
+
+        public RectTransform template { get; set; }
+
+        public List<OptionData> options { get { return m_Options; } set { m_Options = value; RefreshShownValue(); } }
+
+        public DropdownEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+
+        public int value { get { return m_Value; } set { Set(value, true); } }
+
+        public void SetValueWithoutNotify(int input) { Set(input, false); }
+
+        void Set(int input, bool sendCallback)
+        {
+            int v = Mathf.Clamp(input, 0, options.Count - 1);
+            if (m_Value == v) return;
+            m_Value = v;
+            RefreshShownValue();
+            if (sendCallback) m_OnValueChanged.Invoke(m_Value);
+        }
+
+        /// <summary>Shows the chosen option in the caption.</summary>
+        public void RefreshShownValue()
+        {
+            OptionData data = m_Value >= 0 && m_Value < options.Count ? options[m_Value] : null;
+            if (captionText != null) captionText.text = data?.text ?? "";
+            if (captionImage != null) { captionImage.sprite = data?.image; captionImage.enabled = data?.image != null; }
+        }
+
+        public void AddOptions(List<OptionData> added) { options.AddRange(added); RefreshShownValue(); }
+
+        public void AddOptions(List<string> added) { foreach (string s in added) options.Add(new OptionData(s)); RefreshShownValue(); }
+
+        public void AddOptions(List<Sprite> added) { foreach (Sprite s in added) options.Add(new OptionData(s)); RefreshShownValue(); }
+
+        public void ClearOptions() { options.Clear(); m_Value = 0; RefreshShownValue(); }
+
+        public bool IsExpanded { get; private set; }
+
+        public void Show() { if (IsActive() && IsInteractable()) IsExpanded = true; }
+
+        public void Hide() { IsExpanded = false; }
+
+        /// <summary>With no list on screen, a click stands in for opening the list and picking the next option.</summary>
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (!IsActive() || !IsInteractable() || options.Count == 0) return;
+            value = (m_Value + 1) % options.Count;
+        }
+
+        public virtual void OnSubmit(BaseEventData eventData) { Show(); }
+    }
+}
