@@ -88,17 +88,11 @@ namespace UnityEngine.EventSystems
     {
         public GameObject gameObject { get; set; }
 
-        public float distance;
-
-        public int depth;
-
         public Vector3 worldPosition;
 
         public Vector2 screenPosition;
 
         public bool isValid { get { return gameObject != null; } }
-
-        public void Clear() { this = default(RaycastResult); }
     }
 
     public class PointerEventData : BaseEventData
@@ -125,12 +119,6 @@ namespace UnityEngine.EventSystems
 
         public GameObject pointerDrag { get; set; }
 
-        public GameObject rawPointerPress { get; set; }
-
-        public GameObject lastPress { get; set; }
-
-        public List<GameObject> hovered { get; } = new List<GameObject>();
-
         public RaycastResult pointerCurrentRaycast { get; set; }
 
         public RaycastResult pointerPressRaycast { get; set; }
@@ -139,15 +127,6 @@ namespace UnityEngine.EventSystems
 
         public bool dragging { get; set; }
 
-        public bool eligibleForClick { get; set; }
-
-        public bool useDragThreshold { get; set; } = true;
-
-        public float clickTime { get; set; }
-
-        public bool IsPointerMoving() { return delta.sqrMagnitude > 0f; }
-
-        public bool IsScrolling() { return scrollDelta.sqrMagnitude > 0f; }
     }
 
     public abstract class BaseRaycaster : UIBehaviour { }
@@ -158,19 +137,11 @@ namespace UnityEngine.EventSystems
 
         public GameObject currentSelectedGameObject { get; private set; }
 
-        public GameObject firstSelectedGameObject { get; set; }
-
-        public bool sendNavigationEvents { get; set; } = true;
-
         public int pixelDragThreshold { get; set; } = 10;
 
-        public bool alreadySelecting { get; private set; }
+        bool alreadySelecting;
 
-        protected override void OnEnable()
-        {
-            current = this;
-            if (currentSelectedGameObject == null && firstSelectedGameObject != null) SetSelectedGameObject(firstSelectedGameObject);
-        }
+        protected override void OnEnable() { current = this; }
 
         protected override void OnDisable() { if (current == this) current = null; }
 
@@ -231,21 +202,6 @@ namespace UnityEngine.EventSystems
 
         public static EventFunction<IMoveHandler> moveHandler { get; } = (h, d) => h.OnMove((AxisEventData)d);
 
-        public static T ValidateEventData<T>(BaseEventData data) where T : class { return data as T; }
-
-        public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler
-        {
-            foreach (Component c in go.GetComponents<Component>())
-                if (c is T && (!(c is Behaviour b) || b.isActiveAndEnabled)) return true;
-            return false;
-        }
-
-        public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
-        {
-            for (Transform t = root == null ? null : root.transform; t != null; t = t.parent)
-                if (CanHandleEvent<T>(t.gameObject)) return t.gameObject;
-            return null;
-        }
 
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {

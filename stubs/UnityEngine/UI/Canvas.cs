@@ -14,32 +14,10 @@ namespace UnityEngine
 
         public int sortingOrder { get; set; }
 
-        public int sortingLayerID { get; set; }
-
         public string sortingLayerName { get; set; } = "Default";
-
-        public float planeDistance { get; set; } = 100f;
-
-        public bool pixelPerfect { get; set; }
 
         public float scaleFactor { get; set; } = 1f;
 
-        public float referencePixelsPerUnit { get; set; } = 100f;
-
-        public bool isRootCanvas { get { return transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null; } }
-
-        public Canvas rootCanvas
-        {
-            get
-            {
-                Canvas root = this;
-                for (Transform t = transform.parent; t != null; t = t.parent)
-                    if (t.GetComponent<Canvas>() is Canvas c) root = c;
-                return root;
-            }
-        }
-
-        public static void ForceUpdateCanvases() { }
     }
 
     public sealed class CanvasGroup : Behaviour
@@ -77,8 +55,5 @@ namespace UnityEngine.UI
     }
 
     [RequireComponent(typeof(Canvas))]
-    public class GraphicRaycaster : BaseRaycaster
-    {
-        public bool ignoreReversedGraphics { get; set; } = true;
-    }
+    public class GraphicRaycaster : BaseRaycaster { }
 }

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Dropdown : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Dropdown : Selectable, IPointerClickHandler
     {
         [System.Serializable]
         public class OptionData
@@ -35,14 +35,6 @@ namespace UnityEngine.UI
 
         public Text captionText { get; set; }
 
-        public Image captionImage { get; set; }
-
-        public Text itemText { get; set; }
-
-        public Image itemImage { get; set; }
-
-        public RectTransform template { get; set; }
-
         public List<OptionData> options { get { return m_Options; } set { m_Options = value; RefreshShownValue(); } }
 
         public DropdownEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
@@ -65,7 +57,6 @@ namespace UnityEngine.UI
         {
             OptionData data = m_Value >= 0 && m_Value < options.Count ? options[m_Value] : null;
             if (captionText != null) captionText.text = data?.text ?? "";
-            if (captionImage != null) { captionImage.sprite = data?.image; captionImage.enabled = data?.image != null; }
         }
 
         public void AddOptions(List<OptionData> added) { options.AddRange(added); RefreshShownValue(); }
@@ -76,19 +67,11 @@ namespace UnityEngine.UI
 
         public void ClearOptions() { options.Clear(); m_Value = 0; RefreshShownValue(); }
 
-        public bool IsExpanded { get; private set; }
-
-        public void Show() { if (IsActive() && IsInteractable()) IsExpanded = true; }
-
-        public void Hide() { IsExpanded = false; }
-
         /// <summary>With no list on screen, a click stands in for opening the list and picking the next option.</summary>
         public virtual void OnPointerClick(PointerEventData eventData)
         {
             if (!IsActive() || !IsInteractable() || options.Count == 0) return;
             value = (m_Value + 1) % options.Count;
         }
-
-        public virtual void OnSubmit(BaseEventData eventData) { Show(); }
     }
 }

@@ -37,8 +37,6 @@ namespace UnityEngine.UI
         public float flexibleWidth { get; set; } = -1f;
 
         public float flexibleHeight { get; set; } = -1f;
-
-        public int layoutPriority { get; set; } = 1;
     }
 
     public abstract class LayoutGroup : UIBehaviour
@@ -225,10 +223,6 @@ namespace UnityEngine.UI
         public FitMode horizontalFit { get; set; }
 
         public FitMode verticalFit { get; set; }
-
-        public void SetLayoutHorizontal() { LayoutRebuilder.ForceRebuildLayoutImmediate(transform as RectTransform); }
-
-        public void SetLayoutVertical() { LayoutRebuilder.ForceRebuildLayoutImmediate(transform as RectTransform); }
     }
 
     public class AspectRatioFitter : UIBehaviour

@@ -141,8 +141,6 @@ namespace UnityEngine.UI
         public RectTransform rectTransform { get { return transform as RectTransform; } }
 
         public Graphic graphic { get { return GetComponent<Graphic>(); } }
-
-        public virtual bool MaskEnabled() { return IsActive() && graphic != null; }
     }
 
     public class RectMask2D : UIBehaviour

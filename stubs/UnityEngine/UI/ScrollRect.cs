@@ -8,8 +8,6 @@ namespace UnityEngine.UI
     {
         public enum MovementType { Unrestricted, Elastic, Clamped }
 
-        public enum ScrollbarVisibility { Permanent, AutoHide, AutoHideAndExpandViewport }
-
         [System.Serializable]
         public class ScrollRectEvent : UnityEvent<Vector2> { }
 
@@ -36,10 +34,6 @@ namespace UnityEngine.UI
         public float scrollSensitivity { get; set; } = 1f;
 
         public Vector2 velocity { get; set; }
-
-        public ScrollbarVisibility horizontalScrollbarVisibility { get; set; }
-
-        public ScrollbarVisibility verticalScrollbarVisibility { get; set; }
 
         public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
@@ -227,7 +221,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Scrollbar : Selectable, IBeginDragHandler, IDragHandler
+    public class Scrollbar : Selectable
     {
         public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
 
@@ -239,8 +233,6 @@ namespace UnityEngine.UI
         [SerializeField] ScrollEvent m_OnValueChanged = new ScrollEvent();
 
         public Direction direction { get; set; }
-
-        public RectTransform handleRect { get; set; }
 
         public int numberOfSteps { get; set; }
 
@@ -263,20 +255,6 @@ namespace UnityEngine.UI
             float old = m_Value;
             m_Value = Mathf.Clamp01(input);
             if (notify && Stepped(old) != value) m_OnValueChanged.Invoke(value);
-        }
-
-        public virtual void OnBeginDrag(PointerEventData eventData) { }
-
-        /// <summary>Dragging the handle by a delta moves the value by the share of the free track it covers.</summary>
-        public virtual void OnDrag(PointerEventData eventData)
-        {
-            if (!IsActive() || !IsInteractable() || !(transform is RectTransform rt)) return;
-            bool horizontalBar = direction == Direction.LeftToRight || direction == Direction.RightToLeft;
-            float track = (horizontalBar ? rt.rect.width : rt.rect.height) * (1f - size);
-            if (track <= 0f) return;
-            float delta = (horizontalBar ? eventData.delta.x : eventData.delta.y) / track;
-            if (direction == Direction.RightToLeft || direction == Direction.TopToBottom) delta = -delta;
-            value = m_Value + delta;
         }
     }
 }

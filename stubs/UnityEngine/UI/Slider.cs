@@ -1,10 +1,9 @@
 // Engine stand-in: UnityEngine.UI.Slider, a value kept between its min and max (whole numbers if asked) that tells its listeners when it changes.
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Slider : Selectable, IDragHandler
+    public class Slider : Selectable
     {
         public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
 
@@ -18,10 +17,6 @@ namespace UnityEngine.UI
         [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
         public Direction direction { get; set; }
-
-        public RectTransform fillRect { get; set; }
-
-        public RectTransform handleRect { get; set; }
 
         public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value, true); } }
 
@@ -48,18 +43,6 @@ namespace UnityEngine.UI
             if (m_Value == v) return;
             m_Value = v;
             if (sendCallback) m_OnValueChanged.Invoke(v);
-        }
-
-        /// <summary>Dragging along the slider moves the value by the share of its length the delta covers.</summary>
-        public virtual void OnDrag(PointerEventData eventData)
-        {
-            if (!IsActive() || !IsInteractable() || !(transform is RectTransform rt)) return;
-            bool horizontalSlider = direction == Direction.LeftToRight || direction == Direction.RightToLeft;
-            float length = horizontalSlider ? rt.rect.width : rt.rect.height;
-            if (length <= 0f) return;
-            float delta = (horizontalSlider ? eventData.delta.x : eventData.delta.y) / length;
-            if (direction == Direction.RightToLeft || direction == Direction.TopToBottom) delta = -delta;
-            normalizedValue = Mathf.Clamp01(Mathf.InverseLerp(minValue, maxValue, m_Value) + delta);
         }
     }
 }

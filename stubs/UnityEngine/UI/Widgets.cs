@@ -18,10 +18,6 @@ namespace UnityEngine.UI
 
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color = new Color(color.r, color.g, color.b, alpha); }
 
-        public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { color = useAlpha ? targetColor : new Color(targetColor.r, targetColor.g, targetColor.b, color.a); }
-
-        public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
-
         /// <summary>The mesh of a plain graphic: one quad over its rect, in its colour.</summary>
         protected virtual void OnPopulateMesh(VertexHelper vh)
         {
@@ -36,10 +32,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-        public bool maskable { get; set; } = true;
-    }
+    public abstract class MaskableGraphic : Graphic { }
 
     public class Text : MaskableGraphic
     {
@@ -85,8 +78,6 @@ namespace UnityEngine.UI
         public int fillOrigin { get; set; }
 
         public bool fillClockwise { get; set; } = true;
-
-        public bool fillCenter { get; set; } = true;
 
         public bool preserveAspect { get; set; }
 
@@ -255,21 +246,13 @@ namespace UnityEngine.UI
 
         public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
 
-        public enum InputType { Standard, AutoCorrect, Password }
-
         public ContentType contentType { get; set; }
 
         public LineType lineType { get; set; }
 
-        public InputType inputType { get; set; }
-
-        public bool multiLine { get { return lineType != LineType.SingleLine; } }
-
         public Graphic placeholder { get; set; }
 
         public OnValidateInput onValidateInput { get; set; }
-
-        public bool readOnly { get; set; }
 
         [SerializeField] string m_Text = "";
 
@@ -303,7 +286,6 @@ namespace UnityEngine.UI
         /// <summary>What typing into the field and ending the edit does.</summary>
         public void TypeAndEndEdit(string value)
         {
-            if (readOnly) return;
             if (onValidateInput != null || contentType != ContentType.Standard)
             {
                 var typed = new System.Text.StringBuilder();
