@@ -1,0 +1,9 @@
+namespace Client.UI.UICommon
+{
+	public interface IXUIInput : IXUIObject
+	{
+		void SetText(string text);
+
+		string GetText();
+	}
+}

@@ -1,0 +1,6 @@
+namespace Client.UI.UICommon
+{
+	public interface IXUIPrefab : IXUIObject
+	{
+	}
+}

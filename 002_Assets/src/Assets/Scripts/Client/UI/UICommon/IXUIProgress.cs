@@ -1,0 +1,7 @@
+namespace Client.UI.UICommon
+{
+	public interface IXUIProgress : IXUIObject
+	{
+		float Value { get; set; }
+	}
+}

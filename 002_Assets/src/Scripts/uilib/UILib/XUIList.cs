@@ -1,0 +1,88 @@
+using System.Collections.Generic;
+using Client.UI.UICommon;
+using UnityEngine;
+
+namespace UILib
+{
+	// A list: its items are the XUIListItem children it holds; a new item is a copy of the first one (kept, hidden, after Clear),
+	// or a blank item when the list never had one.
+	public class XUIList : XUIObject, IXUIList
+	{
+		List<XUIListItem> m_items;
+		XUIListItem m_template;
+
+		public Transform ItemsRoot
+		{
+			get { return CachedTransform; }
+		}
+
+		public int Count
+		{
+			get { return Items.Count; }
+		}
+
+		List<XUIListItem> Items
+		{
+			get
+			{
+				if (m_items == null)
+				{
+					m_items = new List<XUIListItem>();
+					foreach (Transform child in ItemsRoot)
+					{
+						XUIListItem item = child.GetComponent<XUIListItem>();
+						if (item != null)
+						{
+							item.Index = m_items.Count;
+							m_items.Add(item);
+						}
+					}
+					m_template = m_items.Count > 0 ? m_items[0] : null;
+				}
+				return m_items;
+			}
+		}
+
+		public IXUIListItem GetItemByIndex(int index)
+		{
+			return index >= 0 && index < Items.Count ? Items[index] : null;
+		}
+
+		public IXUIListItem AddListItem()
+		{
+			List<XUIListItem> items = Items;
+			XUIListItem item;
+			if (m_template != null)
+			{
+				item = Instantiate(m_template, ItemsRoot);
+			}
+			else
+			{
+				GameObject go = new GameObject();
+				go.transform.SetParent(ItemsRoot, false);
+				item = go.AddComponent<XUIListItem>();
+			}
+			item.name = "Item" + items.Count;
+			item.Index = items.Count;
+			item.CachedGameObject.SetActive(true);
+			items.Add(item);
+			return item;
+		}
+
+		public void Clear()
+		{
+			foreach (XUIListItem item in Items)
+			{
+				if (item == m_template)
+				{
+					item.CachedGameObject.SetActive(false);
+				}
+				else
+				{
+					Destroy(item.CachedGameObject);
+				}
+			}
+			m_items.Clear();
+		}
+	}
+}

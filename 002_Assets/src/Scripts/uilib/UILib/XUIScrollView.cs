@@ -1,0 +1,9 @@
+using Client.UI.UICommon;
+
+namespace UILib
+{
+	// A scrolling area of the view.
+	public class XUIScrollView : XUIObject, IXUIScrollView
+	{
+	}
+}
