@@ -12,7 +12,7 @@ namespace Client.UI
 		readonly List<IXUIDlg> m_visibleDlgs = new List<IXUIDlg>();
 		Transform m_root;
 
-		public Transform GetLayerRoot(ECanvasLayer layer)
+		internal Transform GetLayerRoot(ECanvasLayer layer)
 		{
 			if (m_root == null)
 			{
@@ -32,7 +32,7 @@ namespace Client.UI
 		}
 
 		// The dialog shown last on the normal layer.
-		public IXUIDlg GetTopNormalDlg()
+		internal IXUIDlg GetTopNormalDlg()
 		{
 			for (int i = m_visibleDlgs.Count - 1; i >= 0; i--)
 			{
@@ -61,7 +61,7 @@ namespace Client.UI
 			}
 		}
 
-		public void OnDlgShow(IXUIDlg dlg)
+		internal void OnDlgShow(IXUIDlg dlg)
 		{
 			IXUIDlg oldTop = GetTopNormalDlg();
 			m_visibleDlgs.Remove(dlg);
@@ -76,7 +76,7 @@ namespace Client.UI
 			}
 		}
 
-		public void OnDlgHide(IXUIDlg dlg)
+		internal void OnDlgHide(IXUIDlg dlg)
 		{
 			IXUIDlg oldTop = GetTopNormalDlg();
 			m_visibleDlgs.Remove(dlg);

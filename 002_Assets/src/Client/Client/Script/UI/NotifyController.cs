@@ -83,7 +83,7 @@ namespace Client.UI
             }
         }
 
-        public void NotifyOKCancelDlg(string title, string content, System.Action onOK, System.Action onCancel)
+        public void NotifyOKCancelDlg(string title, string content, System.Action onOK, System.Action onCancel = null)
         {
             if (DlgOK.singleton.IsVisible() || DlgOKCancel.singleton.IsVisible())
             {
