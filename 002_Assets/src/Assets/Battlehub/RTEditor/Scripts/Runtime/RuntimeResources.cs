@@ -322,7 +322,7 @@ namespace Battlehub.RTEditor
                             pItems.Add(new ProjectItem(go.GetMappedInstanceID().ToString(), ProjectItemType.Resource));
                         }
                     }
-                    else if (typeof(Component).IsAssignableFrom(TypeFilter))
+                    else if (typeof(UnityEngine.Component).IsAssignableFrom(TypeFilter))
                     {
                         var objects = RuntimeEditorApplication.IsPlaying ? ExposeToEditor.FindAll(ExposeToEditorObjectType.PlayMode, true) : ExposeToEditor.FindAll(ExposeToEditorObjectType.EditorMode, true);
                         foreach (GameObject go in objects)
