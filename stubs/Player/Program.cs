@@ -98,7 +98,7 @@ public static class Program
         {
             case null: return "null";
             case GameObject go: return go == null ? "null (destroyed)" : PathOf(go.transform) + (go.activeInHierarchy ? "" : " (inactive)") + Widget(go);
-            case Component c: return c == null ? "null (destroyed)" : c.GetType().Name + " on " + PathOf(c.transform) + (State(c) is string st ? " " + st : "");
+            case Component c: return c == null ? "null (destroyed)" : c.GetType().Name + " on " + PathOf(c.transform) + Widget(c.gameObject);
             case string s: return "\"" + s + "\"";
             case ICollection col: return value.GetType().Name + " (" + col.Count + ")";
             default: return value.ToString();
