@@ -19,8 +19,28 @@ namespace UnityEngine
     {
         Texture2D() { }
 
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+        {
+            this.width = width;
+            this.height = height;
+            format = textureFormat;
+        }
+
+        public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
+
+        // Nothing is rendered, so what is read stays blank.
+        public void ReadPixels(Rect source, int destX, int destY) { }
+
+        public void Apply() { }
+
+        public byte[] EncodeToPNG() { return ImageEncoding.BlankPng(width, height, format != TextureFormat.RGB24); }
+
+        public byte[] EncodeToJPG() { return ImageEncoding.BlankJpg(width, height); }
     }
+
+    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
     public class Font : Object { }
 }

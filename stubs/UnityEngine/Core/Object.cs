@@ -18,7 +18,7 @@ namespace UnityEngine
             set { objectName = value; }
         }
 
-        internal Object ShallowClone()
+        internal virtual Object ShallowClone()
         {
             var copy = (Object)MemberwiseClone();
             copy.instanceId = ++nextId;
