@@ -5,8 +5,8 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        // The player's screen size, in pixels, that viewport maths is measured against.
-        internal static int screenWidth = 1280, screenHeight = 720;
+        // The screen size, in pixels, that viewport maths is measured against (the same as Screen.width/height).
+        internal static int screenWidth = 1080, screenHeight = 1920;
 
         public static Camera main
         {
@@ -39,6 +39,15 @@ namespace UnityEngine
 
         public int pixelHeight { get { return Mathf.RoundToInt(rect.height * (targetTexture != null ? targetTexture.height : screenHeight)); } }
 
+        public Rect pixelRect
+        {
+            get
+            {
+                float fullW = targetTexture != null ? targetTexture.width : screenWidth, fullH = targetTexture != null ? targetTexture.height : screenHeight;
+                return new Rect(rect.x * fullW, rect.y * fullH, pixelWidth, pixelHeight);
+            }
+        }
+
         public float aspect { get { return pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight; } }
 
         public void Render() { }
@@ -46,10 +55,9 @@ namespace UnityEngine
         /// <summary>A screen point (pixels, z = distance in front of the camera) in world space.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            float fullW = targetTexture != null ? targetTexture.width : screenWidth;
-            float fullH = targetTexture != null ? targetTexture.height : screenHeight;
-            float vx = pixelWidth == 0 ? 0f : (position.x - rect.x * fullW) / pixelWidth;
-            float vy = pixelHeight == 0 ? 0f : (position.y - rect.y * fullH) / pixelHeight;
+            Rect px = pixelRect;
+            float vx = px.width == 0f ? 0f : (position.x - px.x) / px.width;
+            float vy = px.height == 0f ? 0f : (position.y - px.y) / px.height;
             float halfH = orthographic ? orthographicSize : position.z * (float)System.Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
             var local = new Vector3((vx * 2f - 1f) * halfH * aspect, (vy * 2f - 1f) * halfH, position.z);
             return transform.position + transform.rotation * local;
