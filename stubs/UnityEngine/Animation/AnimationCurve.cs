@@ -14,8 +14,6 @@ namespace UnityEngine
 
         public AnimationCurve(params Keyframe[] keys) { m_Curve = keys.OrderBy(k => k.time).ToArray(); }
 
-        public Keyframe[] keys { get { return (Keyframe[])m_Curve.Clone(); } set { m_Curve = value.OrderBy(k => k.time).ToArray(); } }
-
         public float Evaluate(float time)
         {
             if (m_Curve.Length == 0) return 0f;

@@ -28,7 +28,7 @@ namespace UnityEngine
             format = textureFormat;
         }
 
-        public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
+        readonly TextureFormat format = TextureFormat.RGBA32;
 
         // Nothing is rendered, so what is read stays blank.
         public void ReadPixels(Rect source, int destX, int destY) { }
@@ -40,7 +40,7 @@ namespace UnityEngine
         public byte[] EncodeToJPG() { return ImageEncoding.BlankJpg(width, height); }
     }
 
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
     public class Font : Object { }
 }

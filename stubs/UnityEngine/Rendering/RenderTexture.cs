@@ -24,5 +24,5 @@ namespace UnityEngine
         public void DiscardContents() { }
     }
 
-    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7 }
+    public enum RenderTextureFormat { ARGB32 = 0, Default = 7 }
 }
