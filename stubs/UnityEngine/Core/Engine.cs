@@ -469,6 +469,7 @@ namespace UnityEngine
         static object WiredValue(GameObject owner, FieldInfo f, List<GameObject> all)
         {
             Type type = f.FieldType;
+            if (type == typeof(AnimationCurve) || type == typeof(Gradient)) return Activator.CreateInstance(type);
             if (!typeof(Object).IsAssignableFrom(type)) return null;
             bool engineType = type.Assembly == standIn;
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))

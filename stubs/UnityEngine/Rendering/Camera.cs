@@ -6,7 +6,9 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         // The screen size, in pixels, that viewport maths is measured against (the same as Screen.width/height).
-        internal static int screenWidth = 1080, screenHeight = 1920;
+        static int screenWidth { get { return Screen.width; } }
+
+        static int screenHeight { get { return Screen.height; } }
 
         public static Camera main
         {

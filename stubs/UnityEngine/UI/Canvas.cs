@@ -18,6 +18,7 @@ namespace UnityEngine
 
         public float scaleFactor { get; set; } = 1f;
 
+        public Camera worldCamera { get; set; }
     }
 
     public sealed class CanvasGroup : Behaviour

@@ -10,6 +10,8 @@ namespace UnityEngine.UI
 
         public bool raycastTarget { get; set; } = true;
 
+        public virtual Material material { get; set; }
+
         public RectTransform rectTransform { get { return transform as RectTransform; } }
 
         public virtual void SetAllDirty() { }
