@@ -470,6 +470,8 @@ namespace UnityEngine
         {
             Type type = f.FieldType;
             if (type == typeof(AnimationCurve) || type == typeof(Gradient)) return Activator.CreateInstance(type);
+            if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
             if (!typeof(Object).IsAssignableFrom(type)) return null;
             bool engineType = type.Assembly == standIn;
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
