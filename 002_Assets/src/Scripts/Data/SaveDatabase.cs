@@ -148,6 +148,7 @@ public class SaveDatabase : MonoBehaviour
         {
             try
             {
+                if (!doSave) content = GameSaveDatabase.Serialize(saveDataType, gameSaveDatabase[saveDataType]);
                 GameSaveDatabase.Deserialize(saveDataType, content);
                 SaveContentToFile(backupFilePath, content);
             }

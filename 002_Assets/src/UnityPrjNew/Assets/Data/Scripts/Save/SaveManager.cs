@@ -881,6 +881,8 @@ public class SaveManager : MonoBehaviour
         return false;
     }
 
+    public void RegisterTutorialCompleted(uint key, bool completed = true) { RegisterTutorialCompleted((int)key, completed); }
+
     public void RegisterTutorialCompleted(int key, bool completed = true)
     {
         saveDatabase.InGameSave.Player.tutorialChecker[key] = completed;
@@ -1547,6 +1549,7 @@ public class SaveManager : MonoBehaviour
             saveDatabase.ClientSave.EquipTimeSave.lastGetGiftTimeEquie1 = value;
         }
     }
+    public void getPesentTime(long tick) { LastGetEquieGiftTime1 = tick; }
     //最后一次获得免费金币礼包（团灭时）时间戳
     public long LastGetFreeCoinGiftTimeDeath
     {
@@ -1659,7 +1662,7 @@ public class SaveManager : MonoBehaviour
 
     public void SaveAll()
     {
-        saveDatabase.SaveAll();
+        saveDatabase.SaveAll(true);
     }
 
     public void SaveAllBackup()
