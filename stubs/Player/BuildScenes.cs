@@ -1,17 +1,29 @@
 // The host's part: the build's scene list (index → name → the component types on its root objects), as Unity's player holds it.
+using System.Reflection;
 using UnityEngine;
 
 public static class BuildScenes
 {
     public static void Register()
     {
+        Assembly.Load("Game"); // the game's scripts, whose component types the scenes name
         Engine.BuildScenes.Clear();
         Engine.BuildScenes.Add(new Engine.SceneSpec("Splash").With("Splash", "Splash", "SplashController"));
-        Engine.BuildScenes.Add(new Engine.SceneSpec("MainMenu"));
-        Engine.BuildScenes.Add(new Engine.SceneSpec("Ingame"));
-        Engine.BuildScenes.Add(new Engine.SceneSpec("Loading"));
-        Engine.BuildScenes.Add(new Engine.SceneSpec("Init"));
-        Engine.BuildScenes.Add(new Engine.SceneSpec("LevelEditor"));
+        Engine.BuildScenes.Add(new Engine.SceneSpec("MainMenu")
+            .With("MainMenuGuiManager", "MainMenuGuiManager")
+            .With("ThreeDMenuController", "ThreeDMenuController"));
+        Engine.BuildScenes.Add(new Engine.SceneSpec("Ingame")
+            .With("GameController", "GameController")
+            .With("IngameGuiManager", "IngameGuiManager"));
+        Engine.BuildScenes.Add(new Engine.SceneSpec("Loading").With("LoadingScene", "LoadingScene"));
+        Engine.BuildScenes.Add(new Engine.SceneSpec("Init")
+            .With("UnityGameEntry", "UnityGameEntry")
+            .With("JSData", "JSData")
+            .With("msyandroidCallback", "msyandroidCallback")
+            .With("InitScreen", "InitScreen", "ImmersiveModeEnabler"));
+        Engine.BuildScenes.Add(new Engine.SceneSpec("LevelEditor")
+            .With("LevelEditorLoader", "LevelEditorLoader")
+            .With("LevelEditorController", "LevelEditorController"));
         Engine.BuildScenes.Add(new Engine.SceneSpec("RandomMenu"));
     }
 }

@@ -112,7 +112,10 @@ namespace UnityEngine
                 foreach (Component c in go.components)
                     if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) found.Add(c);
             }
-            return found.ToArray();
+            if (!typeof(Object).IsAssignableFrom(type)) return found.ToArray();
+            var typed = (Object[])Array.CreateInstance(type, found.Count); // an array of the type asked for, as Unity answers
+            found.CopyTo(typed);
+            return typed;
         }
     }
 

@@ -71,7 +71,7 @@ public class InitScreen : MonoBehaviour
         }
 		
         Debuger.Log(LOGID.Old, "LoadLevelAfter 1");
-		while (!Singleton<ClientMain>.singleton.IsInited)
+		while (!Singleton<Client.ClientMain>.singleton.IsInited)
 		{
             yield return new WaitForSeconds (0.1f);
 		}
