@@ -1,7 +1,7 @@
 // Engine stand-in: UnityEngine.RectTransform, a Transform with the UI layout values the code sets and reads back.
 namespace UnityEngine
 {
-    public sealed class RectTransform : Transform
+    public sealed partial class RectTransform : Transform
     {
         RectTransform() { }
 

@@ -63,6 +63,7 @@ public class GameController : MonoBehaviour, IInputListener, IBeatListener
     public bool IsDailyChallenge { get { return dailyChallengeData != null; } }
     public bool IsTutorial { get { return tutorialData != null; } }
     public bool IsEditorTest { get { return editorTestData != null; } }
+    public bool IsCustomLevel { get { return IsEditorTest; } }
     public bool IsRestarted { get { return isRestarted; } }
     public bool IsPvpReEnter { get { return isPvpReEnter; } }
     public bool IsPveRevive { get { return isPveRevive; } }
@@ -732,7 +733,7 @@ public class GameController : MonoBehaviour, IInputListener, IBeatListener
     {
         ulong playID = ulong.Parse(SaveManager.Instance.LocalPlayerId);
         uint curRange = Singleton<ArenaGameData>.singleton.CurrentProgress;
-        AbsBehaviour<ServerField>.Instance.SendDataSyns(playID, curRange);
+        AbsBehaviour<ServerField>.Instance.SendDataSyns(playID, curRange, 0u, 0u);
     }
     public void StartGame()
     {

@@ -5,7 +5,7 @@ using SmartLocalization;
 using System.Linq;
 using DarkTonic.MasterAudio;
 using ALLETOR;
-using static JSData;
+using static Assets.Plugins.JSDataSDK.JSData;
 using Client.GameMain;
 using Common;
 using Client.UI;
