@@ -85,6 +85,12 @@ public class PrefabDatabase : MonoBehaviour
 		foreach (BallPrefabEntry entry in ballPrefabEntries)
 		{
 			entry.prefab = Resources.Load<Ball>("Balls/" + entry.id);
+			// a prefab file holds no field values: the character id each ball prefab held (MovableAccessories.thisCharacter) comes from its entry
+			foreach (MonoBehaviour behaviour in entry.prefab != null ? entry.prefab.GetComponents<MonoBehaviour>() : new MonoBehaviour[0])
+			{
+				System.Reflection.FieldInfo field = behaviour.GetType().GetField("thisCharacter");
+				if (field != null) field.SetValue(behaviour, entry.id);
+			}
 		}
 		foreach (ThemeData theme in themes)
 		{

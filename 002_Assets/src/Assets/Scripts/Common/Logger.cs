@@ -9,7 +9,7 @@ public static class Logger
 		Console.Error.WriteLine(message);
 	}
 
-	public static void Log(string message, Color color)
+	public static void Log(object message, Color color)
 	{
 		Console.Error.WriteLine(message);
 	}

@@ -1076,7 +1076,7 @@ namespace Client.UI
                 if (info.Position == 1)
                 {
                     Custmoize.Instance.getTime((uint)info.EquipmentId);//这里表示购买之后的结果
-                    SaveManager.Instance.getPesentTime(Custmoize.Instance.coinCountDownTick);
+                    Custmoize.Instance.set_RemainingTime((uint)info.EquipmentId, Custmoize.Instance.coinCountDownTick_Fail);
                     SaveManager.Instance.AddOwnedAccesory((HatId)info.CpEquipmentId);
                     {
                         Dictionary<string, string> parameters = new Dictionary<string, string>();
@@ -1104,7 +1104,7 @@ namespace Client.UI
                 else if (info.Position == 3)
                 {
                     Custmoize.Instance.getTime((uint)info.EquipmentId);
-                    SaveManager.Instance.getPesentTime(Custmoize.Instance.coinCountDownTick);
+                    Custmoize.Instance.set_RemainingTime((uint)info.EquipmentId, Custmoize.Instance.coinCountDownTick_Fail);
                     SaveManager.Instance.AddOwnedAccesory((HandId)info.CpEquipmentId);
                     {
                         Dictionary<string, string> parameters = new Dictionary<string, string>();
