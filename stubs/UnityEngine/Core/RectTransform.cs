@@ -1,11 +1,13 @@
 // Engine stand-in: UnityEngine.RectTransform, a Transform with the UI layout values the code sets and reads back.
 namespace UnityEngine
 {
-    public sealed partial class RectTransform : Transform
+    public sealed class RectTransform : Transform
     {
         RectTransform() { }
 
         public Vector2 anchoredPosition { get; set; }
+
+        public Vector3 anchoredPosition3D { get { return new Vector3(anchoredPosition.x, anchoredPosition.y, localPosition.z); } }
 
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
 

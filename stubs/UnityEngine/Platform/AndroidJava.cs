@@ -33,4 +33,7 @@ namespace UnityEngine
     {
         public AndroidJavaClass(string className) : base(className) { }
     }
+
+    // The delegate Java runs on its UI thread; with no Java runtime nothing runs it.
+    public delegate void AndroidJavaRunnable();
 }
