@@ -34,6 +34,7 @@ namespace Assets.Plugins.JSDataSDK
         public static bool openGB;
 
         public static int type_bye;
+        public enum BuyType { revive = 8 }
 
         public static JSData inst;
 

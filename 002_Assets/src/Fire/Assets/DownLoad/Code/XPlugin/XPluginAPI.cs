@@ -27,6 +27,7 @@ namespace XPlugin
         {
             XPluginBehavior.instance.sharesdk_ShareSkippedcallback = sharesdk_ShareSkippedcallback;
         }
+        public void ShareSDK_shareImage(string imagePath) { ShareSDKImpl.ShareImage(imagePath); }
         #endregion
 
         #region sylanixSDK

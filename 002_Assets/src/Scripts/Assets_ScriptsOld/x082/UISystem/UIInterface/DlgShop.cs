@@ -20,6 +20,7 @@ namespace Client.UI
 {
     public class DlgShop : DlgBase<DlgShop, DlgShopBehaviour>
     {
+        public enum EnumTagType { tagType_diamond = 1 }
         private Animator m_UIAnimator;
 
         #region 可免费领取金币时判断逻辑

@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using Client.UI.UICommon;
 public class DlgMoneyEmergencyBehaviour : DlgBehaviourBase
 {
+    public enum eShowDlgType { COIN_NOT_ENOUGH = 1, DIAMOND_NOT_ENOUGH = 2 }
     public IXUILabel m_TitleText = null;
     public IXUIButton m_CloseButton = null;
     public IXUILabel m_LackTipText = null;
