@@ -58,6 +58,8 @@ namespace UnityEngine
 
         public Vector2 position { get; set; }
 
+        public Vector2 rawPosition { get; set; }
+
         public Vector2 deltaPosition { get; set; }
 
         public TouchPhase phase { get; set; }
