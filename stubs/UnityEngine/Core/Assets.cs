@@ -1,11 +1,12 @@
 // Engine stand-in: asset types (text, scriptable objects) and Resources, which reads the game's Resources folders:
 // a text or bytes file, a prefab from a plain prefab file ("path/of/child: ComponentA, ComponentB" a line, root path empty),
-// else, for art, a blank placeholder.
+// a scriptable object of the game from a JSON file of its fields, else, for art, a blank placeholder.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -60,9 +61,18 @@ namespace UnityEngine
                 return LoadPrefab(path, file);
             if (type == typeof(TextAsset) || type == typeof(Object))
                 return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(path) };
-            if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type) || typeof(ScriptableObject).IsAssignableFrom(type) && type.Assembly != typeof(Engine).Assembly)
-                return null;
+            if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
+            if (typeof(ScriptableObject).IsAssignableFrom(type) && type.Assembly != typeof(Engine).Assembly)
+                return file == null ? null : LoadScriptable(path, file, type);
             return Engine.Placeholder(type, Path.GetFileName(path));
+        }
+
+        /// <summary>A scriptable object asset of the game: its serialized fields, as a JSON data file.</summary>
+        static Object LoadScriptable(string path, string file, Type type)
+        {
+            var so = (ScriptableObject)JsonSerializer.Deserialize(File.ReadAllText(file), type, new JsonSerializerOptions { IncludeFields = true });
+            so.name = Path.GetFileName(path);
+            return so;
         }
 
         static GameObject LoadPrefab(string path, string file)

@@ -10,7 +10,15 @@ namespace UnityEngine.UI
 
         public bool raycastTarget { get; set; } = true;
 
-        public virtual Material material { get; set; }
+        static Material defaultGraphicMaterial;
+        Material m_Material;
+
+        /// <summary>The graphic's material, else the default UI material that graphics share.</summary>
+        public virtual Material material
+        {
+            get { return m_Material ?? (defaultGraphicMaterial ??= new Material(Shader.Find("UI/Default")) { name = "Default UI Material" }); }
+            set { m_Material = value; }
+        }
 
         public RectTransform rectTransform { get { return transform as RectTransform; } }
 
