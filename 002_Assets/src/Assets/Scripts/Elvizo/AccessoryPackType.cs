@@ -1,0 +1,8 @@
+namespace Elvizo
+{
+	public enum AccessoryPackType
+	{
+		Hats = 1,
+		Hands = 3,
+	}
+}
