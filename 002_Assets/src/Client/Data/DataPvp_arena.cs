@@ -9,7 +9,7 @@ namespace Game
             ArenaId = packet.ReadInt32();
             CostType = packet.ReadInt32();
             CostValue = packet.ReadInt32();
-            Rewards = packet.ReadString();
+            Rewards = packet.ReadInt32();
             ReliveCost = packet.ReadString();
             UnlockLevel = packet.ReadInt32();
         }
@@ -25,7 +25,7 @@ namespace Game
         public int ArenaId { get; private set; }
         public int CostType { get; private set; }
         public int CostValue { get; private set; }
-        public string Rewards { get; private set; }
+        public int Rewards { get; private set; }
         public string ReliveCost { get; private set; }
         public int UnlockLevel { get; private set; }
         #endregion

@@ -1,5 +1,6 @@
 using Client.Common;
 using Client.UI;
+using UICommon = Client.UI.UICommon;
 using Common;
 using Game;
 using Elvizo;

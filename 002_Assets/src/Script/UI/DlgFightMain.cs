@@ -847,7 +847,7 @@ namespace Client.UI {
 				IXUISprite spriteMatchItem = gridItem.GetUIObject("SpriteMatchItem") as IXUISprite;
 				IXUISprite spriteName = gridItem.GetUIObject("SpriteName") as IXUISprite;
 				IXUISprite spriteLegue = gridItem.GetUIObject("SpriteLeague") as IXUISprite;
-				IXUILabel spriteFlag = gridItem.GetUIObject("SpriteMatchItem/Ready") as IXUILabel;
+				IXUISprite spriteFlag = gridItem.GetUIObject("SpriteMatchItem/Ready") as IXUISprite;
 				IXUIButton btnKick = gridItem.GetUIObject("SpriteMatchItem/BtnKick") as IXUIButton;
 				IXUISprite spriteNationalFlag = gridItem.GetUIObject("SpriteMatchItem/SpriteNationalFlag/SpriteNationalFlagIcon") as IXUISprite;
 				spriteNationalFlag.SetVisible(false);
