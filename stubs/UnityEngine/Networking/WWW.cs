@@ -5,7 +5,7 @@ using UnityEngine.Networking;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction
+    public partial class WWW : CustomYieldInstruction
     {
         readonly Task<WebResult> request;
 

@@ -1,6 +1,7 @@
 namespace Client.UI
 {
     using UICommon;
+    using GameMain;
     using Common;
     using Game;
     using UnityEngine;

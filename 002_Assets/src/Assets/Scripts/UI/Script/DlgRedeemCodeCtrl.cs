@@ -118,7 +118,7 @@ namespace Client.UI
             {
                 if (uiBehaviour.m_InputField.GetText() != string.Empty)
                 {
-                    GameNetManager.singleton.SendGetRedeemList();
+                    GameNetManager.singleton.SendGetRedeemList(uiBehaviour.m_InputField.GetText());
                     DlgRedeemCode.singleton.SetVisible(false);
                     uiBehaviour.m_InputField.SetText(string.Empty);
                     AudioManager.singleton.PlayNetural();

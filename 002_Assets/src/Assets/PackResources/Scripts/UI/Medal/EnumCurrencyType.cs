@@ -1,0 +1,6 @@
+// Currency item kinds as DataItem.ItemType holds them.
+public enum EnumCurrencyType
+{
+	Coin = 1,
+	Diamond = 2,
+}
