@@ -1,4 +1,5 @@
-// Engine stand-in: UnityEngine.WWW, a GET (or file:// read) that runs in the background; yielded in a coroutine it waits until done.
+// Engine stand-in: UnityEngine.WWW, a GET or POST (or file:// read) that runs in the background; yielded in a coroutine it waits until done.
+using System.Collections.Generic;
 using System.Text;
 using System.Threading.Tasks;
 using UnityEngine.Networking;
@@ -13,6 +14,12 @@ namespace UnityEngine
         {
             this.url = url;
             request = WebFetch.Send(url, "GET", null, null);
+        }
+
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        {
+            this.url = url;
+            request = WebFetch.Send(url, "POST", postData, headers);
         }
 
         WebResult Result { get { return request.IsCompleted ? request.Result : WebResult.Pending; } }
