@@ -102,10 +102,14 @@ public sealed partial class GameServer
             case MSGID.MAIL_REWARD:
                 MailRewardResponse mail = new MailRewardResponse();
                 mail.MailId = MailRewardRequest.Deserialize(body).MailId;
-                mail.Items = new List<ItemData>(); // the attachments are those the mail service listed
+                mail.Items = (Mail.Claim(a.Id.ToString(), mail.MailId.ToString()) ?? new List<KeyValuePair<uint, uint>>())
+                    .Select(i => new ItemData { ItemId = i.Key, ItemNum = i.Value }).ToList();
                 Send(s, id, mail, MailRewardResponse.Serialize);
                 break;
-            case MSGID.MAIL_SET_DELETE_DAY: a.DeleteDays = MailSetDeleteDay.Deserialize(body).Days; break;
+            case MSGID.MAIL_SET_DELETE_DAY:
+                a.DeleteDays = MailSetDeleteDay.Deserialize(body).Days;
+                Mail.SetValidDays(a.Id.ToString(), (int)a.DeleteDays);
+                break;
 
             case MSGID.CHARACTER_EQUIP_LIST:
                 CharacterEquipListS list = new CharacterEquipListS();

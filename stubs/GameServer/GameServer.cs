@@ -35,18 +35,24 @@ public sealed partial class GameServer : IDisposable
         NetworkMgr.GetServerAddress(out host, out port);
         using (GameServer server = Start(port))
         {
-            Console.Error.WriteLine("game server on 127.0.0.1:" + server.Port);
+            Console.Error.WriteLine("game server on 127.0.0.1:" + server.Port + ", mail service on " + MailService.DefaultBase());
             Thread.Sleep(Timeout.Infinite);
         }
         return 0;
     }
 
     /// <summary>Starts the server on loopback (port 0: any free port, see Port); Dispose stops it.</summary>
-    public static GameServer Start(int port)
+    public static GameServer Start(int port, string mailBase = null)
     {
         LoadTables();
-        return new GameServer(port);
+        var server = new GameServer(port);
+        server.Mail = new MailService(Path.Combine(AppContext.BaseDirectory, "mails.json"));
+        server.Mail.Start(mailBase ?? MailService.DefaultBase());
+        return server;
     }
+
+    /// <summary>The mail HTTP service this server hosts (at GAME_HTTP); MAIL_REWARD claims through it.</summary>
+    public MailService Mail { get; private set; }
 
     static bool s_tablesLoaded;
 
@@ -79,6 +85,7 @@ public sealed partial class GameServer : IDisposable
         }
         m_timer.Dispose();
         m_listener.Stop();
+        Mail.Stop();
     }
 
     void AcceptLoop()

@@ -336,9 +336,20 @@ public partial class GameNetManager
     }
 
     /// <summary>What a redeemed code gives arrives in the mailbox.</summary>
-    public void SendGetRedeemList()
+    // A redeem code's goods arrive as mail: the list is fetched again once the server takes the code.
+    public void SendGetRedeemList(string code)
     {
-        SendGetMailsList();
+        RedeemCodeRequest req = new RedeemCodeRequest();
+        req.id = m_ulMyId.ToString();
+        req.token = Singleton<PvpSyncManager>.singleton.Token;
+        req.code = code;
+        req.Post<BasicResponse>(res =>
+        {
+            if (res != null && res.status == 0)
+            {
+                SendGetMailsList();
+            }
+        });
     }
 
     #endregion

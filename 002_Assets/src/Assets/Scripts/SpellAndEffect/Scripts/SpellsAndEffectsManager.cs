@@ -671,7 +671,7 @@ public class SpellsAndEffectsManager
         }
         else if (eType == EffectType.revivable)
         {
-            TimerManager.Instance.AddDelayTimer("Effect_" + eType.ToString(), 0.5f, delegate
+            TimerManager.Instance.AddDelayTimer("Effect_" + eType.ToString(), 0.5f, delegate ()
             {
                 if (GameConditionController.singleton.deathInPVE)
                 {
@@ -724,7 +724,7 @@ public class SpellsAndEffectsManager
                         coinMultiplyChange();
                 }
 
-                TimerManager.Instance.AddRepeatTimer(tName, 1, delegate
+                TimerManager.Instance.AddRepeatTimer(tName, 1, delegate ()
                 {
                     if (!triggeredEffects.ContainsKey((int)eType) || triggeredEffects[(int)eType].timeLeft == 0)
                     {
@@ -827,7 +827,7 @@ public class SpellsAndEffectsManager
         DestroyEffect(EffectType.shield);
 
         mEffectObjects[EffectType.shield] = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(mPathPrefix + "skill_VFX_sheildOff"), ball.transform) as UnityEngine.GameObject;
-        TimerManager.Instance.AddDelayTimer("RemoveShield", 1.0f, delegate
+        TimerManager.Instance.AddDelayTimer("RemoveShield", 1.0f, delegate ()
         {
             if (HasEffect(EffectType.shield))
                 return;
@@ -875,7 +875,7 @@ public class SpellsAndEffectsManager
         if (eType == EffectType.ghostState)
         {
             ball.Base.gameObject.SetActive(false);
-            TimerManager.Instance.AddDelayTimer("PlayInvincible", 0.25f, delegate
+            TimerManager.Instance.AddDelayTimer("PlayInvincible", 0.25f, delegate ()
             {
                 DestroyEffect(EffectType.ghostState);
                 mEffectObjects[EffectType.ghostState] = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(mPathPrefix + "skill_VFX_ghostEfct"), ball.transform) as UnityEngine.GameObject;

@@ -45,7 +45,7 @@ namespace Client.UI
             UIInputController.Instance.inputEnabled = false;
             AudioManager.singleton.PlayNegative();
             m_UIAnimator.Play("Exit");
-            TimerManager.Instance.AddDelayTimer("UIExit", 0.5f, delegate {
+            TimerManager.Instance.AddDelayTimer("UIExit", 0.5f, delegate () {
                 SetVisible(false);
                 if (isOpenFromCP)
                 {
