@@ -28,6 +28,13 @@ public class UnityGameEntry : MonoBehaviour
     {
         Singleton<GameStateManager>.singleton.Update();
         Singleton<GameManager>.singleton.Update();
+        Singleton<GameNetManager>.singleton.Update();
+        ShopManager.Instance.Update();
+    }
+
+    void OnApplicationQuit()
+    {
+        Singleton<Client.ClientMain>.singleton.Exits();
     }
 
     public void ShowReplaykit(bool show)

@@ -12,6 +12,7 @@ namespace Client
         public void Init()
         {
             Singleton<GameManager>.singleton.Init();
+            ShopManager.Instance.Init();
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 Singleton<GameManager>.singleton.LoginGameCenter();
@@ -22,6 +23,7 @@ namespace Client
         public void Exits()
         {
             SaveManager.Instance.SaveAll();
+            SaveDataManager.singleton.SaveLocalData();
         }
     }
 }
