@@ -173,7 +173,7 @@ public class PlatformCoin : MonoBehaviour
         yield return new WaitForSeconds(0.6f);
         Shader.DisableKeyword("WORLD_MAP");
 
-        SceneLoader.LoadLevel(SceneLoader.SceneType.Game, true, levelData);
+        SceneLoader.LoadLevel((int)Scenes.Ingame, true, levelData);
     }
 
     public void Deselect()

@@ -93,7 +93,7 @@ public class MainMenuControllerPanel : ElvizoPanel
         GameObject itemEffectPrefab = Resources.Load("UI/UICommon/UIItemsWithEffect") as GameObject;
         GameObject itemEffectGo = UnityEngine.Object.Instantiate(itemEffectPrefab, transform.Find("Root")) as GameObject;
 
-        if (DlgTutorialMaskBehaviour.singleton.mainStep == 4)
+        if (DlgTutorialMask.singleton.mainStep == 4)
         {
             isShowNewPlayerGiftBagOnce = false;
         }
@@ -270,7 +270,7 @@ public class MainMenuControllerPanel : ElvizoPanel
             firstChargeGiftBagBtn.SetActive(false);
         }
 
-        shopBtnAlert.SetActive(DlgShopBehaviour.singleton.hasCoinGiftCanGet());
+        shopBtnAlert.SetActive(DlgShop.singleton.hasCoinGiftCanGet());
 
 
         if(UnityGameEntry.Instance.IsAutoTest)
@@ -415,7 +415,7 @@ public class MainMenuControllerPanel : ElvizoPanel
         Debuger.Log(LOGID.Old, SaveManager.Instance.equipIndexTime + "执行的引导ID");
         if (SaveManager.Instance.equipIndexTime == 128)
         {
-            DlgTutorialMaskBehaviour.singleton.setTutorialStep_Equip(124, 123);
+            DlgTutorialMask.singleton.setTutorialStep_Equip(124, 123);
         }
         if (GameManager.Instance.IsCurrentGameMode(EGameMode.eGameMode_PVE) && SaveManager.Instance.IsTutorialCompleted(0))
         {
@@ -468,7 +468,7 @@ public class MainMenuControllerPanel : ElvizoPanel
                     if (JSData.openNew)
                     {
                         isShowNewPlayerGiftBagOnce = false;
-                        DlgGiftBagBehaviour.singleton.type = DlgGiftBag.EnumGiftBagType.giftBagType_newPlayer;
+                        DlgGiftBag.singleton.type = DlgGiftBag.EnumGiftBagType.giftBagType_newPlayer;
                     }
                 }
             }
@@ -571,7 +571,7 @@ public class MainMenuControllerPanel : ElvizoPanel
         {
             isInTutorial = false;
 
-            DlgTutorialMaskBehaviour.singleton.SetVisible(false);
+            DlgTutorialMask.singleton.SetVisible(false);
         }
         yield return base.CloseThis();
     }
@@ -584,8 +584,8 @@ public class MainMenuControllerPanel : ElvizoPanel
             if (DailyTimeController.Instance.DaysSincePreviousTime(SaveManager.Instance.GetLastGameLaunchTime()) >= 1)
             {
                 Logger.Log("Need medium daily challenge unlocked popup", Color.yellow);
-                DlgUnlockChallengeBehaviour.singleton.SetVisible(true);
-                DlgUnlockChallengeBehaviour.singleton.Show(DailyChallengeDifficulty.Medium);
+                DlgUnlockChallenge.singleton.SetVisible(true);
+                DlgUnlockChallenge.singleton.Show(DailyChallengeDifficulty.Medium);
 
                 SaveManager.Instance.SetDailyChallengeUnlockedNotification(DailyChallengeDifficulty.Medium, false);
             }
@@ -595,8 +595,8 @@ public class MainMenuControllerPanel : ElvizoPanel
             if (DailyTimeController.Instance.DaysSincePreviousTime(SaveManager.Instance.GetLastGameLaunchTime()) >= 1)
             {
                 Logger.Log("Need hard daily challenge unlocked popup", Color.yellow);
-                DlgUnlockChallengeBehaviour.singleton.SetVisible(true); 
-                DlgUnlockChallengeBehaviour.singleton.Show(DailyChallengeDifficulty.Hard);
+                DlgUnlockChallenge.singleton.SetVisible(true); 
+                DlgUnlockChallenge.singleton.Show(DailyChallengeDifficulty.Hard);
 
                 SaveManager.Instance.SetDailyChallengeUnlockedNotification(DailyChallengeDifficulty.Hard, false);
             }
@@ -723,9 +723,9 @@ public class MainMenuControllerPanel : ElvizoPanel
         Logger.Log("PLAY RACE");
         GuiPanelManager.Instance.OpenPanel("PelviVelPanel", PelviVelPanelData.New().Post(()=>
         {
-            DlgFightMainBehaviour.singleton.EnableBack();
+            DlgFightMain.singleton.EnableBack();
         }).ToDictionary());
-        DlgFightMainBehaviour.singleton.OpenDlgFromCP();
+        DlgFightMain.singleton.OpenDlgFromCP();
 
         Dictionary<string, string> e_arg = new Dictionary<string, string>();
         e_arg["Current_PVE_Level"] = SaveManager.Instance.GetUnlockedLevelIndex().ToString();
@@ -785,10 +785,10 @@ public class MainMenuControllerPanel : ElvizoPanel
 
         GuiPanelManager.Instance.OpenPanel("PelviVelPanel", PelviVelPanelData.New().Post(() =>
         {
-            DlgRelayMainBehaviour.singleton.EnableBack();
+            DlgRelayMain.singleton.EnableBack();
 
         }).ToDictionary());
-        DlgRelayMainBehaviour.singleton.OpenDlgFromCP();
+        DlgRelayMain.singleton.OpenDlgFromCP();
 
         Dictionary<string, string> e_arg = new Dictionary<string, string>();
         e_arg["Current_PVE_Level"] = SaveManager.Instance.GetUnlockedLevelIndex().ToString();
@@ -810,10 +810,10 @@ public class MainMenuControllerPanel : ElvizoPanel
         msyandroidCallback.Instance.checkEquip();
         GuiPanelManager.Instance.OpenPanel("PelviVelPanel", PelviVelPanelData.New().Post(()=>
         {
-            DlgCharactersBehaviour.singleton.EnableBack();
+            DlgCharacters.singleton.EnableBack();
         }).ToDictionary());
 
-        DlgCharactersBehaviour.singleton.OpenDlgFromCP();
+        DlgCharacters.singleton.OpenDlgFromCP();
 
         JSData.inst.checkPay(1);
         Debuger.Log(LOGID.Old, "进入角色");
@@ -845,9 +845,9 @@ public class MainMenuControllerPanel : ElvizoPanel
         AudioManager.singleton.PlayNetural();
         GuiPanelManager.Instance.OpenPanel("PelviVelPanel", PelviVelPanelData.New().Post(() =>
         {
-            DlgOptionsBehaviour.singleton.EnableBack();
+            DlgOptions.singleton.EnableBack();
         }).ToDictionary());
-        DlgOptionsBehaviour.singleton.OpenDlgFromCP();
+        DlgOptions.singleton.OpenDlgFromCP();
     }
 
     #region DEBUG BUTTONS
@@ -878,12 +878,12 @@ public class MainMenuControllerPanel : ElvizoPanel
     #region MENU
     public void OpenShop()
     {
-        DlgShopBehaviour.singleton.Show(true, 0);
+        DlgShop.singleton.Show(true, 0);
     }
 
     public void OpenSecretGift()
     {
-        DlgSecretGiftBehaviour.singleton.Show(true);
+        DlgSecretGift.singleton.Show(true);
     }
 
     public void OpenDailyMissions()
@@ -911,7 +911,7 @@ public class MainMenuControllerPanel : ElvizoPanel
             GameManager.Instance.ToggleUMengEvent("task_enter_tomorrow");
         }
 
-        DlgDailyMissionsBehaviour.singleton.Show();
+        DlgDailyMissions.singleton.Show();
     }
 
     public void OpenAchievements()
@@ -934,7 +934,7 @@ public class MainMenuControllerPanel : ElvizoPanel
         param["CompletedAchievementCount"] = AchievementsDataManager.singleton.GetCompletedAchievementCount().ToString();
         GameManager.Instance.ToggleUMengEvent("acchive_enter", param, false);
 
-        DlgAchievementsBehaviour.singleton.Show(true);
+        DlgAchievements.singleton.Show(true);
     }
 
     public void OpenAccount()
@@ -961,7 +961,7 @@ public class MainMenuControllerPanel : ElvizoPanel
         }
 
         AudioManager.singleton.PlayNetural();
-        DlgAccountBehaviour.singleton.Show(true);
+        DlgAccount.singleton.Show(true);
     }
 
     public void OpenGB()
@@ -1005,8 +1005,8 @@ public class MainMenuControllerPanel : ElvizoPanel
         }
         newPlayerGiftBagBtn.SetActive(false);
         AudioManager.singleton.PlayNetural();
-        DlgGiftBagBehaviour.singleton.type = DlgGiftBag.EnumGiftBagType.giftBagType_newPlayer;
-        DlgGiftBagBehaviour.singleton.Show(true);
+        DlgGiftBag.singleton.type = DlgGiftBag.EnumGiftBagType.giftBagType_newPlayer;
+        DlgGiftBag.singleton.Show(true);
     }
     IEnumerator showBtn()
     {
@@ -1036,8 +1036,8 @@ public class MainMenuControllerPanel : ElvizoPanel
         }
         firstChargeGiftBagBtn.SetActive(false);
         AudioManager.singleton.PlayNetural();
-        DlgGiftBagBehaviour.singleton.type = DlgGiftBag.EnumGiftBagType.giftBagType_firstCharge;
-        DlgGiftBagBehaviour.singleton.Show(true);
+        DlgGiftBag.singleton.type = DlgGiftBag.EnumGiftBagType.giftBagType_firstCharge;
+        DlgGiftBag.singleton.Show(true);
     }
 
 
@@ -1058,8 +1058,8 @@ public class MainMenuControllerPanel : ElvizoPanel
 
     public void OpenGems()
     {
-        DlgShopBehaviour.singleton.Show(true, 0);
-        DlgShopBehaviour.singleton.ClickTag((int)DlgShop.EnumTagType.tagType_diamond);
+        DlgShop.singleton.Show(true, 0);
+        DlgShop.singleton.ClickTag((int)DlgShop.EnumTagType.tagType_diamond);
     }
 
     public void OpenMails()
@@ -1078,7 +1078,7 @@ public class MainMenuControllerPanel : ElvizoPanel
             });
             return;
         }
-        DlgMailsBehaviour.singleton.Show();
+        DlgMails.singleton.Show();
     }
 
     public void OpenContacts()
@@ -1089,7 +1089,7 @@ public class MainMenuControllerPanel : ElvizoPanel
 
     public void OpenSelectAvatar()
     {
-        DlgSelectAvatarBehaviour.singleton.SetVisible(true);
+        DlgSelectAvatar.singleton.SetVisible(true);
     }
     #endregion
 

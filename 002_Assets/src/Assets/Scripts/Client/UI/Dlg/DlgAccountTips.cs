@@ -64,7 +64,7 @@ namespace Client.UI
         {
             m_Animator.Play("Close");
 
-            TimerManager.Instance.AddDelayTimer("PopupClose", 0.5f, delegate
+            TimerManager.Instance.AddDelayTimer("PopupClose", 0.5f, delegate ()
             {
                 SetVisible(false);
             });
