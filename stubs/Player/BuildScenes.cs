@@ -11,7 +11,10 @@ public static class BuildScenes
         Engine.BuildScenes.Add(new Engine.SceneSpec("Splash").With("Splash", "Splash", "SplashController"));
         Engine.BuildScenes.Add(new Engine.SceneSpec("MainMenu")
             .With("MainMenuGuiManager", "MainMenuGuiManager")
-            .With("ThreeDMenuController", "ThreeDMenuController"));
+            .With("ThreeDMenuController", "ThreeDMenuController")
+            .With("MenuBackground", "MenuBackground")
+            .With("2D Gui Camera", "UnityEngine.Camera")
+            .With("2D Popup Camera", "UnityEngine.Camera"));
         Engine.BuildScenes.Add(new Engine.SceneSpec("Ingame")
             .With("GameController", "GameController")
             .With("IngameGuiManager", "IngameGuiManager"));
