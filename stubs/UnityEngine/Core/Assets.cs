@@ -100,6 +100,7 @@ namespace UnityEngine
                             else if (go.GetComponent(t) == null) go.AddComponent(t);
                         }
                     }
+                    Engine.FillPrefabFields(root, file);
                     Engine.Wire(new List<GameObject> { root });
                 }
                 return prefabs[key] = root;
