@@ -23,7 +23,19 @@ public static class BuildScenes
             .With("InitScreen", "InitScreen", "ImmersiveModeEnabler"));
         Engine.BuildScenes.Add(new Engine.SceneSpec("LevelEditor")
             .With("LevelEditorLoader", "LevelEditorLoader")
-            .With("LevelEditorController", "LevelEditorController"));
+            .With("LevelEditorController", "LevelEditorController")
+            .With("Level Prefab", "Level")
+            .With("LevelEditorInputManager", "LevelEditorInputManager")
+            .With("LevelEditorMainGuiController", "LevelEditorMainGuiController")
+            .With("LevelEditorEnvironmentConfig", "LevelEditorEnvironmentConfig")
+            .With("LevelEditorEnvironmentController", "LevelEditorEnvironmentController")
+            .With("LevelEditorCurvyController", "LevelEditorCurvyController")
+            .With("Level2DEditorController", "Level2DEditorController", "Level2DEditorGUI")
+            .With("My Camera", "Camera", "CameraWindow", "LevelEditorCameraMover")
+            .With("Level3DEditorController", "Level3DEditorController")
+            .With("Master Camera", "Camera", "CameraWindow", "FrameImageEffect")
+            .With("Camera Controller", "CameraController")
+            .With("GuiPanelManager", "GuiPanelManager"));
         Engine.BuildScenes.Add(new Engine.SceneSpec("RandomMenu"));
     }
 }

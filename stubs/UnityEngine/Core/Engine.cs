@@ -194,6 +194,12 @@ namespace UnityEngine
             RunInvocations();
             ResumeCoroutines(false);
             foreach (MonoBehaviour mb in live) if (mb.isActiveAndEnabled && !mb.destroyed) Send(mb, "LateUpdate");
+            foreach (Event e in Event.ThisFrame().ToList())
+            {
+                Event.current = e;
+                foreach (MonoBehaviour mb in live) if (mb.isActiveAndEnabled && !mb.destroyed) Send(mb, "OnGUI");
+            }
+            Event.current = null;
             ResumeCoroutines(true);
             foreach (var d in delayedDestroys.Where(d => d.Key <= Time.time).ToList()) { delayedDestroys.Remove(d); destroyQueue.Add(d.Value); }
             foreach (Object o in destroyQueue.ToArray()) DestroyNow(o);
@@ -339,21 +345,26 @@ namespace UnityEngine
             else obj.destroyed = true;
         }
 
+        // Every behaviour of the object gets OnDestroy while its siblings can still be found, then all of them go.
         static void DestroyComponents(GameObject g)
         {
-            foreach (Component c in g.components.ToArray()) DestroyComponent(c);
+            Component[] all = g.components.ToArray();
+            foreach (Component c in all) if (c is MonoBehaviour mb && !mb.destroyed) Retire(mb);
+            foreach (Component c in all) c.destroyed = true;
         }
 
         static void DestroyComponent(Component c)
         {
-            if (c is MonoBehaviour mb)
-            {
-                Sleep(mb);
-                if (mb.awoken) Send(mb, "OnDestroy");
-                StopAllCoroutines(mb);
-                CancelInvoke(mb, null);
-            }
+            if (c is MonoBehaviour mb) Retire(mb);
             c.destroyed = true;
+        }
+
+        static void Retire(MonoBehaviour mb)
+        {
+            Sleep(mb);
+            if (mb.awoken) Send(mb, "OnDestroy");
+            StopAllCoroutines(mb);
+            CancelInvoke(mb, null);
         }
 
         // ---- Instantiate ----

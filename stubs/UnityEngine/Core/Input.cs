@@ -17,6 +17,10 @@ namespace UnityEngine
 
         public static bool GetKeyUp(KeyCode key) { return pressFrame.TryGetValue(key, out int f) && f + 1 == Time.frameCount; }
 
+        internal static IEnumerable<KeyCode> KeysDownThisFrame() { foreach (var p in pressFrame) if (p.Value == Time.frameCount) yield return p.Key; }
+
+        internal static IEnumerable<KeyCode> KeysUpThisFrame() { foreach (var p in pressFrame) if (p.Value + 1 == Time.frameCount) yield return p.Key; }
+
         static KeyCode Parse(string name) { return Enum.TryParse(name, true, out KeyCode k) ? k : KeyCode.None; }
 
         public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }

@@ -6,8 +6,9 @@ using System.Linq;
 using System.Text;
 
 /// <summary>
-/// Reads and writes the level, environment and spline files: the levels shipped in Resources (read only),
-/// the game's own folder under the data folder, and an in-memory store for the editor's undo/redo.
+/// Reads and writes the level, environment and spline files: the files shipped in Resources, the game's own folder
+/// under the data folder, and an in-memory store for the editor's undo/redo. Files the editor saves to the Resources
+/// directory go to the game's folder, which is read before the shipped Resources.
 /// </summary>
 public static class FileManager
 {
@@ -51,6 +52,9 @@ public static class FileManager
 	public static event Action<ErrorData> onExistsFileNotOverrideEvent = delegate {};
 
 	static readonly Dictionary<string, byte[]> memory = new Dictionary<string, byte[]>();
+	// The editor's undo points of one level (the last is its current state) and the states undone since the last change.
+	static readonly LinkedList<KeyValuePair<string, byte[]>> undoList = new LinkedList<KeyValuePair<string, byte[]>>();
+	static readonly LinkedList<KeyValuePair<string, byte[]>> redoList = new LinkedList<KeyValuePair<string, byte[]>>();
 
 	static string FolderOf(FileType fileType)
 	{
@@ -96,20 +100,23 @@ public static class FileManager
 
 	static bool Save(string fileName, byte[] content, string extension, DirectoryType directoryType, FileType fileType, bool overrideOldSave)
 	{
-		if (directoryType == DirectoryType.ResourcesDirectory)
+		if (directoryType == DirectoryType.Memory)
 		{
-			Logger.LogError("FileManager: the shipped Resources are read only, " + fileName + " is not saved");
-			return false;
+			if (fileType == FileType.LevelMemoryUndoSave)
+			{
+				if (undoList.Last != null && undoList.Last.Value.Key != fileName)
+					undoList.Clear();
+				redoList.Clear();
+				undoList.AddLast(new KeyValuePair<string, byte[]>(fileName, content));
+			}
+			else
+				memory[MemoryKey(fileName, fileType)] = content;
+			return true;
 		}
 		if (!overrideOldSave && Exists(fileName, directoryType, fileType))
 		{
 			onExistsFileNotOverrideEvent(new ErrorData(fileName, directoryType, fileType));
 			return false;
-		}
-		if (directoryType == DirectoryType.Memory)
-		{
-			memory[MemoryKey(fileName, fileType)] = content;
-			return true;
 		}
 		Remove(fileName, directoryType, fileType);
 		Directory.CreateDirectory(GameFolder(fileType));
@@ -128,9 +135,23 @@ public static class FileManager
 		switch (directoryType)
 		{
 		case DirectoryType.ResourcesDirectory:
+			string saved = FindGameFile(fileName, fileType);
+			if (saved != null)
+				return File.ReadAllBytes(saved);
 			TextAsset asset = Resources.Load<TextAsset>(FolderOf(fileType) + "/" + fileName);
 			return asset == null ? null : asset.bytes;
 		case DirectoryType.Memory:
+			if (fileType == FileType.LevelMemoryUndoSave || fileType == FileType.LevelMemoryRedoSave)
+			{
+				if (!ExistsLavelSaveInMemory(fileName, fileType))
+					return null;
+				// undo: the current state goes to the redo list and the one before it comes back; redo: the other way
+				var from = fileType == FileType.LevelMemoryUndoSave ? undoList : redoList;
+				var to = fileType == FileType.LevelMemoryUndoSave ? redoList : undoList;
+				to.AddLast(from.Last.Value);
+				from.RemoveLast();
+				return undoList.Last.Value.Value;
+			}
 			byte[] content;
 			return memory.TryGetValue(MemoryKey(fileName, fileType), out content) ? content : null;
 		default:
@@ -143,9 +164,6 @@ public static class FileManager
 	{
 		switch (directoryType)
 		{
-		case DirectoryType.ResourcesDirectory:
-			Logger.LogError("FileManager: the shipped Resources are read only, " + fileName + " is not removed");
-			return false;
 		case DirectoryType.Memory:
 			return memory.Remove(MemoryKey(fileName, fileType));
 		default:
@@ -159,6 +177,10 @@ public static class FileManager
 
 	public static bool ExistsLavelSaveInMemory(string fileName, FileType fileType)
 	{
+		if (fileType == FileType.LevelMemoryUndoSave)
+			return undoList.Count > 1 && undoList.Last.Value.Key == fileName;
+		if (fileType == FileType.LevelMemoryRedoSave)
+			return redoList.Count > 0 && redoList.Last.Value.Key == fileName;
 		return memory.ContainsKey(MemoryKey(fileName, fileType));
 	}
 
@@ -173,7 +195,7 @@ public static class FileManager
 		switch (directoryType)
 		{
 		case DirectoryType.ResourcesDirectory:
-			names = Resources.LoadAll<TextAsset>(FolderOf(fileType)).Select(a => a.name);
+			names = Resources.LoadAll<TextAsset>(FolderOf(fileType)).Select(a => a.name).Concat(GetFileNames(DirectoryType.GameDirectory, fileType));
 			break;
 		case DirectoryType.Memory:
 			string prefix = MemoryKey(string.Empty, fileType);

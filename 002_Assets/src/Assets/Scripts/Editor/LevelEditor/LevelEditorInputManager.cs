@@ -359,7 +359,7 @@ public class LevelEditorInputManager : MonoBehaviour
     {
         if (listenEveryKeyAndAssign)
         {
-            Event e = Event.current;
+            UnityEngine.Event e = UnityEngine.Event.current;
             if (e != null)
             {
                 if (e.keyCode != KeyCode.None && e.rawType != EventType.Layout)
