@@ -75,6 +75,8 @@ namespace UnityEngine
             playing = false;
         }
 
+        public void SetCustomCurve(AudioSourceCurveType type, AnimationCurve curve) { }
+
         public void Stop()
         {
             playing = false;

@@ -1,8 +1,11 @@
-// Engine stand-in: where the player finds the game's shipped files (the Resources and StreamingAssets folders of both parts).
+// Engine stand-in: where the player finds the game's shipped files (the Resources and StreamingAssets folders of both parts) and what a prefab file holds.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text.Json;
+using System.Text.Json.Serialization;
 
 namespace UnityEngine
 {
@@ -81,6 +84,26 @@ namespace UnityEngine
                 current = next.gameObject;
             }
             return current;
+        }
+
+        /// <summary>The serialized field values a prefab holds, from "&lt;prefab&gt;.fields.json" beside the prefab file:
+        /// { "path/of/child": { "Component": { "field": value } } }, enums as their names.</summary>
+        internal static void FillPrefabFields(GameObject root, string prefabFile)
+        {
+            string file = Path.ChangeExtension(prefabFile, ".fields.json");
+            if (!File.Exists(file)) return;
+            var options = new JsonSerializerOptions { IncludeFields = true, Converters = { new JsonStringEnumConverter() } };
+            using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file));
+            foreach (JsonProperty obj in doc.RootElement.EnumerateObject())
+                foreach (JsonProperty comp in obj.Value.EnumerateObject())
+                {
+                    Component c = (obj.Name.Length == 0 ? root : EnsurePath(root, obj.Name)).GetComponent(FindType(comp.Name));
+                    foreach (JsonProperty field in comp.Value.EnumerateObject())
+                    {
+                        FieldInfo f = c.GetType().GetField(field.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                        f.SetValue(c, JsonSerializer.Deserialize(field.Value.GetRawText(), f.FieldType, options));
+                    }
+                }
         }
     }
 }
