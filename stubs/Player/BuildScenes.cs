@@ -14,10 +14,13 @@ public static class BuildScenes
             .With("ThreeDMenuController", "ThreeDMenuController")
             .With("MenuBackground", "MenuBackground")
             .With("2D Gui Camera", "UnityEngine.Camera")
-            .With("2D Popup Camera", "UnityEngine.Camera"));
+            .With("2D Popup Camera", "UnityEngine.Camera")
+            .With("Camera", "UnityEngine.Camera", "PostRenderEffect")
+            .With("menu Main Camera", "UnityEngine.Camera", "PostRenderEffect"));
         Engine.BuildScenes.Add(new Engine.SceneSpec("Ingame")
             .With("GameController", "GameController")
-            .With("IngameGuiManager", "IngameGuiManager"));
+            .With("IngameGuiManager", "IngameGuiManager")
+            .With("Main Camera", "UnityEngine.Camera", "PostRenderEffect"));
         Engine.BuildScenes.Add(new Engine.SceneSpec("Loading").With("LoadingScene", "LoadingScene"));
         Engine.BuildScenes.Add(new Engine.SceneSpec("Init")
             .With("UnityGameEntry", "UnityGameEntry")

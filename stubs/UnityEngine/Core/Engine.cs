@@ -481,7 +481,10 @@ namespace UnityEngine
         {
             Type type = f.FieldType;
             if (type == typeof(AnimationCurve) || type == typeof(Gradient)) return Activator.CreateInstance(type);
+            if (type == typeof(string)) return "";
             if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsClass && !type.IsAbstract && !typeof(Object).IsAssignableFrom(type) && type.IsDefined(typeof(SerializableAttribute), false)
+                && type.GetConstructor(Type.EmptyTypes) != null) return Activator.CreateInstance(type);
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
             if (!typeof(Object).IsAssignableFrom(type)) return null;
             bool engineType = type.Assembly == standIn;
