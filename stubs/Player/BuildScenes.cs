@@ -13,7 +13,9 @@ public static class BuildScenes
             .With("MainMenuGuiManager", "MainMenuGuiManager")
             .With("ThreeDMenuController", "ThreeDMenuController")
             .With("MenuBackground", "MenuBackground")
-            .With("2D Gui Camera", "UnityEngine.Camera")
+            .With("Audio Events")
+            .With("Quality Manager")
+            .With("2D Gui Camera", "UnityEngine.Camera", "GuiCamera")
             .With("2D Popup Camera", "UnityEngine.Camera")
             .With("Camera", "UnityEngine.Camera", "PostRenderEffect")
             .With("menu Main Camera", "UnityEngine.Camera", "PostRenderEffect"));

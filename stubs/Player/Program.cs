@@ -88,6 +88,7 @@ public static class Program
             case Button button: return button.interactable ? "interactable" : "not-interactable";
             case Dropdown dropdown: return "option=" + dropdown.value + (dropdown.value < dropdown.options.Count ? " \"" + dropdown.options[dropdown.value].text + "\"" : "");
             case Slider slider: return "value=" + slider.value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            case AudioSource audio: return (audio.isPlaying ? "playing" : "silent") + " volume=" + audio.volume.ToString(System.Globalization.CultureInfo.InvariantCulture);
             default: return null;
         }
     }
@@ -123,7 +124,7 @@ public static class Program
         if (found.Length == 0) Console.WriteLine("no live " + typeName);
         foreach (Component c in found)
         {
-            Console.WriteLine(c.GetType().Name + " on " + PathOf(c.transform) + ":");
+            Console.WriteLine(c.GetType().Name + " on " + PathOf(c.transform) + ":" + (State(c) != null ? " " + State(c) : ""));
             for (Type t = c.GetType(); t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (!f.Name.Contains("<")) Console.WriteLine("  " + f.Name + " = " + Describe(f.GetValue(c)));

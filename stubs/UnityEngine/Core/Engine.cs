@@ -500,7 +500,7 @@ namespace UnityEngine
                 }
                 if (!engineType || type == typeof(Transform) || type.IsAbstract && type != typeof(GameObject))
                 {
-                    if (!engineType) return all.Select(g => g.GetComponent(type)).FirstOrDefault(x => x != null);
+                    if (!engineType) return all.Select(g => g.GetComponent(type)).FirstOrDefault(x => x != null) ?? PrefabOfType(f);
                     if (type.IsAbstract) return null;
                 }
                 if (!engineType) return null;
@@ -513,6 +513,14 @@ namespace UnityEngine
             }
             if (engineType && !type.IsAbstract) return Placeholder(type, f.Name);
             return null;
+        }
+
+        /// <summary>A "...Prefab" field of a game component type with no such object at hand: the prefab of that type in Resources.</summary>
+        static Object PrefabOfType(FieldInfo f)
+        {
+            if (!f.Name.EndsWith("Prefab")) return null;
+            string name = ResourceFolderFiles("").FirstOrDefault(n => FindResource(n).EndsWith(".prefab") && Matches(n, f.FieldType.Name));
+            return name == null ? null : Resources.Load(name, f.FieldType);
         }
 
         static bool Matches(string objectName, string fieldName)
@@ -560,6 +568,13 @@ namespace UnityEngine
             {
                 foreach (var entry in spec.Roots)
                 {
+                    if (entry.Value.Length == 0 && FindResource(entry.Key) is string prefab && prefab.EndsWith(".prefab"))
+                    {   // a prefab instance the scene holds
+                        var instance = (GameObject)Clone(Resources.Load<GameObject>(entry.Key), null, false);
+                        instance.name = entry.Key;
+                        created.Add(instance);
+                        continue;
+                    }
                     var go = new GameObject(entry.Key);
                     created.Add(go);
                     foreach (string typeName in entry.Value)

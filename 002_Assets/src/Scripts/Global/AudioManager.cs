@@ -49,6 +49,7 @@ public class AudioManager : MonoBehaviour
 	void Play(string clipName)
 	{
 		m_source.clip = Resources.Load<AudioClip>("Sounds/UI/" + clipName);
+		m_source.volume = NativeAudioSource.GetGameSoundVolume();
 		m_source.Play();
 	}
 }
