@@ -74,7 +74,7 @@ namespace UnityEngine
             {
                 Type[] types;
                 try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
-                found = types.FirstOrDefault(t => t.FullName == name) ?? types.FirstOrDefault(t => t.Name == name && !t.IsNested);
+                found = types.FirstOrDefault(t => t.FullName == name) ?? types.FirstOrDefault(t => t.Name == name && !t.IsNested && typeof(Object).IsAssignableFrom(t));
                 if (found != null) break;
             }
             return typeCache[name] = found;
@@ -483,10 +483,8 @@ namespace UnityEngine
             if (type == typeof(AnimationCurve) || type == typeof(Gradient)) return Activator.CreateInstance(type);
             if (type == typeof(string)) return "";
             if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
-            if (type.IsClass && !type.IsAbstract && !typeof(Object).IsAssignableFrom(type) && type.IsDefined(typeof(SerializableAttribute), false)
-                && type.GetConstructor(Type.EmptyTypes) != null) return Activator.CreateInstance(type);
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
-            if (!typeof(Object).IsAssignableFrom(type)) return null;
+            object data = SerializedValue(type, 0);
+            if (data != null || !typeof(Object).IsAssignableFrom(type)) return data;
             bool engineType = type.Assembly == standIn;
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
@@ -513,6 +511,22 @@ namespace UnityEngine
             }
             if (engineType && !type.IsAbstract) return Placeholder(type, f.Name);
             return null;
+        }
+
+        /// <summary>What a scene holds for an unset serialized field of plain data: an empty list, or the class with its own such fields set.</summary>
+        static object SerializedValue(Type type, int depth)
+        {
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+            if (depth > 3 || !type.IsClass || type.IsAbstract || typeof(Object).IsAssignableFrom(type) || !type.IsDefined(typeof(SerializableAttribute), false)
+                || type.GetConstructor(Type.EmptyTypes) == null) return null;
+            object value = Activator.CreateInstance(type);
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsInitOnly && f.GetValue(value) == null)
+                {
+                    object inner = f.FieldType == typeof(string) ? "" : SerializedValue(f.FieldType, depth + 1);
+                    if (inner != null) f.SetValue(value, inner);
+                }
+            return value;
         }
 
         static bool Matches(string objectName, string fieldName)
