@@ -13,10 +13,12 @@ public static class BuildScenes
             .With("MainMenuGuiManager", "MainMenuGuiManager")
             .With("ThreeDMenuController", "ThreeDMenuController")
             .With("MenuBackground", "MenuBackground")
+            .With("QualityManager", "QualityManager")
             .With("2D Gui Camera", "UnityEngine.Camera")
             .With("2D Popup Camera", "UnityEngine.Camera")
             .With("Camera", "UnityEngine.Camera", "PostRenderEffect")
-            .With("menu Main Camera", "UnityEngine.Camera", "PostRenderEffect"));
+            .With("menu Main Camera", "UnityEngine.Camera", "PostRenderEffect")
+            .With("Main Camera", "UnityEngine.Camera", "PostRenderEffect"));
         Engine.BuildScenes.Add(new Engine.SceneSpec("Ingame")
             .With("GameController", "GameController")
             .With("IngameGuiManager", "IngameGuiManager")

@@ -87,7 +87,8 @@ namespace UnityEngine
         }
 
         /// <summary>The serialized field values a prefab holds, from "&lt;prefab&gt;.fields.json" beside the prefab file:
-        /// { "path/of/child": { "Component": { "field": value } } }, enums as their names.</summary>
+        /// { "path/of/child": { "Component": { "field": value } } }, enums as their names; an event field (a button's m_OnClick)
+        /// takes "Type.Method" or a list of them: the calls of a public method without arguments on that component.</summary>
         internal static void FillPrefabFields(GameObject root, string prefabFile)
         {
             string file = Path.ChangeExtension(prefabFile, ".fields.json");
@@ -101,9 +102,21 @@ namespace UnityEngine
                     foreach (JsonProperty field in comp.Value.EnumerateObject())
                     {
                         FieldInfo f = c.GetType().GetField(field.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                        f.SetValue(c, JsonSerializer.Deserialize(field.Value.GetRawText(), f.FieldType, options));
+                        if (f.GetValue(c) is Events.UnityEventBase ev) AddPersistentCalls(ev, root, field.Value);
+                        else f.SetValue(c, JsonSerializer.Deserialize(field.Value.GetRawText(), f.FieldType, options));
                     }
                 }
+        }
+
+        static void AddPersistentCalls(Events.UnityEventBase ev, GameObject root, JsonElement value)
+        {
+            foreach (JsonElement call in value.ValueKind == JsonValueKind.Array ? value.EnumerateArray().ToArray() : new[] { value })
+            {
+                string text = call.GetString();
+                int dot = text.LastIndexOf('.');
+                Type type = FindType(text.Substring(0, dot));
+                ev.persistentCalls.Add(new Events.PersistentCall { target = root.GetComponentInChildren(type, true), typeName = type.FullName, methodName = text.Substring(dot + 1) });
+            }
         }
     }
 }

@@ -8,9 +8,29 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
+    /// <summary>A call a scene or prefab holds: a public method without arguments of a component, the one of the prefab's
+    /// tree (target) or, if none there, the live one of that type.</summary>
+    [System.Serializable]
+    public class PersistentCall
+    {
+        public Object target;
+        public string typeName;
+        public string methodName;
+
+        internal void Invoke()
+        {
+            Object t = target != null ? target : Object.FindObjectOfType(Engine.FindType(typeName));
+            if (t != null) ((UnityAction)System.Delegate.CreateDelegate(typeof(UnityAction), t, methodName))();
+        }
+    }
+
     public abstract class UnityEventBase
     {
-        public abstract int GetPersistentEventCount();
+        internal List<PersistentCall> persistentCalls = new List<PersistentCall>();
+
+        public int GetPersistentEventCount() { return persistentCalls.Count; }
+
+        protected void InvokePersistent() { foreach (PersistentCall c in persistentCalls.ToArray()) c.Invoke(); }
     }
 
     [System.Serializable]
@@ -24,9 +44,7 @@ namespace UnityEngine.Events
 
         public void RemoveAllListeners() { listeners.Clear(); }
 
-        public override int GetPersistentEventCount() { return 0; }
-
-        public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+        public void Invoke() { InvokePersistent(); foreach (UnityAction a in listeners.ToArray()) a(); }
     }
 
     [System.Serializable]
@@ -40,9 +58,7 @@ namespace UnityEngine.Events
 
         public void RemoveAllListeners() { listeners.Clear(); }
 
-        public override int GetPersistentEventCount() { return 0; }
-
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg0); }
+        public void Invoke(T0 arg0) { InvokePersistent(); foreach (UnityAction<T0> a in listeners.ToArray()) a(arg0); }
     }
 
     [System.Serializable]
@@ -56,9 +72,7 @@ namespace UnityEngine.Events
 
         public void RemoveAllListeners() { listeners.Clear(); }
 
-        public override int GetPersistentEventCount() { return 0; }
-
-        public void Invoke(T0 arg0, T1 arg1) { foreach (UnityAction<T0, T1> a in listeners.ToArray()) a(arg0, arg1); }
+        public void Invoke(T0 arg0, T1 arg1) { InvokePersistent(); foreach (UnityAction<T0, T1> a in listeners.ToArray()) a(arg0, arg1); }
     }
 
     [System.Serializable]
@@ -72,8 +86,6 @@ namespace UnityEngine.Events
 
         public void RemoveAllListeners() { listeners.Clear(); }
 
-        public override int GetPersistentEventCount() { return 0; }
-
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (UnityAction<T0, T1, T2> a in listeners.ToArray()) a(arg0, arg1, arg2); }
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { InvokePersistent(); foreach (UnityAction<T0, T1, T2> a in listeners.ToArray()) a(arg0, arg1, arg2); }
     }
 }
