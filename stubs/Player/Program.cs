@@ -161,6 +161,11 @@ public static class Program
         GameObject go = Resolve(target);
         if (go == null) { Console.WriteLine("no target " + target); return; }
         if (!go.activeInHierarchy) { Console.WriteLine(target + " is not active"); return; }
+        if (go.GetComponent<Collider>() != null) // a touch on a 3-D object: Unity's mouse messages
+        {
+            foreach (string message in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" }) go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+            return;
+        }
         var data = new PointerEventData(EventSystem.current) { pointerPress = go };
         ExecuteEvents.Execute(go, data, ExecuteEvents.pointerDownHandler);
         ExecuteEvents.Execute(go, data, ExecuteEvents.pointerUpHandler);

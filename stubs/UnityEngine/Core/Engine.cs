@@ -70,7 +70,8 @@ namespace UnityEngine
         public static Type FindType(string name)
         {
             if (typeCache.TryGetValue(name, out Type found)) return found;
-            foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+            // the engine's and the game's assemblies first: a host may have loaded others with the same short names (Text)
+            foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies().OrderBy(a => a == standIn || a.GetReferencedAssemblies().Any(r => r.Name == standIn.GetName().Name) ? 0 : 1))
             {
                 Type[] types;
                 try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
