@@ -18,7 +18,8 @@ public static class BuildScenes
             .With("2D Gui Camera", "UnityEngine.Camera", "GuiCamera")
             .With("2D Popup Camera", "UnityEngine.Camera")
             .With("Camera", "UnityEngine.Camera", "PostRenderEffect")
-            .With("menu Main Camera", "UnityEngine.Camera", "PostRenderEffect"));
+            .With("menu Main Camera", "UnityEngine.Camera", "PostRenderEffect")
+            .With("Main Camera", "UnityEngine.Camera", "PostRenderEffect"));
         Engine.BuildScenes.Add(new Engine.SceneSpec("Ingame")
             .With("GameController", "GameController")
             .With("IngameGuiManager", "IngameGuiManager")
