@@ -64,6 +64,7 @@ public partial class GameNetManager : Singleton<GameNetManager>
         m_bWithTips = showTips;
         m_bIsLoginning = true;
         m_bRequestedClose = false;
+        m_fLastReceive = Time.realtimeSinceStartup;
         string host;
         int port;
         NetworkMgr.GetServerAddress(out host, out port);
