@@ -219,7 +219,7 @@ public sealed partial class GameServer
         foreach (Combat c in m_combats.Where(c => c.Start != 0 && LeftTime(c) == 0).ToList()) Finish(c);
     }
 
-    /// <summary>Places by score then distance; the winner's rank score rises and his winner chest fills.</summary>
+    /// <summary>Places by score then distance; the winner's league score rises (the others' falls) and his winner chest fills.</summary>
     void Finish(Combat c)
     {
         m_combats.Remove(c);
@@ -232,11 +232,6 @@ public sealed partial class GameServer
             if (i == 0 && order.Count > 1)
             {
                 a.Score += 10;
-                if (a.Score >= 100 && a.Rank < (uint)COMMON.RANK_MAX)
-                {
-                    a.Rank++;
-                    a.Score = 0;
-                }
                 BoxInfo winner = Box(a, 2);
                 if (winner.Value < 10)
                 {
@@ -250,6 +245,7 @@ public sealed partial class GameServer
             {
                 a.Score -= 5;
             }
+            a.Rank = Math.Max(a.Rank, RankOf(a.Score));
             if (c.Mode == 1 && i < 3) GainLeagueBox(a, BoxLeague);
             m.Rank = a.Rank;
             m.Score = a.Score;
@@ -260,6 +256,13 @@ public sealed partial class GameServer
         finish.Members = order;
         foreach (Account a in c.Accounts) Send(a, c.Pvp ? MSGID.PVP_COMBAT_FINISH_NOTIFY : MSGID.COMBAT_FINISH_NOTIFY, finish, CombatFinishNotify.Serialize);
         foreach (Room room in m_rooms.Where(r => r.Combat == c).ToList()) m_rooms.Remove(room);
+    }
+
+    /// <summary>The league score is kept whole; the rank is the highest whose required score (pvp_rank) it reaches.</summary>
+    static uint RankOf(uint score)
+    {
+        int rank = DataPvp_rankManager.Instance.DataList.Where(r => r.Score <= score).Select(r => r.RankId).DefaultIfEmpty(0).Max();
+        return (uint)Math.Min(rank, (int)COMMON.RANK_MAX);
     }
 
     void LeaveQueues(Account a)
