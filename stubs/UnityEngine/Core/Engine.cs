@@ -402,8 +402,9 @@ namespace UnityEngine
             go.transform.localRotation = source.transform.localRotation;
             go.transform.localScale = source.transform.localScale;
             if (source.transform is RectTransform from) ((RectTransform)go.transform).CopyFrom(from);
-            foreach (Component c in source.components)
-                if (!(c is Transform) && !c.destroyed) map[c] = go.AddComponent(c.GetType());
+            foreach (Component c in source.components.ToArray())
+                if (!(c is Transform) && !c.destroyed) // a component a RequireComponent already added stands for the source's own
+                    map[c] = go.components.FirstOrDefault(x => x.GetType() == c.GetType() && !map.ContainsValue(x)) ?? go.AddComponent(c.GetType());
             foreach (Transform child in source.transform.children.ToArray())
                 if (!child.destroyed) CloneTree(child.gameObject, map).transform.SetParent(go.transform, false);
             return go;

@@ -4,8 +4,8 @@ using UnityEngine;
 
 namespace UILib
 {
-	// A list: its items are the XUIListItem children it holds; a new item is a copy of the first one (kept, hidden, after Clear),
-	// or a blank item when the list never had one.
+	// A list: its first XUIListItem child is the template (hidden, not an item); the items are the copies AddListItem makes of it,
+	// or blank items when the list has none.
 	public class XUIList : XUIObject, IXUIList
 	{
 		List<XUIListItem> m_items;
@@ -30,14 +30,12 @@ namespace UILib
 					m_items = new List<XUIListItem>();
 					foreach (Transform child in ItemsRoot)
 					{
-						XUIListItem item = child.GetComponent<XUIListItem>();
-						if (item != null)
-						{
-							item.Index = m_items.Count;
-							m_items.Add(item);
-						}
+						m_template = m_template ?? child.GetComponent<XUIListItem>();
 					}
-					m_template = m_items.Count > 0 ? m_items[0] : null;
+					if (m_template != null)
+					{
+						m_template.CachedGameObject.SetActive(false);
+					}
 				}
 				return m_items;
 			}
@@ -73,14 +71,7 @@ namespace UILib
 		{
 			foreach (XUIListItem item in Items)
 			{
-				if (item == m_template)
-				{
-					item.CachedGameObject.SetActive(false);
-				}
-				else
-				{
-					Destroy(item.CachedGameObject);
-				}
+				Destroy(item.CachedGameObject);
 			}
 			m_items.Clear();
 		}
