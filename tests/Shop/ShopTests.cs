@@ -14,6 +14,9 @@ public static class MainMenuGame
 {
     static GameServer s_server;
 
+    /// <summary>The main menu's panel (its menu methods open the dialogs, as its buttons do).</summary>
+    public static MainMenuControllerPanel Menu { get; private set; }
+
     public static void Boot()
     {
         if (s_server != null) return;
@@ -24,6 +27,7 @@ public static class MainMenuGame
         Engine.LoadSceneNow(0);
         Until(() => UnityEngine.Object.FindObjectOfType<MainMenuControllerPanel>() != null && GameNetManager.singleton.IsLogin
             && SaveManager.Instance.coins > 0);
+        Menu = UnityEngine.Object.FindObjectOfType<MainMenuControllerPanel>();
     }
 
     static int FreePort()
@@ -73,7 +77,8 @@ public class ShopTests
     public ShopTests()
     {
         MainMenuGame.Boot();
-        UnityEngine.Object.FindObjectOfType<MainMenuControllerPanel>()?.OpenShop();
+        DlgCharacters.singleton.SetVisible(false);
+        MainMenuGame.Menu.OpenShop();
         MainMenuGame.Wait(1);
     }
 
