@@ -1,7 +1,13 @@
 // Engine stand-in: UnityEngine.Animator. No clip plays; it records the state asked for on each layer and
 // keeps the parameters set on it, for the code that reads them back.
+// Animation events: the clips' events are declared in the game's Resources/AnimationEvents.json,
+// {"StateOrTrigger": [{"time": 1.0, "function": "Name"}]}. A Play of that state or a SetTrigger of that trigger
+// (standing for the state it leads to) starts them afresh, dropping the ones still pending (an empty list just drops
+// them); each is sent (SendMessage) to the animator's object once the state has played that many seconds.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -15,8 +21,43 @@ namespace UnityEngine
 
         Dictionary<int, AnimatorStateInfo> States { get { return states ?? (states = new Dictionary<int, AnimatorStateInfo>()); } }
 
+        public class AnimationEventEntry { public float time { get; set; } public string function { get; set; } }
+
+        static Dictionary<string, List<AnimationEventEntry>> eventTable;
+        static readonly List<Animator> withEvents = new List<Animator>();
+        [NonSerialized] List<KeyValuePair<float, string>> pendingEvents;
+
+        void StartEvents(string name)
+        {
+            if (eventTable == null)
+            {
+                TextAsset file = Resources.Load<TextAsset>("AnimationEvents");
+                eventTable = file == null ? new Dictionary<string, List<AnimationEventEntry>>()
+                    : JsonSerializer.Deserialize<Dictionary<string, List<AnimationEventEntry>>>(file.text);
+            }
+            if (!eventTable.TryGetValue(name, out List<AnimationEventEntry> entries)) return;
+            pendingEvents = entries.Select(e => new KeyValuePair<float, string>(Time.time + e.time, e.function)).ToList();
+            if (!withEvents.Contains(this)) withEvents.Add(this);
+        }
+
+        /// <summary>Sends the animation events that are due (the player loop calls it each frame).</summary>
+        internal static void RunEvents()
+        {
+            foreach (Animator a in withEvents.ToArray())
+            {
+                if (a == null || a.pendingEvents.Count == 0) { withEvents.Remove(a); continue; }
+                if (!a.isActiveAndEnabled) continue;
+                foreach (var e in a.pendingEvents.Where(e => e.Key <= Time.time).ToList())
+                {
+                    a.pendingEvents.Remove(e);
+                    a.gameObject.SendMessage(e.Value, SendMessageOptions.DontRequireReceiver);
+                }
+            }
+        }
+
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
+            StartEvents(stateName);
             States[Math.Max(layer, 0)] = new AnimatorStateInfo(stateName, float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime);
         }
 
@@ -29,7 +70,7 @@ namespace UnityEngine
             return States.TryGetValue(layerIndex, out AnimatorStateInfo info) ? info : new AnimatorStateInfo(null, 0f);
         }
 
-        public void SetTrigger(string name) { Parameters[name] = true; }
+        public void SetTrigger(string name) { Parameters[name] = true; StartEvents(name); }
 
         public void SetBool(string name, bool value) { Parameters[name] = value; }
 

@@ -27,7 +27,8 @@ namespace UnityEngine
             public float due, repeat;
         }
 
-        /// <summary>The build's scene list: index → name → the root objects with their component type names.</summary>
+        /// <summary>The build's scene list: index → name → the root objects with their component type names
+        /// (a root listing none is an instance of the game's Resources prefab of its name, where there is one).</summary>
         public static readonly List<SceneSpec> BuildScenes = new List<SceneSpec>();
 
         public sealed class SceneSpec
@@ -70,7 +71,7 @@ namespace UnityEngine
         public static Type FindType(string name)
         {
             if (typeCache.TryGetValue(name, out Type found)) return found;
-            foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+            foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies().OrderBy(a => a == standIn || a.GetName().Name == "Game" ? 0 : 1))
             {
                 Type[] types;
                 try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
@@ -192,6 +193,7 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in live) if (mb.isActiveAndEnabled && !mb.destroyed) Send(mb, "FixedUpdate");
             foreach (MonoBehaviour mb in live) if (mb.isActiveAndEnabled && !mb.destroyed) Send(mb, "Update");
             RunInvocations();
+            Animator.RunEvents();
             ResumeCoroutines(false);
             foreach (MonoBehaviour mb in live) if (mb.isActiveAndEnabled && !mb.destroyed) Send(mb, "LateUpdate");
             foreach (Event e in Event.ThisFrame().ToList())
@@ -484,7 +486,14 @@ namespace UnityEngine
             if (type == typeof(string)) return "";
             if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
             if (type.IsClass && !type.IsAbstract && !typeof(Object).IsAssignableFrom(type) && type.IsDefined(typeof(SerializableAttribute), false)
-                && type.GetConstructor(Type.EmptyTypes) != null) return Activator.CreateInstance(type);
+                && type.GetConstructor(Type.EmptyTypes) != null)
+            {
+                object value = Activator.CreateInstance(type); // as serialized: its lists and arrays empty, not null
+                foreach (FieldInfo g in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+                    if (!g.IsInitOnly && g.GetValue(value) == null && (g.FieldType.IsArray || g.FieldType.IsGenericType && g.FieldType.GetGenericTypeDefinition() == typeof(List<>)))
+                        g.SetValue(value, g.FieldType.IsArray ? Array.CreateInstance(g.FieldType.GetElementType(), 0) : Activator.CreateInstance(g.FieldType));
+                return value;
+            }
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
             if (!typeof(Object).IsAssignableFrom(type)) return null;
             bool engineType = type.Assembly == standIn;
@@ -498,6 +507,7 @@ namespace UnityEngine
                     if (found != null) return found;
                     if (engineType && !type.IsAbstract) return named.AddComponent(type);
                 }
+                if (engineType && type != typeof(Transform) && owner.GetComponent(type) != null) return owner.GetComponent(type);
                 if (!engineType || type == typeof(Transform) || type.IsAbstract && type != typeof(GameObject))
                 {
                     if (!engineType) return all.Select(g => g.GetComponent(type)).FirstOrDefault(x => x != null);
@@ -560,7 +570,9 @@ namespace UnityEngine
             {
                 foreach (var entry in spec.Roots)
                 {
-                    var go = new GameObject(entry.Key);
+                    string prefab = entry.Value.Length == 0 ? FindResource(entry.Key) : null;
+                    var go = prefab != null && prefab.EndsWith(".prefab") ? (GameObject)Clone(Resources.Load<GameObject>(entry.Key), null, false) : new GameObject(entry.Key);
+                    go.name = entry.Key;
                     created.Add(go);
                     foreach (string typeName in entry.Value)
                     {

@@ -87,7 +87,8 @@ namespace UnityEngine
         }
 
         /// <summary>The serialized field values a prefab holds, from "&lt;prefab&gt;.fields.json" beside the prefab file:
-        /// { "path/of/child": { "Component": { "field": value } } }, enums as their names.</summary>
+        /// { "path/of/child": { "Component": { "field": value } } }, enums as their names; a reference to an object of the
+        /// prefab (a GameObject or component field, or an array of them) is its path ("" the root).</summary>
         internal static void FillPrefabFields(GameObject root, string prefabFile)
         {
             string file = Path.ChangeExtension(prefabFile, ".fields.json");
@@ -101,7 +102,16 @@ namespace UnityEngine
                     foreach (JsonProperty field in comp.Value.EnumerateObject())
                     {
                         FieldInfo f = c.GetType().GetField(field.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                        f.SetValue(c, JsonSerializer.Deserialize(field.Value.GetRawText(), f.FieldType, options));
+                        Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                        if (typeof(Object).IsAssignableFrom(element))
+                        {
+                            var refs = (field.Value.ValueKind == JsonValueKind.Array ? field.Value.EnumerateArray().ToArray() : new[] { field.Value })
+                                .Select(p => EnsurePath(root, p.GetString())).Select(g => element == typeof(GameObject) ? (object)g : g.GetComponent(element)).ToArray();
+                            Array array = Array.CreateInstance(element, refs.Length);
+                            Array.Copy(refs, array, refs.Length);
+                            f.SetValue(c, f.FieldType.IsArray ? array : refs[0]);
+                        }
+                        else f.SetValue(c, JsonSerializer.Deserialize(field.Value.GetRawText(), f.FieldType, options));
                     }
                 }
         }

@@ -18,7 +18,10 @@ namespace UnityEngine
 
         public float scaleFactor { get; set; } = 1f;
 
-        public Camera worldCamera { get; set; }
+        Camera camera;
+
+        /// <summary>The camera the canvas is drawn with; where the scene set none here, the scene's first camera.</summary>
+        public Camera worldCamera { get { return camera != null ? camera : Object.FindObjectOfType<Camera>(); } set { camera = value; } }
     }
 
     public sealed class CanvasGroup : Behaviour

@@ -127,12 +127,13 @@ public class Ball : MonoBehaviour
 		pending.Add(new Pending { tile = tileData, time = actionStart + delay * actionLength, checkpoint = true });
 	}
 
-	/// <summary>A new beat: the ball lands where its last action took it.</summary>
+	/// <summary>A new beat: the ball lands where its last action took it; a death the action led to is due by now
+	/// (its delay is at most the beat), as is a landing on no tile.</summary>
 	public void Increment()
 	{
 		position = target;
 		if (isPlaying && !isDead && IsPlayersBall() && !GameController.Instance.ballController.DebugInvincible
-			&& GameController.Instance.levelController.level.LevelData.IsTileEmpty(position))
+			&& (willBeKilled || GameController.Instance.levelController.level.LevelData.IsTileEmpty(position)))
 		{
 			GameController.Instance.KillBall();
 		}

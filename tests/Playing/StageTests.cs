@@ -1,0 +1,135 @@
+using System;
+using System.Collections;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+// Playing a stage of the first pack: the game starts the Ingame scene from the main menu as the world map does
+// (PVE mode, SceneLoader.LoadLevel with the stage data), then the ball is driven by beats and the space key.
+public class StageTests : IDisposable
+{
+    readonly GameServer server;
+    readonly ITestOutputHelper output;
+
+    public StageTests(ITestOutputHelper output)
+    {
+        this.output = output;
+        GameHost.UseFreshDataFolder();
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int httpPort = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        Environment.SetEnvironmentVariable("GAME_HTTP", "http://127.0.0.1:" + httpPort);
+        server = GameServer.Start(0);
+        Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + server.Port);
+        BuildScenes.Register();
+        Engine.LoadSceneNow(0);
+        for (int i = 0; i < 600 && UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex != 1; i++) Engine.Step();
+        GameHost.Frames(60);
+    }
+
+    public void Dispose()
+    {
+        Engine.LoadSceneNow(6); // an empty scene: the stage's objects go
+        server.Dispose();
+    }
+
+    static GameController StartStage(string level, int pack, int number)
+    {
+        Common.Singleton<Client.GameMain.GameManager>.singleton.CurrentGameMode = EGameMode.eGameMode_PVE;
+        var data = new Hashtable { { GameController.StageData, new StageData(level, pack, number) } };
+        SceneLoader.LoadLevel(2, true, data);
+        for (int i = 0; i < 300 && (GameController.Instance == null || GameController.Instance.state != GameState.BallAppeared); i++) Engine.Step();
+        return GameController.Instance;
+    }
+
+    static bool RunUntil(Func<bool> done, int frames = 600)
+    {
+        for (int i = 0; i < frames && !done(); i++) Engine.Step();
+        return done();
+    }
+
+    static Ball Ball { get { return GameController.Instance.ballController.ball; } }
+
+    /// <summary>Waits for the ball to land on this tile, then taps (space) at once.</summary>
+    static void JumpFrom(int index)
+    {
+        Assert.True(RunUntil(() => Ball.GetPosition().index == index));
+        Input.Press(KeyCode.Space);
+        GameHost.Frames(3);
+    }
+
+    static GameController StartPlaying(int number = 1)
+    {
+        GameController game = StartStage("level_1_1", 0, number);
+        Assert.Equal(GameState.BallAppeared, game.state); // the start machine's intro dropped the ball
+        Input.Press(KeyCode.Space);
+        GameHost.Frames(1);
+        Assert.Equal(GameState.Playing, game.state);
+        return game;
+    }
+
+    // level_1_1: start, a coin on 3, a checkpoint on 4, a spike on 6, a coin on 8, a gap on 9, the end on 12.
+    [Fact]
+    public void StageFinishedByTheRightInputs()
+    {
+        int coins = SaveManager.Instance.coins;
+        GameController game = StartPlaying(2); // a stage whose coins no other run collected (the save keeps them per stage)
+        JumpFrom(5);
+        JumpFrom(8);
+        Assert.True(RunUntil(() => game.state != GameState.Playing));
+        Assert.Equal(GameState.FinishedSuccess, game.state);
+        Assert.Equal(12, Ball.GetPosition().index);
+        Assert.Equal(1, game.CurCheckpoint);
+        GameHost.Frames(30);
+        var result = UnityEngine.Object.FindObjectOfType<PVEResultPanel>();
+        Assert.True(result.isActiveAndEnabled);
+        Assert.Equal("2", result.coinsText.text);
+        Assert.Equal(coins + 2, SaveManager.Instance.coins);
+        Assert.Equal(1f, SaveManager.Instance.GetLevelProgress(0, 2).percent);
+    }
+
+    [Fact]
+    public void TapOutsideTheBeatWindowIsNoJump()
+    {
+        GameController game = StartPlaying();
+        Assert.True(RunUntil(() => Ball.GetPosition().index == 5));
+        GameHost.Frames(5); // half a beat late: the ball steps on
+        Input.Press(KeyCode.Space);
+        Assert.True(RunUntil(() => game.state != GameState.Playing));
+        Assert.Equal(GameState.FinishedFailed, game.state);
+        Assert.Equal(6, Ball.GetPosition().index);
+    }
+
+    [Fact]
+    public void DeathAtASpikeOffersTheReviveAtTheTablesPrice()
+    {
+        GameController game = StartPlaying();
+        Assert.True(RunUntil(() => game.state != GameState.Playing));
+        Assert.Equal(GameState.FinishedFailed, game.state);
+        Assert.Equal(6, Ball.GetPosition().index);
+        GameHost.Frames(30);
+        var revive = UnityEngine.Object.FindObjectOfType<PVERevivePanel>();
+        Assert.True(revive.isActiveAndEnabled);
+        string[] cost = Game.DataPve_revivepriceManager.Instance.GetDataByID(1).ReviveCost.Split(';')[0].Split('_'); // the first checkpoint's price
+        Assert.Equal(cost[1], revive.costText.text);
+        int diamonds = SaveManager.Instance.diamonds;
+        revive.reviveButton.onClick.Invoke();
+        GameHost.Frames(30);
+        Assert.Equal(diamonds - int.Parse(cost[1]), SaveManager.Instance.diamonds);
+        Assert.Equal(GameState.BallAppeared, game.state);
+        Assert.Equal(4, Ball.GetPosition().index); // back on the checkpoint
+    }
+
+    [Fact]
+    public void FallIntoAGapEndsTheRun()
+    {
+        GameController game = StartPlaying();
+        JumpFrom(5);
+        Assert.True(RunUntil(() => game.state != GameState.Playing));
+        Assert.Equal(GameState.FinishedFailed, game.state);
+        Assert.Equal(9, Ball.GetPosition().index);
+    }
+}
