@@ -27,7 +27,8 @@ namespace UnityEngine
             public float due, repeat;
         }
 
-        /// <summary>The build's scene list: index → name → the root objects with their component type names.</summary>
+        /// <summary>The build's scene list: index → name → the root objects with their component type names
+        /// (a root listing none is an instance of the game's Resources prefab of its name, where there is one).</summary>
         public static readonly List<SceneSpec> BuildScenes = new List<SceneSpec>();
 
         public sealed class SceneSpec
@@ -193,6 +194,7 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in live) if (mb.isActiveAndEnabled && !mb.destroyed) Send(mb, "FixedUpdate");
             foreach (MonoBehaviour mb in live) if (mb.isActiveAndEnabled && !mb.destroyed) Send(mb, "Update");
             RunInvocations();
+            Animator.RunEvents();
             ResumeCoroutines(false);
             foreach (MonoBehaviour mb in live) if (mb.isActiveAndEnabled && !mb.destroyed) Send(mb, "LateUpdate");
             foreach (Event e in Event.ThisFrame().ToList())
@@ -498,6 +500,7 @@ namespace UnityEngine
                     if (found != null) return found;
                     if (engineType && !type.IsAbstract) return named.AddComponent(type);
                 }
+                if (engineType && type != typeof(Transform) && owner.GetComponent(type) != null) return owner.GetComponent(type);
                 if (!engineType || type == typeof(Transform) || type.IsAbstract && type != typeof(GameObject))
                 {
                     if (!engineType) return all.Select(g => g.GetComponent(type)).FirstOrDefault(x => x != null) ?? PrefabOfType(f);
