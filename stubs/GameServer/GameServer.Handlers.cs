@@ -102,8 +102,9 @@ public sealed partial class GameServer
             case MSGID.MAIL_REWARD:
                 MailRewardResponse mail = new MailRewardResponse();
                 mail.MailId = MailRewardRequest.Deserialize(body).MailId;
-                mail.Items = (Mail.Claim(a.Id.ToString(), mail.MailId.ToString()) ?? new List<KeyValuePair<uint, uint>>())
-                    .Select(i => new ItemData { ItemId = i.Key, ItemNum = i.Value }).ToList();
+                List<KeyValuePair<uint, uint>> claimed = Mail.Claim(a.Id.ToString(), mail.MailId.ToString());
+                if (claimed == null) { Error(s, id, EC.COMMON_NO_ITEM); break; } // gone or claimed already: an empty list would have the game pay from its copy
+                mail.Items = claimed.Select(i => new ItemData { ItemId = i.Key, ItemNum = i.Value }).ToList();
                 Send(s, id, mail, MailRewardResponse.Serialize);
                 break;
             case MSGID.MAIL_SET_DELETE_DAY:

@@ -74,7 +74,7 @@ namespace UnityEngine
             {
                 Type[] types;
                 try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
-                found = types.FirstOrDefault(t => t.FullName == name) ?? types.FirstOrDefault(t => t.Name == name && !t.IsNested);
+                found = types.FirstOrDefault(t => t.FullName == name && typeof(Component).IsAssignableFrom(t)) ?? types.FirstOrDefault(t => t.Name == name && !t.IsNested && typeof(Component).IsAssignableFrom(t)); // scenes and prefabs name components
                 if (found != null) break;
             }
             return typeCache[name] = found;
@@ -403,7 +403,8 @@ namespace UnityEngine
             go.transform.localScale = source.transform.localScale;
             if (source.transform is RectTransform from) ((RectTransform)go.transform).CopyFrom(from);
             foreach (Component c in source.components)
-                if (!(c is Transform) && !c.destroyed) map[c] = go.AddComponent(c.GetType());
+                if (!(c is Transform) && !c.destroyed) // one a required component already added stands for the source's own
+                    map[c] = go.components.FirstOrDefault(x => x.GetType() == c.GetType() && !map.ContainsValue(x)) ?? go.AddComponent(c.GetType());
             foreach (Transform child in source.transform.children.ToArray())
                 if (!child.destroyed) CloneTree(child.gameObject, map).transform.SetParent(go.transform, false);
             return go;
@@ -490,7 +491,8 @@ namespace UnityEngine
             bool engineType = type.Assembly == standIn;
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
-                GameObject named = all.FirstOrDefault(g => Matches(g.name, f.Name));
+                GameObject named = all.FirstOrDefault(g => Matches(g.name, f.Name) && g.transform.IsChildOf(owner.transform)) // its own child first
+                    ?? all.FirstOrDefault(g => Matches(g.name, f.Name));
                 if (named != null)
                 {
                     if (type == typeof(GameObject)) return named;

@@ -44,9 +44,9 @@ public partial class GameNetManager
 
         On(MSGID.MISSION_LIST, MissionListResponse.Deserialize, res => MissionsDataManager.singleton.UpdateMissionsData(res));
         On(MSGID.MISSION_COMPLETE, MissionComplete.Deserialize, res => MissionsDataManager.singleton.CompleteMission(res));
-        On(MSGID.MISSION_REWARD, MissionReward.Deserialize, res => MissionsDataManager.singleton.ReceieveMissionReward(res));
+        On(MSGID.MISSION_REWARD, MissionReward.Deserialize, res => { if (res.Ret) MissionsDataManager.singleton.ReceieveMissionReward(res); }); // a refused claim pays nothing
         On(MSGID.ACHIEVEMENT_LIST, AchievementListResponse.Deserialize, res => AchievementsDataManager.singleton.SynchronizeData(res));
-        On(MSGID.ACHIEVEMENT_REWARD, AchievementReward.Deserialize, res => AchievementsDataManager.singleton.ReceieveReward(res));
+        On(MSGID.ACHIEVEMENT_REWARD, AchievementReward.Deserialize, res => { if (res.Ret) AchievementsDataManager.singleton.ReceieveReward(res); });
         On(MSGID.MAIL_NOTICE_NEW, MailNoticeNew.Deserialize, res => MailsDataManager.instance.NewMailsNotify(res));
         On(MSGID.MAIL_REWARD, MailRewardResponse.Deserialize, res => MailsDataManager.instance.ReceieveMailAttachments(res));
 

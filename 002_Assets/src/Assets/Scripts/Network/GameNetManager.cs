@@ -184,6 +184,7 @@ public partial class GameNetManager : Singleton<GameNetManager>
         Send(MSGID.CHARACTER_EQUIP_LIST, new CharacterEquipListC(), CharacterEquipListC.Serialize);
         Send(MSGID.AVATAR_LIST, new AvatarListC(), AvatarListC.Serialize);
         Send(MSGID.CLIENT_DATA_GET, new byte[0]);
+        SendCheckNewMails();
 
         bool reconnected = m_bLost || m_bWithTips;
         m_bLost = false;
