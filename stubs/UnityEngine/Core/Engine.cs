@@ -492,7 +492,8 @@ namespace UnityEngine
             bool engineType = type.Assembly == standIn;
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
-                GameObject named = all.FirstOrDefault(g => Matches(g.name, f.Name));
+                GameObject named = all.FirstOrDefault(g => Matches(g.name, f.Name) && g.transform.IsChildOf(owner.transform)) // its own child first
+                    ?? all.FirstOrDefault(g => Matches(g.name, f.Name));
                 if (named != null)
                 {
                     if (type == typeof(GameObject)) return named;
