@@ -40,7 +40,7 @@ public static class BuildScenes
             .With("Main Camera", "UnityEngine.Camera", "PostRenderEffect"));
         Engine.BuildScenes.Add(new Engine.SceneSpec("Loading").With("LoadingScene", "LoadingScene"));
         Engine.BuildScenes.Add(new Engine.SceneSpec("Init")
-            .With("UnityGameEntry", "UnityGameEntry")
+            .With("UnityGameEntry", "UnityGameEntry", "ScreenshotCreator")
             .With("JSData", "JSData")
             .With("msyandroidCallback", "msyandroidCallback")
             .With("InitScreen", "InitScreen", "ImmersiveModeEnabler"));
