@@ -104,19 +104,22 @@ namespace UnityEngine
                     {
                         FieldInfo f = c.GetType().GetField(field.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                         if (f.GetValue(c) is Events.UnityEventBase ev) AddPersistentCalls(ev, root, field.Value);
-                        else if (typeof(Object).IsAssignableFrom(f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType))
+                        else if (typeof(Object).IsAssignableFrom(ElementType(f.FieldType)))
                         {
-                            Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                            Type element = ElementType(f.FieldType);
                             var refs = (field.Value.ValueKind == JsonValueKind.Array ? field.Value.EnumerateArray().ToArray() : new[] { field.Value })
                                 .Select(p => EnsurePath(root, p.GetString())).Select(g => element == typeof(GameObject) ? (object)g : g.GetComponent(element)).ToArray();
                             Array array = Array.CreateInstance(element, refs.Length);
                             Array.Copy(refs, array, refs.Length);
-                            f.SetValue(c, f.FieldType.IsArray ? array : refs[0]);
+                            f.SetValue(c, f.FieldType.IsArray ? array : f.FieldType.IsGenericType ? Activator.CreateInstance(f.FieldType, array) : refs[0]);
                         }
                         else f.SetValue(c, JsonSerializer.Deserialize(field.Value.GetRawText(), f.FieldType, options));
                     }
                 }
         }
+
+        /// <summary>The element type of an array or List field, else the field's type.</summary>
+        static Type ElementType(Type t) => t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : t;
 
         static void AddPersistentCalls(Events.UnityEventBase ev, GameObject root, JsonElement value)
         {

@@ -35,7 +35,6 @@ public class PlayStatsController : MonoBehaviour
 		subscribed = true;
 		game.onPickup += OnPickup;
 		game.onBallFinished += OnBallFinished;
-		game.onGameEnded += OnGameEnded;
 		if (game.ballController != null)
 		{
 			game.ballController.onBallAction += OnBallAction;
@@ -45,6 +44,9 @@ public class PlayStatsController : MonoBehaviour
 	public void Init(PlayStats checkpoint, bool isRestarted)
 	{
 		Subscribe();
+		// the run is saved after the GUI has handled its end (the tutorial's section moves on there first)
+		GameController.Instance.onGameEnded -= OnGameEnded;
+		GameController.Instance.onGameEnded += OnGameEnded;
 		playStats = checkpoint != null ? new PlayStats(checkpoint) : new PlayStats();
 		lastCheckpoint = checkpoint != null ? new PlayStats(checkpoint) : null;
 		onPlayStatsChanged();
@@ -153,6 +155,7 @@ public class PlayStatsController : MonoBehaviour
 		else if (game.IsTutorial)
 		{
 			SaveManager.Instance.IncrementTutorialTries(game.tutorialController.tutorialSection);
+			SaveManager.Instance.GameEnded(0, 0, playStats, success); // the tutorial is the first stage of the first pack
 		}
 		else
 		{
