@@ -174,12 +174,15 @@ public static class Program
             Console.WriteLine(target + " has no click handler");
     }
 
+    // The target is the shortest leading part naming an input field (paths may hold spaces); the rest is the text.
     static void TypeText(string arg)
     {
-        string[] parts = arg.Split(new[] { ' ' }, 2);
-        GameObject go = Resolve(parts[0]);
-        InputField field = go?.GetComponent<InputField>();
-        if (field == null) { Console.WriteLine("no input field " + parts[0]); return; }
-        field.TypeAndEndEdit(parts.Length > 1 ? parts[1] : "");
+        string[] words = arg.Split(' ');
+        for (int n = 1; n <= words.Length; n++)
+        {
+            InputField field = Resolve(string.Join(" ", words.Take(n)))?.GetComponent<InputField>();
+            if (field != null) { field.TypeAndEndEdit(string.Join(" ", words.Skip(n))); return; }
+        }
+        Console.WriteLine("no input field " + words[0]);
     }
 }

@@ -94,7 +94,7 @@ namespace UnityEngine
         {
             string file = Path.ChangeExtension(prefabFile, ".fields.json");
             if (!File.Exists(file)) return;
-            var options = new JsonSerializerOptions { IncludeFields = true, Converters = { new JsonStringEnumConverter() } };
+            var options = new JsonSerializerOptions { IncludeFields = true, Converters = { new JsonStringEnumConverter(), new PersistentEventConverter() } };
             using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file));
             foreach (JsonProperty obj in doc.RootElement.EnumerateObject())
                 foreach (JsonProperty comp in obj.Value.EnumerateObject())
@@ -125,7 +125,32 @@ namespace UnityEngine
                 string text = call.GetString();
                 int dot = text.LastIndexOf('.');
                 Type type = FindType(text.Substring(0, dot));
-                ev.persistentCalls.Add(new Events.PersistentCall { target = root.GetComponentInChildren(type, true), typeName = type.FullName, methodName = text.Substring(dot + 1) });
+                ev.persistentCalls.Add(new Events.PersistentCall { target = root?.GetComponentInChildren(type, true), typeName = type.FullName, methodName = text.Substring(dot + 1) });
+            }
+        }
+
+        /// <summary>An event inside a field's serialized data (a list of entries each holding one): "Type.Method" or a list of
+        /// them, called on the live component of that type.</summary>
+        sealed class PersistentEventConverter : JsonConverterFactory
+        {
+            public override bool CanConvert(Type type) { return typeof(Events.UnityEventBase).IsAssignableFrom(type); }
+
+            public override JsonConverter CreateConverter(Type type, JsonSerializerOptions options)
+            {
+                return (JsonConverter)Activator.CreateInstance(typeof(EventConverter<>).MakeGenericType(type));
+            }
+
+            sealed class EventConverter<T> : JsonConverter<T> where T : Events.UnityEventBase
+            {
+                public override T Read(ref Utf8JsonReader reader, Type type, JsonSerializerOptions options)
+                {
+                    var ev = (T)Activator.CreateInstance(type);
+                    using JsonDocument doc = JsonDocument.ParseValue(ref reader);
+                    AddPersistentCalls(ev, null, doc.RootElement);
+                    return ev;
+                }
+
+                public override void Write(Utf8JsonWriter writer, T value, JsonSerializerOptions options) { throw new NotSupportedException(); }
             }
         }
     }

@@ -272,7 +272,9 @@ namespace UnityEngine.UI
 
         public int characterLimit { get; set; }
 
-        public Text textComponent { get; set; }
+        [SerializeField] Text m_TextComponent;
+
+        public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; } }
 
         public string text
         {
@@ -281,6 +283,7 @@ namespace UnityEngine.UI
             {
                 string v = value ?? "";
                 if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
+                if (m_TextComponent != null) m_TextComponent.text = v;
                 if (m_Text == v) return;
                 m_Text = v;
                 onValueChanged.Invoke(v);
