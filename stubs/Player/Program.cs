@@ -102,7 +102,9 @@ public static class Program
             case Component c: return c == null ? "null (destroyed)" : c.GetType().Name + " on " + PathOf(c.transform) + Widget(c.gameObject);
             case string s: return "\"" + s + "\"";
             case ICollection col: return value.GetType().Name + " (" + col.Count + ")";
-            default: return value.ToString();
+            default:
+                try { return value.ToString(); }
+                catch (Exception e) { return value.GetType().Name + " (" + e.GetType().Name + ")"; }
         }
     }
 
