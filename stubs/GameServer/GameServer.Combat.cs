@@ -352,6 +352,7 @@ public sealed partial class GameServer
         m.Rank = a.Rank;
         m.Score = a.Score;
         m.HomeOwner = room.Accounts.Count == 0;
+        m.Ready = m.HomeOwner; // the owner is ready from the start: the room starts when the others are
         room.Accounts.Add(a);
         room.Members.Add(m);
         a.Room = room;

@@ -147,6 +147,7 @@ public sealed partial class GameServer
         {
             a = new Account { Id = m_nextId++, Key = key, Flag = req.Flag };
             a.Name = "Player" + a.Id;
+            a.Rank = RankOf(a.Score); // the first rank of the league table
             a.Token = Guid.NewGuid().ToString("N");
             if (!string.IsNullOrEmpty(req.Language)) a.Language = req.Language;
             a.Boxes[1] = NewBox(1, BoxFree, 0);

@@ -196,7 +196,7 @@ public sealed partial class GameServer : IDisposable
     {
         public ulong Id;
         public string Key, Name, Token, Language = "en", ThirdAccount = string.Empty;
-        public uint Avatar, Flag, Coin = StartCoins, Diamond = StartDiamonds, Rank, Score, PveStage, DeleteDays = 7;
+        public uint Avatar = 20000, Flag, Coin = StartCoins, Diamond = StartDiamonds, Rank, Score, PveStage, DeleteDays = 7; // a new account has the first avatar, as the client starts with
         public bool FirstPvpArena = true;
         public string Save = string.Empty, SaveOther = string.Empty;
         public readonly Dictionary<uint, List<uint>> Characters = new Dictionary<uint, List<uint>>();

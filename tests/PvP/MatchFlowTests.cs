@@ -111,20 +111,20 @@ public class MatchFlowTests : IDisposable
         m_server = GameServerLinkTests.StartGame();
         m_other = new Opponent(m_server.Port);
         RelayGameData relay = RelayGameData.singleton;
-        Assert.Equal(0u, relay.LeagueRankId);
+        uint first = relay.LeagueRankId;
         int next = relay.GetRequiredScore((int)relay.LeagueRankId + 1);
 
         Play(EGameMode.eGameMode_Relay, 50, 5); // a loss takes nothing below zero
         Assert.Equal(0u, relay.LeagueScore);
         while (relay.LeagueScore < next)
         {
-            Assert.Equal(0u, relay.LeagueRankId);
+            Assert.Equal(first, relay.LeagueRankId);
             uint before = relay.LeagueScore;
             Play(EGameMode.eGameMode_Relay, 5, 50);
             Assert.True(relay.LeagueScore > before);
         }
-        Assert.Equal(1u, relay.LeagueRankId);
-        Assert.Equal(0u, relay.LastLeagueRankId);
-        Assert.Equal(relay.LeagueScore - next, (uint)relay.GetCurRankScore((int)relay.LeagueScore, 1));
+        Assert.Equal(first + 1, relay.LeagueRankId);
+        Assert.Equal(first, relay.LastLeagueRankId);
+        Assert.Equal(relay.LeagueScore - next, (uint)relay.GetCurRankScore((int)relay.LeagueScore, (int)first + 1));
     }
 }

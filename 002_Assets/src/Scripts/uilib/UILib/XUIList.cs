@@ -4,8 +4,8 @@ using UnityEngine;
 
 namespace UILib
 {
-	// A list: its first XUIListItem child is the template (hidden, not an item); the items are the copies AddListItem makes of it,
-	// or blank items when the list has none.
+	// A list: its first XUIListItem child is the template (hidden, not an item); the items are the XUIListItem children after it
+	// (the fixed slots of a list that never adds) and the copies AddListItem makes of the template, or blank items when it has none.
 	public class XUIList : XUIObject, IXUIList
 	{
 		List<XUIListItem> m_items;
@@ -30,7 +30,14 @@ namespace UILib
 					m_items = new List<XUIListItem>();
 					foreach (Transform child in ItemsRoot)
 					{
-						m_template = m_template ?? child.GetComponent<XUIListItem>();
+						XUIListItem item = child.GetComponent<XUIListItem>();
+						if (item == null) continue;
+						if (m_template == null) m_template = item;
+						else
+						{
+							item.Index = m_items.Count;
+							m_items.Add(item);
+						}
 					}
 					if (m_template != null)
 					{
