@@ -14,6 +14,8 @@ namespace UnityEngine
 
         public AnimationCurve(params Keyframe[] keys) { m_Curve = keys.OrderBy(k => k.time).ToArray(); }
 
+        public Keyframe[] keys { get { return m_Curve; } set { m_Curve = value.OrderBy(k => k.time).ToArray(); } }
+
         public float Evaluate(float time)
         {
             if (m_Curve.Length == 0) return 0f;

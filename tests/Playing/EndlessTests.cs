@@ -1,0 +1,95 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+// The endless run (the main menu's endless button: Ingame with the endless data, segments added ahead of the ball from
+// the shipped endless files) and the daily challenge (Ingame with the day's data: a level of segments chosen by its seed).
+public class EndlessTests : IDisposable
+{
+    readonly GameServer server;
+
+    public EndlessTests()
+    {
+        GameHost.UseFreshDataFolder();
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int httpPort = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        Environment.SetEnvironmentVariable("GAME_HTTP", "http://127.0.0.1:" + httpPort);
+        server = GameServer.Start(0);
+        Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + server.Port);
+        BuildScenes.Register();
+        Engine.LoadSceneNow(0);
+        for (int i = 0; i < 600 && UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex != 1; i++) Engine.Step();
+        GameHost.Frames(60);
+    }
+
+    public void Dispose()
+    {
+        Engine.LoadSceneNow(6);
+        server.Dispose();
+    }
+
+    static bool RunUntil(Func<bool> done, int frames = 900)
+    {
+        for (int i = 0; i < frames && !done(); i++) Engine.Step();
+        return done();
+    }
+
+    static GameController Game { get { return GameController.Instance; } }
+
+    static void WaitForBall()
+    {
+        Assert.True(RunUntil(() => Game != null && Game.state == GameState.BallAppeared));
+    }
+
+    [Fact]
+    public void EndlessRunFromTheMenuGrowsFromTheShippedSegmentsUntilTheBallDies()
+    {
+        var menu = UnityEngine.Object.FindObjectOfType<MainMenuControllerPanel>();
+        menu.DEBUG_Endless.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        WaitForBall();
+        Assert.True(Game.IsEndless);
+        Assert.NotNull(Game.endlessController);
+        Input.Press(KeyCode.Space);
+        GameHost.Frames(1);
+        Assert.Equal(GameState.Playing, Game.state);
+
+        Assert.True(RunUntil(() => Game.state != GameState.Playing, 3000));
+        Assert.Equal(GameState.FinishedFailed, Game.state);
+        LevelData level = Game.levelController.level.LevelData;
+        int index = Game.ballController.ball.GetPosition().index;
+        Assert.True(index > 10, "died at " + index); // past the warm-up, on tiles of the segments
+        Assert.Contains(level.tiles.Data.Values, t => t.type == TileType.Spike && t.position.index > 5);
+        GameHost.Frames(60);
+        Assert.False(UnityEngine.Object.FindObjectOfType<ALLETOR.GuiManager.GuiPanelManager>().GetLoadedPanelWithId("PVEResultPanel").panel.gameObject.activeSelf); // no result body for an endless run: the panel hides itself
+    }
+
+    static string[] StartDaily(DateTime date, int tiles)
+    {
+        Common.Singleton<Client.GameMain.GameManager>.singleton.CurrentGameMode = EGameMode.eGameMode_PVE;
+        var daily = new DailyChallengeData(date, null, tiles, 3, DailyChallengeDifficulty.Easy);
+        SceneLoader.LoadLevel(2, true, new Hashtable { { GameController.DailyChallengeData, daily } });
+        WaitForBall();
+        Assert.True(Game.IsDailyChallenge);
+        return Game.levelController.level.LevelData.tiles.Data.Values.OrderBy(t => t.position.index).ThenBy(t => t.position.height)
+            .Select(t => t.position + " " + t.type).ToArray();
+    }
+
+    [Fact]
+    public void DailyChallengeOfADateIsTheSameLevelEachTimeAndEndsPastItsLength()
+    {
+        var day = new DateTime(2024, 3, 7, 15, 0, 0);
+        string[] first = StartDaily(day, 40);
+        Assert.Contains(first, t => t.EndsWith(" End"));
+        LevelData level = Game.levelController.level.LevelData;
+        Position end = level.tiles.Data.Values.Single(t => t.type == TileType.End).position;
+        Assert.True(end.index >= 40 && end.index == level.tiles.GetRightMost().index);
+
+        Assert.Equal(first, StartDaily(day.Date.AddHours(2), 40));
+    }
+}
