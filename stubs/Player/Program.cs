@@ -48,6 +48,7 @@ public static class Program
                 case "show": if (arg.Length == 0) ShowHierarchy(); else ShowType(arg); break;
                 case "click": Click(arg); break;
                 case "type": TypeText(arg); break;
+                case "drag": Drag(arg); break;
                 case "key": Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); break;
                 case "scene": SceneManager.LoadScene(int.Parse(arg)); break;
                 default: Console.WriteLine("unknown command: " + parts[0]); break;
@@ -172,6 +173,20 @@ public static class Program
         ExecuteEvents.Execute(go, data, ExecuteEvents.pointerUpHandler);
         if (ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler) == null)
             Console.WriteLine(target + " has no click handler");
+    }
+
+    /// <summary>A swipe on a hierarchy path: the drag begins, moves the pointer by (DX, DY) in one step, and ends.</summary>
+    static void Drag(string arg)
+    {
+        string[] parts = arg.Split(' ');
+        GameObject go = Resolve(string.Join(" ", parts.Take(parts.Length - 2)));
+        if (go == null || !go.activeInHierarchy) { Console.WriteLine("no active target " + arg); return; }
+        var data = new PointerEventData(EventSystem.current) { pointerDrag = go,
+            delta = new Vector2(float.Parse(parts[parts.Length - 2], System.Globalization.CultureInfo.InvariantCulture), float.Parse(parts[parts.Length - 1], System.Globalization.CultureInfo.InvariantCulture)) };
+        ExecuteEvents.Execute(go, data, ExecuteEvents.initializePotentialDrag);
+        ExecuteEvents.Execute(go, data, ExecuteEvents.beginDragHandler);
+        ExecuteEvents.Execute(go, data, ExecuteEvents.dragHandler);
+        ExecuteEvents.Execute(go, data, ExecuteEvents.endDragHandler);
     }
 
     static void TypeText(string arg)

@@ -9,7 +9,9 @@ namespace UnityEngine
 
         public Vector3 anchoredPosition3D { get { return new Vector3(anchoredPosition.x, anchoredPosition.y, localPosition.z); } }
 
-        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
+        [SerializeField] Vector2 m_SizeDelta = new Vector2(100f, 100f);
+
+        public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
 
         public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
 
