@@ -89,12 +89,13 @@ namespace UnityEngine
         /// <summary>The serialized field values a prefab holds, from "&lt;prefab&gt;.fields.json" beside the prefab file:
         /// { "path/of/child": { "Component": { "field": value } } }, enums as their names; an event field (a button's m_OnClick)
         /// takes "Type.Method" or a list of them: the calls of a public method without arguments on that component; a reference
-        /// to an object of the prefab (a GameObject or component field, or an array of them) is its path ("" the root).</summary>
+        /// to an object of the prefab (a GameObject or component field, an array of them, or one inside a plain-data field) is its path
+        /// ("" the root).</summary>
         internal static void FillPrefabFields(GameObject root, string prefabFile)
         {
             string file = Path.ChangeExtension(prefabFile, ".fields.json");
             if (!File.Exists(file)) return;
-            var options = new JsonSerializerOptions { IncludeFields = true, Converters = { new JsonStringEnumConverter() } };
+            var options = new JsonSerializerOptions { IncludeFields = true, Converters = { new JsonStringEnumConverter(), new PathConverter(root) } };
             using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file));
             foreach (JsonProperty obj in doc.RootElement.EnumerateObject())
                 foreach (JsonProperty comp in obj.Value.EnumerateObject())
@@ -116,6 +117,36 @@ namespace UnityEngine
                         else f.SetValue(c, JsonSerializer.Deserialize(field.Value.GetRawText(), f.FieldType, options));
                     }
                 }
+        }
+
+        /// <summary>A reference to an object of the prefab inside a plain-data field: its path.</summary>
+        sealed class PathConverter : JsonConverterFactory
+        {
+            readonly GameObject root;
+
+            public PathConverter(GameObject root) { this.root = root; }
+
+            public override bool CanConvert(Type type) { return typeof(Object).IsAssignableFrom(type); }
+
+            public override JsonConverter CreateConverter(Type type, JsonSerializerOptions options)
+            {
+                return (JsonConverter)Activator.CreateInstance(typeof(Reference<>).MakeGenericType(type), new object[] { root });
+            }
+
+            sealed class Reference<T> : JsonConverter<T> where T : Object
+            {
+                readonly GameObject root;
+
+                public Reference(GameObject root) { this.root = root; }
+
+                public override T Read(ref Utf8JsonReader reader, Type type, JsonSerializerOptions options)
+                {
+                    GameObject go = EnsurePath(root, reader.GetString());
+                    return (T)(type == typeof(GameObject) ? go : (Object)go.GetComponent(type));
+                }
+
+                public override void Write(Utf8JsonWriter writer, T value, JsonSerializerOptions options) { throw new NotSupportedException(); }
+            }
         }
 
         static void AddPersistentCalls(Events.UnityEventBase ev, GameObject root, JsonElement value)
