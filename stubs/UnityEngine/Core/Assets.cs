@@ -1,5 +1,6 @@
 // Engine stand-in: asset types (text, scriptable objects) and Resources, which reads the game's Resources folders:
-// a text or bytes file, a prefab from a plain prefab file ("path/of/child: ComponentA, ComponentB" a line, root path empty),
+// a text or bytes file, a prefab from a plain prefab file ("path/of/child: ComponentA, ComponentB" a line, root path empty;
+// "(inactive)" at the end of a line: the object is saved inactive),
 // a scriptable object of the game from a JSON file of its fields, else, for art, a blank placeholder.
 using System;
 using System.Collections.Generic;
@@ -89,11 +90,14 @@ namespace UnityEngine
                     foreach (string line in File.ReadAllLines(file))
                     {
                         if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#")) continue;
-                        int colon = line.IndexOf(':');
-                        string childPath = (colon < 0 ? line : line.Substring(0, colon)).Trim();
+                        bool inactive = line.TrimEnd().EndsWith("(inactive)");
+                        string entry = inactive ? line.TrimEnd().Substring(0, line.TrimEnd().Length - "(inactive)".Length) : line;
+                        int colon = entry.IndexOf(':');
+                        string childPath = (colon < 0 ? entry : entry.Substring(0, colon)).Trim();
                         GameObject go = childPath.Length == 0 ? root : Engine.EnsurePath(root, childPath);
+                        if (inactive) go.active = false;
                         if (colon < 0) continue;
-                        foreach (string typeName in line.Substring(colon + 1).Split(',').Select(s => s.Trim()).Where(s => s.Length > 0))
+                        foreach (string typeName in entry.Substring(colon + 1).Split(',').Select(s => s.Trim()).Where(s => s.Length > 0))
                         {
                             Type t = Engine.FindType(typeName);
                             if (t == null) Debug.LogWarning("Prefab " + path + ": " + typeName + " is not in the build");
