@@ -23,6 +23,6 @@ public class CharactersTests
         int rows = PrefabDatabase.Instance.ballPrefabEntries.Count(e => DataCharacterManager.Instance.GetDataByCharacterId((int)e.id) != null);
         Assert.Equal(rows, list.Cast<Transform>().Count(t => t.gameObject.activeSelf && t.GetComponent<UILib.XUIListItem>() != null));
         Assert.True(list.Find("Item0/IconCheck").gameObject.activeSelf);
-        Assert.True(list.Find("Item1/IconLock").gameObject.activeSelf);
+        Assert.True(list.Find("Item2/IconLock").gameObject.activeSelf);
     }
 }

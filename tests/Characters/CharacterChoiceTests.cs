@@ -1,0 +1,122 @@
+using System.Linq;
+using Client.UI;
+using Game;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+// The characters dialog opened from the main menu, as the player swipes, buys and dresses a character.
+public class CharacterChoiceTests
+{
+    const string Dlg = "UIRoot/eNormal/DlgCharacters/";
+
+    public CharacterChoiceTests()
+    {
+        MainMenuGame.Boot();
+        DlgShop.singleton.SetVisible(false);
+        DlgCharacters.singleton.SetVisible(false);
+        MainMenuGame.Menu.OpenCharacters();
+        MainMenuGame.Wait(1);
+    }
+
+    /// <summary>A swipe across the character list: the drag begins, moves by dx and ends; the list settles.</summary>
+    static void Swipe(float dx)
+    {
+        GameObject list = MainMenuGame.Find(Dlg + "Bottm/BoxList");
+        var data = new PointerEventData(EventSystem.current) { pointerDrag = list, delta = new Vector2(dx, 0f) };
+        ExecuteEvents.Execute(list, data, ExecuteEvents.beginDragHandler);
+        ExecuteEvents.Execute(list, data, ExecuteEvents.dragHandler);
+        ExecuteEvents.Execute(list, data, ExecuteEvents.endDragHandler);
+        MainMenuGame.Wait(1);
+    }
+
+    static void SwipeTo(CharacterId id)
+    {
+        for (int i = 0; i < 12 && DlgCharacters.singleton.SelectedCharId != id; i++)
+            Swipe(DlgCharacters.singleton.SelectedCharId < id ? -100f : 100f);
+        Assert.Equal(id, DlgCharacters.singleton.SelectedCharId);
+    }
+
+    static DataCharacter Data(CharacterId id) { return DataCharacterManager.Instance.GetDataByCharacterId((int)id); }
+
+    [Fact]
+    public void SwipingTheListBringsTheNextCharacterToTheMiddle()
+    {
+        SwipeTo(CharacterId.Blob);
+        Swipe(-100f);
+        Assert.Equal(CharacterId.Alien, DlgCharacters.singleton.SelectedCharId);
+        Assert.Equal("Alien", MainMenuGame.Text(Dlg + "Middle/DescLeft/LabelCharacterName"));
+        Assert.True(MainMenuGame.Find(Dlg + "Middle/SpriteCharacter/CurCharacter/Alien(Clone)").activeSelf);
+    }
+
+    [Fact]
+    public void ALockedCharacterBoughtWithCoinsIsPaidOnTheServerAndPresentedAsNew()
+    {
+        SwipeTo(CharacterId.Alien);
+        int cost = Data(CharacterId.Alien).CostValue, coins = SaveManager.Instance.coins;
+        Assert.Equal(cost.ToString(), MainMenuGame.Text(Dlg + "Bottm/SpriteUnlockCash/LabelPriceCoin"));
+
+        MainMenuGame.Click(Dlg + "Bottm/SpriteUnlockCash/BtnUnlockByCash");
+        MainMenuGame.Click("UIRoot/eNormal/DlgSecondConfirmInPurchase/Body/ConfirmButton");
+        MainMenuGame.Until(() => DlgNewCharacter.singleton.IsVisible());
+
+        Assert.Equal(coins - cost, SaveManager.Instance.coins);
+        Assert.True(SaveManager.Instance.HasOwnedCharacter(CharacterId.Alien));
+        Assert.Equal("Alien", MainMenuGame.Text("UIRoot/eNormal/DlgNewCharacter/Body/Name/NameText"));
+        Assert.False(MainMenuGame.Find(Dlg + "Bottm/BoxList/Item1/IconLock").activeSelf);
+        Assert.True(MainMenuGame.Find(Dlg + "Bottm/BtnCheck").activeSelf);
+        MainMenuGame.Click("UIRoot/eNormal/DlgNewCharacter/Body/ConfirmButon");
+        MainMenuGame.Wait(1);
+    }
+
+    [Fact]
+    public void ACharacterDearerThanTheCoinsOffersTheNotEnoughDialogAndStaysLocked()
+    {
+        SwipeTo(CharacterId.Hei);
+        int coins = SaveManager.Instance.coins;
+        // the client holds fewer coins than the price (the server's account may hold more after other tests' purchases)
+        SaveManager.Instance.SetCoins(Data(CharacterId.Hei).CostValue - 1);
+        try
+        {
+            MainMenuGame.Click(Dlg + "Bottm/SpriteUnlockCash/BtnUnlockByCash");
+            MainMenuGame.Wait(1);
+            Assert.True(DlgMoneyEmergency.singleton.IsVisible());
+            Assert.False(DlgSecondConfirmInPurchase.singleton.IsVisible());
+            Assert.False(SaveManager.Instance.HasOwnedCharacter(CharacterId.Hei));
+        }
+        finally
+        {
+            DlgMoneyEmergency.singleton.CloseUI();
+            SaveManager.Instance.SetCoins(coins);
+        }
+    }
+
+    [Fact]
+    public void TheHatChosenForTheCharacterIsInTheSaveFilesAtTheNextStart()
+    {
+        SwipeTo(CharacterId.Blob);
+        MainMenuGame.Click(Dlg + "Middle/DescRight/BtnCustomize");
+        MainMenuGame.Wait(1);
+        const string Customize = "UIRoot/eNormal/DlgCustomize/Middle/";
+        MainMenuGame.Click(Customize + "SpritePopupBG/ItemsList/Item1/SpriteEquip");
+        Assert.Equal("Angle Hat", MainMenuGame.Text(Customize + "EquipInfo/LabelEquipName"));
+        if (!SaveManager.Instance.HasOwnedAccesory(HatId.Angle)) // another test's chest may have brought it
+        {
+            MainMenuGame.Click(Customize + "EquipInfo/SpriteUnlockCash/BtnUnlockByCash");
+            MainMenuGame.Click("UIRoot/eNormal/DlgSecondConfirmInPurchase/Body/ConfirmButton");
+            MainMenuGame.Until(() => SaveManager.Instance.HasOwnedAccesory(HatId.Angle));
+            MainMenuGame.Wait(1);
+            MainMenuGame.Click(Customize + "SpritePopupBG/ItemsList/Item1/SpriteEquip");
+        }
+        Assert.Equal(HatId.Angle, SaveManager.Instance.GetCharacter(CharacterId.Blob).hatAccesory.hatId);
+        MainMenuGame.Click("UIRoot/eNormal/DlgCustomize/BottomLeft/BtnBack");
+        MainMenuGame.Wait(1);
+        Assert.True(DlgCharacters.singleton.IsVisible());
+
+        // the next start reads the saves of the data folder
+        SaveDatabase next = new GameObject("Save Database").AddComponent<SaveDatabase>();
+        GameSaveData.CharacterSave saved = next.MainMenuSave.OwnedCharacters.First(c => c.character == CharacterId.Blob);
+        Object.DestroyImmediate(next.gameObject);
+        Assert.Equal(HatId.Angle, saved.hatAccesory.hatId);
+    }
+}
