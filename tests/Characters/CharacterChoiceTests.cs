@@ -109,14 +109,13 @@ public class CharacterChoiceTests
             MainMenuGame.Click(Customize + "SpritePopupBG/ItemsList/Item1/SpriteEquip");
         }
         Assert.Equal(HatId.Angle, SaveManager.Instance.GetCharacter(CharacterId.Blob).hatAccesory.hatId);
-        MainMenuGame.Click("UIRoot/eNormal/DlgCustomize/BottomLeft/BtnBack");
+        MainMenuGame.Click("UIRoot/eNormal/DlgCustomize/BottomLeft/BtnBack"); // saves the choice
+
+        // what the next start reads: the main menu save of the data folder
+        GameSaveDatabase.GetFilePath(SaveDataType.MainMenuSaveData, out string file, out string backup);
+        var saved = (MainMenuSaveData)GameSaveDatabase.Deserialize(SaveDataType.MainMenuSaveData, FixKeyEncryptor.Decrypt(System.IO.File.ReadAllText(file)));
+        Assert.Equal(HatId.Angle, saved.OwnedCharacters.First(c => c.character == CharacterId.Blob).hatAccesory.hatId);
         MainMenuGame.Wait(1);
         Assert.True(DlgCharacters.singleton.IsVisible());
-
-        // the next start reads the saves of the data folder
-        SaveDatabase next = new GameObject("Save Database").AddComponent<SaveDatabase>();
-        GameSaveData.CharacterSave saved = next.MainMenuSave.OwnedCharacters.First(c => c.character == CharacterId.Blob);
-        Object.DestroyImmediate(next.gameObject);
-        Assert.Equal(HatId.Angle, saved.hatAccesory.hatId);
     }
 }
