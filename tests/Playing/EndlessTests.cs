@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -14,18 +12,7 @@ public class EndlessTests : IDisposable
 
     public EndlessTests()
     {
-        GameHost.UseFreshDataFolder();
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int httpPort = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        Environment.SetEnvironmentVariable("GAME_HTTP", "http://127.0.0.1:" + httpPort);
-        server = GameServer.Start(0);
-        Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + server.Port);
-        BuildScenes.Register();
-        Engine.LoadSceneNow(0);
-        for (int i = 0; i < 600 && UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex != 1; i++) Engine.Step();
-        GameHost.Frames(60);
+        server = GameHost.StartToMenu();
     }
 
     public void Dispose()

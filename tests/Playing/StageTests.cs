@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
@@ -16,18 +14,7 @@ public class StageTests : IDisposable
     public StageTests(ITestOutputHelper output)
     {
         this.output = output;
-        GameHost.UseFreshDataFolder();
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int httpPort = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        Environment.SetEnvironmentVariable("GAME_HTTP", "http://127.0.0.1:" + httpPort);
-        server = GameServer.Start(0);
-        Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + server.Port);
-        BuildScenes.Register();
-        Engine.LoadSceneNow(0);
-        for (int i = 0; i < 600 && UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex != 1; i++) Engine.Step();
-        GameHost.Frames(60);
+        server = GameHost.StartToMenu();
     }
 
     public void Dispose()
