@@ -34,6 +34,7 @@ namespace ALLETOR.GuiManager
 		private readonly List<KeyValuePair<string, Dictionary<object, object>>> history = new List<KeyValuePair<string, Dictionary<object, object>>>();
 		private PanelEntry current;
 		private Dictionary<object, object> currentMessages;
+		private string firstPanel;
 
 		protected virtual void Awake()
 		{
@@ -44,6 +45,7 @@ namespace ALLETOR.GuiManager
 				if (first != null)
 					initiallyOpen.id = first.text.Trim();
 			}
+			firstPanel = initiallyOpen.id;
 		}
 
 		protected virtual void Start()
@@ -55,6 +57,9 @@ namespace ALLETOR.GuiManager
 		private IEnumerator OpenInitially()
 		{
 			yield return null;
+			// Opened on another panel (the scene data asked for it): back leads to the scene's first panel.
+			if (initiallyOpen.id != firstPanel && !string.IsNullOrEmpty(firstPanel))
+				history.Add(new KeyValuePair<string, Dictionary<object, object>>(firstPanel, null));
 			OpenPanel(initiallyOpen.id);
 		}
 
