@@ -10,16 +10,16 @@ public class CharactersTests
 
     public CharactersTests()
     {
-        MainMenuGame.Boot();
+        GameHost.Boot();
         DlgShop.singleton.SetVisible(false);
-        MainMenuGame.Menu.OpenCharacters();
-        MainMenuGame.Wait(1);
+        GameHost.Menu.OpenCharacters();
+        GameHost.Wait(1);
     }
 
     [Fact]
     public void CharacterListShowsTheTablesCharactersLockedAndOwned()
     {
-        Transform list = MainMenuGame.Find(Dlg + "Bottm/BoxList").transform;
+        Transform list = GameHost.Find(Dlg + "Bottm/BoxList").transform;
         int rows = PrefabDatabase.Instance.ballPrefabEntries.Count(e => DataCharacterManager.Instance.GetDataByCharacterId((int)e.id) != null);
         Assert.Equal(rows, list.Cast<Transform>().Count(t => t.gameObject.activeSelf && t.GetComponent<UILib.XUIListItem>() != null));
         Assert.True(list.Find("Item0/IconCheck").gameObject.activeSelf);

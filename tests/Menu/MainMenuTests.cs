@@ -1,10 +1,5 @@
-using System;
-using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Client.GameMain;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -13,86 +8,34 @@ public class MainMenuTests
 {
     const string Panel = "MainMenuGuiManager/Main Menu Controller Panel(Clone)/";
     const string Map = "MainMenuGuiManager/WorldMapPanel(Clone)/";
-    static GameServer server;
-
-    static int FreePort()
-    {
-        var l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        int port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
-        return port;
-    }
-
-    static MainMenuControllerPanel MenuPanel()
-    {
-        return UnityEngine.Object.FindObjectOfType<MainMenuControllerPanel>();
-    }
-
-    static void FramesUntil(Func<bool> done, int max = 600)
-    {
-        for (int i = 0; i < max && !done(); i++) Engine.Step();
-    }
-
-    /// <summary>The game started once from scene 0 (as the Player does), then back on the main menu for each test.</summary>
-    static void ToMainMenu()
-    {
-        if (server == null)
-        {
-            GameHost.UseFreshDataFolder();
-            string http = "http://127.0.0.1:" + FreePort();
-            Environment.SetEnvironmentVariable("GAME_HTTP", http);
-            server = GameServer.Start(0, http);
-            Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + server.Port);
-            BuildScenes.Register();
-            Engine.LoadSceneNow(0);
-        }
-        else if (SceneManager.GetActiveScene().buildIndex != 1 || MenuPanel() == null) SceneLoader.LoadLevel(1);
-        FramesUntil(() => SceneManager.GetActiveScene().buildIndex == 1 && MenuPanel() != null && AccountDataManager.singleton.initialiazed);
-        GameHost.Frames(60);
-    }
-
-    static GameObject Find(string path)
-    {
-        string[] parts = path.Split(new[] { '/' }, 2);
-        return Engine.Roots.Where(r => r.name == parts[0]).Select(r => r.transform.Find(parts[1])).FirstOrDefault(t => t != null)?.gameObject;
-    }
-
-    static void Click(string path)
-    {
-        GameObject go = Find(path);
-        Assert.True(go != null && go.activeInHierarchy, path);
-        ExecuteEvents.ExecuteHierarchy(go, new PointerEventData(EventSystem.current) { pointerPress = go }, ExecuteEvents.pointerClickHandler);
-        GameHost.Frames(30);
-    }
 
     [Fact]
     public void StartUp_GoesFromSplashToTheMainMenuInGameMain_WithTheSelectedCharacter()
     {
-        ToMainMenu();
+        GameHost.Boot();
         Assert.Equal(Client.Common.EnumGameState.eGameState_GameMain, GameStateManager.singleton.EGameState);
-        Assert.True(MenuPanel().gameObject.activeInHierarchy);
-        Assert.NotNull(MenuPanel().selectedCharacterPosition.GetComponentInChildren<Ball>());
+        Assert.True(GameHost.Menu.gameObject.activeInHierarchy);
+        Assert.NotNull(GameHost.Menu.selectedCharacterPosition.GetComponentInChildren<Ball>());
     }
 
     [Fact]
     public void MainMenu_ShowsTheServersCoinsAndTheLoginName()
     {
-        ToMainMenu();
+        GameHost.NewPlayer(); // the coins as the server has them
         Assert.StartsWith("Player", AccountDataManager.singleton.playerName);
-        Assert.Equal(AccountDataManager.singleton.playerName, Find(Panel + "Root/TopBar/PlayerSummary/NameText").GetComponent<UnityEngine.UI.Text>().text);
-        Assert.Equal(AccountDataManager.singleton.coinsFromServer.ToString(), Find(Panel + "Root/TopBar/Currency/CoinsText").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal(AccountDataManager.singleton.playerName, GameHost.Text(Panel + "Root/TopBar/PlayerSummary/NameText"));
+        Assert.Equal(AccountDataManager.singleton.coinsFromServer.ToString(), GameHost.Text(Panel + "Root/TopBar/Currency/CoinsText"));
     }
 
     [Fact]
     public void AdventureButton_OpensTheWorldMap_AndBackReturnsToTheMenu()
     {
-        ToMainMenu();
-        Click(Panel + "Root/Buttons/AdventureButton");
-        Assert.True(Find(Map + "WorldMap/Platforms/Platform 0").activeInHierarchy);
-        Assert.False(MenuPanel() != null && MenuPanel().gameObject.activeInHierarchy);
-        Click(Map + "Root/BackButton");
-        Assert.True(MenuPanel().gameObject.activeInHierarchy);
+        GameHost.Boot();
+        GameHost.Click(Panel + "Root/Buttons/AdventureButton");
+        Assert.True(GameHost.Find(Map + "WorldMap/Platforms/Platform 0").activeInHierarchy);
+        Assert.False(GameHost.Menu != null && GameHost.Menu.gameObject.activeInHierarchy);
+        GameHost.Click(Map + "Root/BackButton");
+        Assert.True(GameHost.Menu.gameObject.activeInHierarchy);
     }
 
     [Theory]
@@ -101,21 +44,21 @@ public class MainMenuTests
     [InlineData("Root/TopBar/AccountButton", "UIRoot/eNormal/DlgAccount")]
     public void MenuButtons_OpenTheirDialogs(string button, string dialog)
     {
-        ToMainMenu();
-        Click(Panel + button);
-        Assert.True(Find(dialog)?.activeInHierarchy == true, dialog);
+        GameHost.Boot();
+        GameHost.Click(Panel + button);
+        Assert.True(GameHost.Find(dialog)?.activeInHierarchy == true, dialog);
     }
 
     [Fact]
     public void ChoosingALevelOnTheWorldMap_AndPlay_LoadsTheIngameScene()
     {
-        ToMainMenu();
-        Click(Panel + "Root/Buttons/AdventureButton");
-        Find(Map + "WorldMap/Platforms/Platform 0").SendMessage("OnMouseUpAsButton");
+        GameHost.Boot();
+        GameHost.Click(Panel + "Root/Buttons/AdventureButton");
+        GameHost.Find(Map + "WorldMap/Platforms/Platform 0").SendMessage("OnMouseUpAsButton");
         GameHost.Frames(2);
-        Assert.True(Find(Map + "WorldMap/Platforms/Platform 0").GetComponent<PlatformCoin>().selected);
-        Click(Map + "Root/PlayButton");
-        FramesUntil(() => SceneManager.GetActiveScene().buildIndex == 2, 300);
+        Assert.True(GameHost.Find(Map + "WorldMap/Platforms/Platform 0").GetComponent<PlatformCoin>().selected);
+        GameHost.Click(Map + "Root/PlayButton");
+        GameHost.Until(() => SceneManager.GetActiveScene().buildIndex == 2, 300);
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(EGameMode.eGameMode_PVE, GameManager.singleton.CurrentGameMode);
     }
@@ -123,10 +66,10 @@ public class MainMenuTests
     [Fact]
     public void ArenaButton_WhileTheArenaIsLocked_ShowsATip_AndStaysOnTheMenu()
     {
-        ToMainMenu();
-        Click(Panel + "Root/Buttons/ArenaLockedGo");
-        Assert.True(Find("UIRoot/eTop/DlgTips").activeInHierarchy);
-        Assert.True(MenuPanel().gameObject.activeInHierarchy);
+        GameHost.Boot();
+        GameHost.Click(Panel + "Root/Buttons/ArenaLockedGo");
+        Assert.True(GameHost.Find("UIRoot/eTop/DlgTips").activeInHierarchy);
+        Assert.True(GameHost.Menu.gameObject.activeInHierarchy);
         Assert.Null(UnityEngine.Object.FindObjectOfType<PelviVelPanel>());
     }
 }

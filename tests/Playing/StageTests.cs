@@ -1,39 +1,17 @@
 using System;
 using System.Collections;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 // Playing a stage of the first pack: the game starts the Ingame scene from the main menu as the world map does
 // (PVE mode, SceneLoader.LoadLevel with the stage data), then the ball is driven by beats and the space key.
 public class StageTests : IDisposable
 {
-    readonly GameServer server;
-    readonly ITestOutputHelper output;
-
-    public StageTests(ITestOutputHelper output)
-    {
-        this.output = output;
-        GameHost.UseFreshDataFolder();
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int httpPort = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        Environment.SetEnvironmentVariable("GAME_HTTP", "http://127.0.0.1:" + httpPort);
-        server = GameServer.Start(0);
-        Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + server.Port);
-        BuildScenes.Register();
-        Engine.LoadSceneNow(0);
-        for (int i = 0; i < 600 && UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex != 1; i++) Engine.Step();
-        GameHost.Frames(60);
-    }
+    public StageTests() { GameHost.Boot(); }
 
     public void Dispose()
     {
         Engine.LoadSceneNow(6); // an empty scene: the stage's objects go
-        server.Dispose();
     }
 
     static GameController StartStage(string level, int pack, int number)
@@ -41,14 +19,8 @@ public class StageTests : IDisposable
         Common.Singleton<Client.GameMain.GameManager>.singleton.CurrentGameMode = EGameMode.eGameMode_PVE;
         var data = new Hashtable { { GameController.StageData, new StageData(level, pack, number) } };
         SceneLoader.LoadLevel(2, true, data);
-        for (int i = 0; i < 300 && (GameController.Instance == null || GameController.Instance.state != GameState.BallAppeared); i++) Engine.Step();
+        GameHost.Until(() => GameController.Instance != null && GameController.Instance.state == GameState.BallAppeared, 300);
         return GameController.Instance;
-    }
-
-    static bool RunUntil(Func<bool> done, int frames = 600)
-    {
-        for (int i = 0; i < frames && !done(); i++) Engine.Step();
-        return done();
     }
 
     static Ball Ball { get { return GameController.Instance.ballController.ball; } }
@@ -56,7 +28,7 @@ public class StageTests : IDisposable
     /// <summary>Waits for the ball to land on this tile, then taps (space) at once.</summary>
     static void JumpFrom(int index)
     {
-        Assert.True(RunUntil(() => Ball.GetPosition().index == index));
+        Assert.True(GameHost.Until(() => Ball.GetPosition().index == index));
         Input.Press(KeyCode.Space);
         GameHost.Frames(3);
     }
@@ -79,7 +51,7 @@ public class StageTests : IDisposable
         GameController game = StartPlaying(2); // a stage whose coins no other run collected (the save keeps them per stage)
         JumpFrom(5);
         JumpFrom(8);
-        Assert.True(RunUntil(() => game.state != GameState.Playing));
+        Assert.True(GameHost.Until(() => game.state != GameState.Playing));
         Assert.Equal(GameState.FinishedSuccess, game.state);
         Assert.Equal(12, Ball.GetPosition().index);
         Assert.Equal(1, game.CurCheckpoint);
@@ -95,10 +67,10 @@ public class StageTests : IDisposable
     public void TapOutsideTheBeatWindowIsNoJump()
     {
         GameController game = StartPlaying();
-        Assert.True(RunUntil(() => Ball.GetPosition().index == 5));
+        Assert.True(GameHost.Until(() => Ball.GetPosition().index == 5));
         GameHost.Frames(5); // half a beat late: the ball steps on
         Input.Press(KeyCode.Space);
-        Assert.True(RunUntil(() => game.state != GameState.Playing));
+        Assert.True(GameHost.Until(() => game.state != GameState.Playing));
         Assert.Equal(GameState.FinishedFailed, game.state);
         Assert.Equal(6, Ball.GetPosition().index);
     }
@@ -106,8 +78,9 @@ public class StageTests : IDisposable
     [Fact]
     public void DeathAtASpikeOffersTheReviveAtTheTablesPrice()
     {
+        GameHost.NewPlayer(); // 50 diamonds
         GameController game = StartPlaying();
-        Assert.True(RunUntil(() => game.state != GameState.Playing));
+        Assert.True(GameHost.Until(() => game.state != GameState.Playing));
         Assert.Equal(GameState.FinishedFailed, game.state);
         Assert.Equal(6, Ball.GetPosition().index);
         GameHost.Frames(30);
@@ -128,7 +101,7 @@ public class StageTests : IDisposable
     {
         GameController game = StartPlaying();
         JumpFrom(5);
-        Assert.True(RunUntil(() => game.state != GameState.Playing));
+        Assert.True(GameHost.Until(() => game.state != GameState.Playing));
         Assert.Equal(GameState.FinishedFailed, game.state);
         Assert.Equal(9, Ball.GetPosition().index);
     }

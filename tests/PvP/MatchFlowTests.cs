@@ -12,7 +12,6 @@ using Xunit;
 // speaks the protocol on its own socket.
 public class MatchFlowTests : IDisposable
 {
-    GameServer m_server;
     Opponent m_other;
 
     sealed class Opponent : IDisposable
@@ -25,7 +24,7 @@ public class MatchFlowTests : IDisposable
         {
             m_client = new TcpClient("127.0.0.1", port);
             m_stream = m_client.GetStream();
-            Send(MSGID.LOGIN, ClientLoginRequest.SerializeToBytes(new ClientLoginRequest { Account = "opponent", Token = "", Version = "", Language = "en", ThirdAccount = "" }));
+            Send(MSGID.LOGIN, ClientLoginRequest.SerializeToBytes(new ClientLoginRequest { Account = "opponent" + Guid.NewGuid(), Token = "", Version = "", Language = "en", ThirdAccount = "" }));
             Id = ClientLoginResponse.Deserialize(Read(MSGID.LOGIN)).Id;
         }
 
@@ -68,9 +67,6 @@ public class MatchFlowTests : IDisposable
     public void Dispose()
     {
         if (m_other != null) m_other.Dispose();
-        GameNetManager.singleton.DisConnect();
-        if (m_server != null) m_server.Dispose();
-        Environment.SetEnvironmentVariable("GAME_SERVER", null);
     }
 
     void Play(EGameMode mode, uint opponentScore, uint myScore)
@@ -80,18 +76,18 @@ public class MatchFlowTests : IDisposable
         CombatMatchReq req = new CombatMatchReq { RoleId = 1, Name = "opponent", Type = (uint)(mode == EGameMode.eGameMode_Relay ? ROOMTYPE.RANK : ROOMTYPE.ARENA), SubType = mode == EGameMode.eGameMode_Relay ? 0u : (uint)ArenaGameData.singleton.ArenaMode };
         m_other.Send(MSGID.COMBAT_MATCH, CombatMatchReq.SerializeToBytes(req));
         m_other.Read(MSGID.COMBAT_MATCH_NOTIFY);
-        GameServerLinkTests.FramesUntil(() => false, 30);
+        GameHost.Wait(1);
         m_other.Send(MSGID.COMBAT_MEMBER_GAME_OVER, CombatMemberGameOver.SerializeToBytes(new CombatMemberGameOver { Id = m_other.Id, Data = new CombatData { Score = opponentScore, Range = opponentScore } }));
         GameNetManager.singleton.SendGameOver(new CombatMemberGameOver { Id = PvpSyncManager.singleton.MyID, Data = new CombatData { Score = myScore, Range = myScore } });
         m_other.Read(MSGID.COMBAT_FINISH_NOTIFY);
-        GameServerLinkTests.FramesUntil(() => false, 30);
+        GameHost.Wait(1);
     }
 
     [Fact]
     public void TheFirstArenaGameIsFreeTheNextPaysTheFeeAndOnlyTheWinnerTakesTheReward()
     {
-        m_server = GameServerLinkTests.StartGame();
-        m_other = new Opponent(m_server.Port);
+        GameHost.NewPlayer();
+        m_other = new Opponent(GameHost.Server.Port);
         DataPvp_arena arena = DataPvp_arenaManager.Instance.DataList.First(d => d.CostType == (int)CURRENCYTYPE.COIN && d.CostValue > 0);
         ArenaGameData.singleton.ArenaMode = (ArenaGameData.EArenaMode)arena.ArenaId;
         Assert.True(SaveManager.Instance.FirstPVPArena);
@@ -108,8 +104,8 @@ public class MatchFlowTests : IDisposable
     [Fact]
     public void RelayWinsRaiseTheLeagueScoreUntilTheRankOfTheTableIsReached()
     {
-        m_server = GameServerLinkTests.StartGame();
-        m_other = new Opponent(m_server.Port);
+        GameHost.NewPlayer();
+        m_other = new Opponent(GameHost.Server.Port);
         RelayGameData relay = RelayGameData.singleton;
         Assert.Equal(0u, relay.LeagueRankId);
         int next = relay.GetRequiredScore((int)relay.LeagueRankId + 1);
