@@ -12,22 +12,22 @@ public class CharacterChoiceTests
 
     public CharacterChoiceTests()
     {
-        MainMenuGame.Boot();
+        GameHost.Boot();
         DlgShop.singleton.SetVisible(false);
         DlgCharacters.singleton.SetVisible(false);
-        MainMenuGame.Menu.OpenCharacters();
-        MainMenuGame.Wait(1);
+        GameHost.Menu.OpenCharacters();
+        GameHost.Wait(1);
     }
 
     /// <summary>A swipe across the character list: the drag begins, moves by dx and ends; the list settles.</summary>
     static void Swipe(float dx)
     {
-        GameObject list = MainMenuGame.Find(Dlg + "Bottm/BoxList");
+        GameObject list = GameHost.Find(Dlg + "Bottm/BoxList");
         var data = new PointerEventData(EventSystem.current) { pointerDrag = list, delta = new Vector2(dx, 0f) };
         ExecuteEvents.Execute(list, data, ExecuteEvents.beginDragHandler);
         ExecuteEvents.Execute(list, data, ExecuteEvents.dragHandler);
         ExecuteEvents.Execute(list, data, ExecuteEvents.endDragHandler);
-        MainMenuGame.Wait(1);
+        GameHost.Wait(1);
     }
 
     static void SwipeTo(CharacterId id)
@@ -45,8 +45,8 @@ public class CharacterChoiceTests
         SwipeTo(CharacterId.Blob);
         Swipe(-100f);
         Assert.Equal(CharacterId.Alien, DlgCharacters.singleton.SelectedCharId);
-        Assert.Equal("Alien", MainMenuGame.Text(Dlg + "Middle/DescLeft/LabelCharacterName"));
-        Assert.True(MainMenuGame.Find(Dlg + "Middle/SpriteCharacter/CurCharacter/Alien(Clone)").activeSelf);
+        Assert.Equal("Alien", GameHost.Text(Dlg + "Middle/DescLeft/LabelCharacterName"));
+        Assert.True(GameHost.Find(Dlg + "Middle/SpriteCharacter/CurCharacter/Alien(Clone)").activeSelf);
     }
 
     [Fact]
@@ -54,19 +54,19 @@ public class CharacterChoiceTests
     {
         SwipeTo(CharacterId.Alien);
         int cost = Data(CharacterId.Alien).CostValue, coins = SaveManager.Instance.coins;
-        Assert.Equal(cost.ToString(), MainMenuGame.Text(Dlg + "Bottm/SpriteUnlockCash/LabelPriceCoin"));
+        Assert.Equal(cost.ToString(), GameHost.Text(Dlg + "Bottm/SpriteUnlockCash/LabelPriceCoin"));
 
-        MainMenuGame.Click(Dlg + "Bottm/SpriteUnlockCash/BtnUnlockByCash");
-        MainMenuGame.Click("UIRoot/eNormal/DlgSecondConfirmInPurchase/Body/ConfirmButton");
-        MainMenuGame.Until(() => DlgNewCharacter.singleton.IsVisible());
+        GameHost.Click(Dlg + "Bottm/SpriteUnlockCash/BtnUnlockByCash");
+        GameHost.Click("UIRoot/eNormal/DlgSecondConfirmInPurchase/Body/ConfirmButton");
+        Assert.True(GameHost.Until(() => DlgNewCharacter.singleton.IsVisible()));
 
         Assert.Equal(coins - cost, SaveManager.Instance.coins);
         Assert.True(SaveManager.Instance.HasOwnedCharacter(CharacterId.Alien));
-        Assert.Equal("Alien", MainMenuGame.Text("UIRoot/eNormal/DlgNewCharacter/Body/Name/NameText"));
-        Assert.False(MainMenuGame.Find(Dlg + "Bottm/BoxList/Item1/IconLock").activeSelf);
-        Assert.True(MainMenuGame.Find(Dlg + "Bottm/BtnCheck").activeSelf);
-        MainMenuGame.Click("UIRoot/eNormal/DlgNewCharacter/Body/ConfirmButon");
-        MainMenuGame.Wait(1);
+        Assert.Equal("Alien", GameHost.Text("UIRoot/eNormal/DlgNewCharacter/Body/Name/NameText"));
+        Assert.False(GameHost.Find(Dlg + "Bottm/BoxList/Item1/IconLock").activeSelf);
+        Assert.True(GameHost.Find(Dlg + "Bottm/BtnCheck").activeSelf);
+        GameHost.Click("UIRoot/eNormal/DlgNewCharacter/Body/ConfirmButon");
+        GameHost.Wait(1);
     }
 
     [Fact]
@@ -78,8 +78,8 @@ public class CharacterChoiceTests
         SaveManager.Instance.SetCoins(Data(CharacterId.Hei).CostValue - 1);
         try
         {
-            MainMenuGame.Click(Dlg + "Bottm/SpriteUnlockCash/BtnUnlockByCash");
-            MainMenuGame.Wait(1);
+            GameHost.Click(Dlg + "Bottm/SpriteUnlockCash/BtnUnlockByCash");
+            GameHost.Wait(1);
             Assert.True(DlgMoneyEmergency.singleton.IsVisible());
             Assert.False(DlgSecondConfirmInPurchase.singleton.IsVisible());
             Assert.False(SaveManager.Instance.HasOwnedCharacter(CharacterId.Hei));
@@ -95,27 +95,27 @@ public class CharacterChoiceTests
     public void TheHatChosenForTheCharacterIsInTheSaveFilesAtTheNextStart()
     {
         SwipeTo(CharacterId.Blob);
-        MainMenuGame.Click(Dlg + "Middle/DescRight/BtnCustomize");
-        MainMenuGame.Wait(1);
+        GameHost.Click(Dlg + "Middle/DescRight/BtnCustomize");
+        GameHost.Wait(1);
         const string Customize = "UIRoot/eNormal/DlgCustomize/Middle/";
-        MainMenuGame.Click(Customize + "SpritePopupBG/ItemsList/Item1/SpriteEquip");
-        Assert.Equal("Angle Hat", MainMenuGame.Text(Customize + "EquipInfo/LabelEquipName"));
+        GameHost.Click(Customize + "SpritePopupBG/ItemsList/Item1/SpriteEquip");
+        Assert.Equal("Angle Hat", GameHost.Text(Customize + "EquipInfo/LabelEquipName"));
         if (!SaveManager.Instance.HasOwnedAccesory(HatId.Angle)) // another test's chest may have brought it
         {
-            MainMenuGame.Click(Customize + "EquipInfo/SpriteUnlockCash/BtnUnlockByCash");
-            MainMenuGame.Click("UIRoot/eNormal/DlgSecondConfirmInPurchase/Body/ConfirmButton");
-            MainMenuGame.Until(() => SaveManager.Instance.HasOwnedAccesory(HatId.Angle));
-            MainMenuGame.Wait(1);
-            MainMenuGame.Click(Customize + "SpritePopupBG/ItemsList/Item1/SpriteEquip");
+            GameHost.Click(Customize + "EquipInfo/SpriteUnlockCash/BtnUnlockByCash");
+            GameHost.Click("UIRoot/eNormal/DlgSecondConfirmInPurchase/Body/ConfirmButton");
+            Assert.True(GameHost.Until(() => SaveManager.Instance.HasOwnedAccesory(HatId.Angle)));
+            GameHost.Wait(1);
+            GameHost.Click(Customize + "SpritePopupBG/ItemsList/Item1/SpriteEquip");
         }
         Assert.Equal(HatId.Angle, SaveManager.Instance.GetCharacter(CharacterId.Blob).hatAccesory.hatId);
-        MainMenuGame.Click("UIRoot/eNormal/DlgCustomize/BottomLeft/BtnBack"); // saves the choice
+        GameHost.Click("UIRoot/eNormal/DlgCustomize/BottomLeft/BtnBack"); // saves the choice
 
         // what the next start reads: the main menu save of the data folder
         GameSaveDatabase.GetFilePath(SaveDataType.MainMenuSaveData, out string file, out string backup);
         var saved = (MainMenuSaveData)GameSaveDatabase.Deserialize(SaveDataType.MainMenuSaveData, FixKeyEncryptor.Decrypt(System.IO.File.ReadAllText(file)));
         Assert.Equal(HatId.Angle, saved.OwnedCharacters.First(c => c.character == CharacterId.Blob).hatAccesory.hatId);
-        MainMenuGame.Wait(1);
+        GameHost.Wait(1);
         Assert.True(DlgCharacters.singleton.IsVisible());
     }
 }

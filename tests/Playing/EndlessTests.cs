@@ -8,17 +8,14 @@ using Xunit;
 // the shipped endless files) and the daily challenge (Ingame with the day's data: a level of segments chosen by its seed).
 public class EndlessTests : IDisposable
 {
-    readonly GameServer server;
-
     public EndlessTests()
     {
-        server = GameHost.StartToMenu();
+        GameHost.Boot();
     }
 
     public void Dispose()
     {
         Engine.LoadSceneNow(6);
-        server.Dispose();
     }
 
     static bool RunUntil(Func<bool> done, int frames = 900)

@@ -7,17 +7,14 @@ using Xunit;
 // level of the first pack; its four sections (a perfect jump, lanes, coins, the finish) each end at a checkpoint or the end.
 public class TutorialTests : IDisposable
 {
-    readonly GameServer server;
-
     public TutorialTests()
     {
-        server = GameHost.StartToMenu();
+        GameHost.Boot();
     }
 
     public void Dispose()
     {
         Engine.LoadSceneNow(6);
-        server.Dispose();
     }
 
     static bool RunUntil(Func<bool> done, int frames = 900)

@@ -12,7 +12,6 @@ using Xunit;
 public class FightRoomTests : IDisposable
 {
     const string Dlg = "UIRoot/eNormal/DlgFightMain/";
-    GameServer m_server;
     TcpClient m_client;
     NetworkStream m_stream;
     ulong m_otherId;
@@ -59,55 +58,52 @@ public class FightRoomTests : IDisposable
         SaveManager.Instance.GetLevelProgress(1, 5).finished = false;
         SaveManager.Instance.RegisterTutorialCompleted(20, false);
         if (m_client != null) m_client.Close();
-        GameNetManager.singleton.DisConnect();
-        if (m_server != null) m_server.Dispose();
-        Environment.SetEnvironmentVariable("GAME_SERVER", null);
     }
 
     [Fact]
     public void ARoomIsCreatedJoinedAndStarted_AKickedMemberIsSentOut_AndTheStartMatchesTheMembers()
     {
-        m_server = GameServerLinkTests.StartGame();
+        GameHost.NewPlayer();
         SaveManager.Instance.GetLevelProgress(1, 5).finished = true; // the arena's rules: level 2-2 and tutorial step 20
         SaveManager.Instance.RegisterTutorialCompleted(20);
-        GameServerLinkTests.Click("MainMenuGuiManager/Main Menu Controller Panel(Clone)/Root/Buttons/ArenaLockedGo");
+        GameHost.Click("MainMenuGuiManager/Main Menu Controller Panel(Clone)/Root/Buttons/ArenaLockedGo");
         GameHost.Frames(5);
-        GameServerLinkTests.Click(Dlg + "CenterMain/BtnCreateRoom");
-        Assert.True(GameServerLinkTests.FramesUntil(() => FightingDataManager.instance.roomID != 0));
+        GameHost.Click(Dlg + "CenterMain/BtnCreateRoom");
+        Assert.True(GameHost.Until(() => FightingDataManager.instance.roomID != 0));
         uint room = (uint)FightingDataManager.instance.roomID;
         Assert.Equal("Room:" + room, GameObject.Find(Dlg + "Top/TextTitle").GetComponent<Text>().text);
 
-        m_client = new TcpClient("127.0.0.1", m_server.Port) { ReceiveTimeout = 10000 };
+        m_client = new TcpClient("127.0.0.1", GameHost.Server.Port) { ReceiveTimeout = 10000 };
         m_stream = m_client.GetStream();
-        Send(MSGID.LOGIN, ClientLoginRequest.SerializeToBytes(new ClientLoginRequest { Account = "other", Token = "", Version = "", Language = "en", ThirdAccount = "" }));
+        Send(MSGID.LOGIN, ClientLoginRequest.SerializeToBytes(new ClientLoginRequest { Account = "other-" + System.Guid.NewGuid().ToString("N"), Token = "", Version = "", Language = "en", ThirdAccount = "" }));
         ClientLoginResponse login = ClientLoginResponse.Deserialize(Read(MSGID.LOGIN));
         m_otherId = login.Id;
 
         // joined: the second slot shows him, kicked by the owner: he is sent out
         OtherInRoom(MSGID.COMBAT_MATCH_APPOINT, room);
         Read(MSGID.MATCH_ROOM_DATA);
-        Assert.True(GameServerLinkTests.FramesUntil(() => FightingDataManager.instance.roomMembers.Count == 2));
+        Assert.True(GameHost.Until(() => FightingDataManager.instance.roomMembers.Count == 2));
         GameHost.Frames(2);
         Assert.Equal(login.Name, GameObject.Find(Dlg + "CenterRoom/ListMatchPos/Slot2/SpriteName/LabelName").GetComponent<Text>().text);
         Assert.False(RightButton().interactable); // the member is not ready yet
-        GameServerLinkTests.Click(Dlg + "CenterRoom/ListMatchPos/Slot2/SpriteMatchItem/BtnKick");
+        GameHost.Click(Dlg + "CenterRoom/ListMatchPos/Slot2/SpriteMatchItem/BtnKick");
         GameHost.Frames(2);
-        GameServerLinkTests.Click("UIRoot/eNormal/DlgOKCancel/Center/BtnOK");
+        GameHost.Click("UIRoot/eNormal/DlgOKCancel/Center/BtnOK");
         GameHost.Frames(30); // the dialog closes, then its action runs
         Assert.True(MatchRomeResponse.Deserialize(Read(MSGID.MATCH_ROOM_DATA)).Members.Find(m => m.Id == m_otherId).GoutRoom);
-        Assert.True(GameServerLinkTests.FramesUntil(() => FightingDataManager.instance.roomMembers.Count == 1));
+        Assert.True(GameHost.Until(() => FightingDataManager.instance.roomMembers.Count == 1));
 
         // back in and ready: the owner's start forms the fight of the two
         OtherInRoom(MSGID.COMBAT_MATCH_APPOINT, room);
         OtherInRoom(MSGID.COMBAT_MATCH_READY, room);
-        Assert.True(GameServerLinkTests.FramesUntil(() => RightButton().interactable));
-        GameServerLinkTests.Click(Dlg + "RightDown/BtnRightDown");
-        Assert.True(GameServerLinkTests.FramesUntil(() => GameManager.singleton.CurrentGameMode == EGameMode.eGameMode_RealFight));
+        Assert.True(GameHost.Until(() => RightButton().interactable));
+        GameHost.Click(Dlg + "RightDown/BtnRightDown");
+        Assert.True(GameHost.Until(() => GameManager.singleton.CurrentGameMode == EGameMode.eGameMode_RealFight));
         GameHost.Frames(5);
         Send(MSGID.PVP_COMBAT_MATCH, PvpCombatMatchReq.SerializeToBytes(new PvpCombatMatchReq { Name = "other", Type = (uint)ROOMTYPE.ARENA }));
         CombatMatchNotify notify = CombatMatchNotify.Deserialize(Read(MSGID.PVP_COMBAT_MATCH_NOTIFY));
         Assert.Equal(2, notify.Members.Count);
-        Assert.True(GameServerLinkTests.FramesUntil(() => ArenaGameData.singleton.GetArenaMembers().Count == 2));
+        Assert.True(GameHost.Until(() => ArenaGameData.singleton.GetArenaMembers().Count == 2));
         Assert.Equal(EGameMode.eGameMode_RealFight, GameManager.singleton.CurrentGameMode);
         Assert.Equal(notify.MapIds, ArenaGameData.singleton.ArenaMapIds);
     }

@@ -8,7 +8,7 @@ public class ShopGiftTests
 {
     public ShopGiftTests()
     {
-        MainMenuGame.Boot();
+        GameHost.Boot();
         DlgShop.singleton.SetVisible(false);
         DlgCharacters.singleton.SetVisible(false);
     }
@@ -18,7 +18,7 @@ public class ShopGiftTests
     {
         var shop = new DlgShop(); // a shop dialog never shown before
         shop.Show(false, 0);
-        MainMenuGame.Wait(0.2f);
+        GameHost.Wait(0.2f);
         try
         {
             Transform view = shop.uiBehaviour.transform;
@@ -40,19 +40,19 @@ public class ShopGiftTests
     {
         const string Gift = "UIRoot/eNormal/DlgSecretGift/";
         int coins = SaveManager.Instance.coins, gems = SaveManager.Instance.diamonds;
-        MainMenuGame.Menu.OpenSecretGift();
-        MainMenuGame.Wait(0.5f);
-        Assert.True(MainMenuGame.Find(Gift + "Body").activeSelf);
+        GameHost.Menu.OpenSecretGift();
+        GameHost.Wait(0.5f);
+        Assert.True(GameHost.Find(Gift + "Body").activeSelf);
 
-        MainMenuGame.Click(Gift + "Body/BtnShowAD");
-        MainMenuGame.Wait(1);
-        Assert.True(MainMenuGame.Find(Gift + "Body").activeSelf);
-        Assert.False(MainMenuGame.Find(Gift + "GiftBody").activeSelf);
-        Assert.False(MainMenuGame.Find(Gift + "GetGift").activeSelf);
+        GameHost.Click(Gift + "Body/BtnShowAD");
+        GameHost.Wait(1);
+        Assert.True(GameHost.Find(Gift + "Body").activeSelf);
+        Assert.False(GameHost.Find(Gift + "GiftBody").activeSelf);
+        Assert.False(GameHost.Find(Gift + "GetGift").activeSelf);
         Assert.Equal((coins, gems), (SaveManager.Instance.coins, SaveManager.Instance.diamonds));
 
-        MainMenuGame.Click(Gift + "Body/BtnClose");
-        MainMenuGame.Wait(1);
+        GameHost.Click(Gift + "Body/BtnClose");
+        GameHost.Wait(1);
         Assert.False(DlgSecretGift.singleton.IsVisible());
     }
 
@@ -61,19 +61,20 @@ public class ShopGiftTests
     {
         const string Bag = "UIRoot/eNormal/DlgGiftBag/Body/";
         int coins = SaveManager.Instance.coins, gems = SaveManager.Instance.diamonds;
-        MainMenuGame.Menu.OpenNewPlayerGiftBagUI();
-        MainMenuGame.Wait(0.5f);
-        Assert.Equal("$" + ShopManager.singleton.GetProductPrice("elvizo3_bundle_newbie"), MainMenuGame.Text(Bag + "UIFrame/BGLowHarf/Text"));
-        MainMenuGame.Click(Bag + "PurchaseButton");
-        MainMenuGame.Wait(3);
+        MainMenuControllerPanel menu = GameHost.Menu;
+        menu.OpenNewPlayerGiftBagUI();
+        GameHost.Wait(0.5f);
+        Assert.Equal("$" + ShopManager.singleton.GetProductPrice("elvizo3_bundle_newbie"), GameHost.Text(Bag + "UIFrame/BGLowHarf/Text"));
+        GameHost.Click(Bag + "PurchaseButton");
+        GameHost.Wait(3);
         Assert.False(msyandroidCallback.Instance.existenceOrder());
 
         // the first-purchase gift is claimed only after a first payment, which never came
         DlgGiftBag.singleton.SetVisible(false);
-        MainMenuGame.Menu.OpenFirstChargeGiftBagUI();
-        MainMenuGame.Wait(0.5f);
-        MainMenuGame.Click(Bag + "PurchaseButton");
-        MainMenuGame.Wait(3);
+        menu.OpenFirstChargeGiftBagUI();
+        GameHost.Wait(0.5f);
+        GameHost.Click(Bag + "PurchaseButton");
+        GameHost.Wait(3);
         Assert.Equal((coins, gems), (SaveManager.Instance.coins, SaveManager.Instance.diamonds));
         DlgGiftBag.singleton.SetVisible(false);
     }
