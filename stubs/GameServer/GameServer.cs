@@ -199,7 +199,7 @@ public sealed partial class GameServer : IDisposable
         public uint Avatar = 20000, Flag, Coin = StartCoins, Diamond = StartDiamonds, Rank, Score, PveStage, DeleteDays = 7; // a new account has the first avatar, as the client starts with
         public bool FirstPvpArena = true;
         public string Save = string.Empty, SaveOther = string.Empty;
-        public readonly Dictionary<uint, List<uint>> Characters = new Dictionary<uint, List<uint>>();
+        public readonly Dictionary<uint, List<uint>> Characters = new Dictionary<uint, List<uint>> { [11000] = new List<uint>() }; // the first character (Blob's role), as the client starts with
         public readonly HashSet<uint> Equips = new HashSet<uint>();
         public readonly HashSet<uint> Avatars = new HashSet<uint>();
         public readonly List<uint> Achievements = new List<uint>();
