@@ -1,5 +1,5 @@
 // Engine stand-in: UnityEngine.UI layout (layout groups, ContentSizeFitter, LayoutElement, LayoutRebuilder, AspectRatioFitter) and UnityEngine.RectOffset.
-// A group places its active children from its top-left corner after each frame, or at once on ForceRebuildLayoutImmediate.
+// A group places its active children from its top-left corner when enabled and after each frame, or at once on ForceRebuildLayoutImmediate.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
@@ -93,6 +93,8 @@ namespace UnityEngine.UI
             child.anchorMin = child.anchorMax = new Vector2(0f, 1f);
             child.sizeDelta = size;
             child.anchoredPosition = new Vector2(x + child.pivot.x * size.x, -y - (1f - child.pivot.y) * size.y);
+            if (child.parent is RectTransform parent) // the anchor is the parent's top-left corner: the local position follows
+                child.localPosition = new Vector3(parent.rect.xMin + child.anchoredPosition.x, parent.rect.yMax + child.anchoredPosition.y, child.localPosition.z);
         }
 
         protected abstract void Arrange();
@@ -110,6 +112,8 @@ namespace UnityEngine.UI
                 rectTransform.sizeDelta = size;
             }
         }
+
+        protected override void OnEnable() { SetLayout(); }
 
         protected virtual void LateUpdate() { SetLayout(); }
     }
