@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Sockets;
+using Client.GameMain;
+using Elvizo;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The league leaderboard of the relay dialog: the loop scroll rows take the server's ranks in order, each row its own.
+public class LeaderBoardTests : IDisposable
+{
+    const string Rows = "UIRoot/eNormal/DlgLeaderBoard/Center/ListRank/Viewport/Content/Item";
+    GameServer m_server;
+    readonly List<TcpClient> m_others = new List<TcpClient>();
+
+    public void Dispose()
+    {
+        Client.UI.DlgLeaderBoard.singleton.SetVisible(false);
+        Client.UI.DlgRelayMain.singleton.SetVisible(false);
+        SaveManager.Instance.GetLevelProgress(1, 2).finished = false;
+        SaveManager.Instance.RegisterTutorialCompleted(20, false);
+        foreach (TcpClient c in m_others) c.Close();
+        GameNetManager.singleton.DisConnect();
+        if (m_server != null) m_server.Dispose();
+        Environment.SetEnvironmentVariable("GAME_SERVER", null);
+    }
+
+    void LogIn(string account)
+    {
+        TcpClient client = new TcpClient("127.0.0.1", m_server.Port);
+        byte[] body = ClientLoginRequest.SerializeToBytes(new ClientLoginRequest { Account = account, Token = "", Version = "", Language = "en", ThirdAccount = "" });
+        byte[] frame = new byte[8 + body.Length];
+        pelvivel.NetworkMgr.WriteInt(frame, 0, 4 + body.Length, pelvivel.Endian.Big);
+        pelvivel.NetworkMgr.WriteInt(frame, 4, (int)MSGID.LOGIN, pelvivel.Endian.Big);
+        Buffer.BlockCopy(body, 0, frame, 8, body.Length);
+        client.GetStream().Write(frame, 0, frame.Length);
+        client.GetStream().ReadByte(); // the answer has begun: the account exists
+        m_others.Add(client);
+    }
+
+    static string Name(int row) { return GameObject.Find(Rows + row + "/Info/LabelName").GetComponent<Text>().text; }
+
+    [Fact]
+    public void EachRowShowsItsOwnRank_RowsPastTheListAreEmpty()
+    {
+        m_server = GameServerLinkTests.StartGame();
+        LogIn("second");
+        LogIn("third");
+        SaveManager.Instance.GetLevelProgress(1, 2).finished = true; // the relay's rules: level 1-3 and tutorial step 20
+        SaveManager.Instance.RegisterTutorialCompleted(20);
+        GameServerLinkTests.Click("MainMenuGuiManager/Main Menu Controller Panel(Clone)/Root/Buttons/RelayLockedGo");
+        GameHost.Frames(5);
+        GameServerLinkTests.Click("UIRoot/eNormal/DlgRelayMain/BottomLeft/BtnLeaderBoard");
+        Assert.True(GameServerLinkTests.FramesUntil(() => GameObject.Find(Rows + "0/Info/LabelName") != null && Name(0).Length > 0));
+
+        Assert.Equal(AccountDataManager.singleton.playerName, Name(0)); // equal scores: the first account leads
+        Assert.Equal(3, new[] { Name(0), Name(1), Name(2) }.Distinct().Count(n => n.Length > 0));
+        Assert.False(GameObject.Find(Rows + "3/Info") != null && GameObject.Find(Rows + "3/Info").activeSelf);
+    }
+}
