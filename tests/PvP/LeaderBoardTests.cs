@@ -12,7 +12,6 @@ using Xunit;
 public class LeaderBoardTests : IDisposable
 {
     const string Rows = "UIRoot/eNormal/DlgLeaderBoard/Center/ListRank/Viewport/Content/Item";
-    GameServer m_server;
     readonly List<TcpClient> m_others = new List<TcpClient>();
 
     public void Dispose()
@@ -22,14 +21,11 @@ public class LeaderBoardTests : IDisposable
         SaveManager.Instance.GetLevelProgress(1, 2).finished = false;
         SaveManager.Instance.RegisterTutorialCompleted(20, false);
         foreach (TcpClient c in m_others) c.Close();
-        GameNetManager.singleton.DisConnect();
-        if (m_server != null) m_server.Dispose();
-        Environment.SetEnvironmentVariable("GAME_SERVER", null);
     }
 
     void LogIn(string account)
     {
-        TcpClient client = new TcpClient("127.0.0.1", m_server.Port);
+        TcpClient client = new TcpClient("127.0.0.1", GameHost.Server.Port);
         byte[] body = ClientLoginRequest.SerializeToBytes(new ClientLoginRequest { Account = account, Token = "", Version = "", Language = "en", ThirdAccount = "" });
         byte[] frame = new byte[8 + body.Length];
         pelvivel.NetworkMgr.WriteInt(frame, 0, 4 + body.Length, pelvivel.Endian.Big);
@@ -45,15 +41,15 @@ public class LeaderBoardTests : IDisposable
     [Fact]
     public void EachRowShowsItsOwnRank_RowsPastTheListAreEmpty()
     {
-        m_server = GameServerLinkTests.StartGame();
+        GameHost.Boot();
         LogIn("second");
         LogIn("third");
         SaveManager.Instance.GetLevelProgress(1, 2).finished = true; // the relay's rules: level 1-3 and tutorial step 20
         SaveManager.Instance.RegisterTutorialCompleted(20);
-        GameServerLinkTests.Click("MainMenuGuiManager/Main Menu Controller Panel(Clone)/Root/Buttons/RelayLockedGo");
+        GameHost.Click("MainMenuGuiManager/Main Menu Controller Panel(Clone)/Root/Buttons/RelayLockedGo");
         GameHost.Frames(5);
-        GameServerLinkTests.Click("UIRoot/eNormal/DlgRelayMain/BottomLeft/BtnLeaderBoard");
-        Assert.True(GameServerLinkTests.FramesUntil(() => GameObject.Find(Rows + "0/Info/LabelName") != null && Name(0).Length > 0));
+        GameHost.Click("UIRoot/eNormal/DlgRelayMain/BottomLeft/BtnLeaderBoard");
+        Assert.True(GameHost.Until(() => GameObject.Find(Rows + "0/Info/LabelName") != null && Name(0).Length > 0));
 
         Assert.Equal(AccountDataManager.singleton.playerName, Name(0)); // equal scores: the first account leads
         Assert.Equal(3, new[] { Name(0), Name(1), Name(2) }.Distinct().Count(n => n.Length > 0));
