@@ -8,10 +8,6 @@ namespace UnityEngine
     {
         public static string persistentDataPath { get { return DataFolder(); } }
 
-        public static string temporaryCachePath { get { return DataFolder(); } }
-
-        public static string dataPath { get { return DataFolder(); } }
-
         public static string streamingAssetsPath { get { return Engine.StreamingAssetsFolder(); } }
 
         internal static string DataFolder()
@@ -25,29 +21,9 @@ namespace UnityEngine
 
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 
-        public static bool isEditor { get { return false; } }
-
-        public static bool isMobilePlatform { get { return false; } }
-
-        public static bool isPlaying { get { return true; } }
-
-        public static bool isFocused { get { return true; } }
-
         public static string version { get { return "1.0"; } }
 
-        public static string identifier { get { return "com.game.player"; } }
-
-        public static string productName { get { return "Game"; } }
-
-        public static string companyName { get { return "Game"; } }
-
-        public static string unityVersion { get { return "stand-in"; } }
-
         public static int targetFrameRate { get; set; } = -1;
-
-        public static bool runInBackground { get; set; }
-
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
@@ -56,8 +32,6 @@ namespace UnityEngine
         public static void Quit() { QuitRequested = true; }
 
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
-
-        public static event Action<string, string, LogType> logMessageReceived;
     }
 
     public enum RuntimePlatform
@@ -67,14 +41,4 @@ namespace UnityEngine
     }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-
-    public enum LogType { Error, Assert, Warning, Log, Exception }
-
-    public enum SystemLanguage
-    {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
-        Finnish, French, German, Greek, Hebrew, Icelandic = 19, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
-        Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
-        Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hungarian = 18
-    }
 }
