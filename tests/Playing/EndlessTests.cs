@@ -18,17 +18,11 @@ public class EndlessTests : IDisposable
         Engine.LoadSceneNow(6);
     }
 
-    static bool RunUntil(Func<bool> done, int frames = 900)
-    {
-        for (int i = 0; i < frames && !done(); i++) Engine.Step();
-        return done();
-    }
-
     static GameController Game { get { return GameController.Instance; } }
 
     static void WaitForBall()
     {
-        Assert.True(RunUntil(() => Game != null && Game.state == GameState.BallAppeared));
+        Assert.True(GameHost.Until(() => Game != null && Game.state == GameState.BallAppeared, 900));
     }
 
     [Fact]
@@ -43,7 +37,7 @@ public class EndlessTests : IDisposable
         GameHost.Frames(1);
         Assert.Equal(GameState.Playing, Game.state);
 
-        Assert.True(RunUntil(() => Game.state != GameState.Playing, 3000));
+        Assert.True(GameHost.Until(() => Game.state != GameState.Playing, 3000));
         Assert.Equal(GameState.FinishedFailed, Game.state);
         LevelData level = Game.levelController.level.LevelData;
         int index = Game.ballController.ball.GetPosition().index;

@@ -17,18 +17,12 @@ public class TutorialTests : IDisposable
         Engine.LoadSceneNow(6);
     }
 
-    static bool RunUntil(Func<bool> done, int frames = 900)
-    {
-        for (int i = 0; i < frames && !done(); i++) Engine.Step();
-        return done();
-    }
-
     static GameController Game { get { return GameController.Instance; } }
 
     static TutorialPopup OpenPopup(string text)
     {
         TutorialPopup popup = null;
-        RunUntil(() => (popup = UnityEngine.Object.FindObjectOfType<TutorialPopup>()) != null && popup.isActiveAndEnabled && popup.tutorialText.text == text);
+        GameHost.Until(() => (popup = UnityEngine.Object.FindObjectOfType<TutorialPopup>()) != null && popup.isActiveAndEnabled && popup.tutorialText.text == text, 900);
         Assert.Equal(text, popup?.tutorialText.text);
         return popup;
     }
@@ -56,15 +50,15 @@ public class TutorialTests : IDisposable
     static void JumpFrom(int index)
     {
         BallController balls = Game.ballController;
-        Assert.True(RunUntil(() => balls.ball.GetPosition().index == index - 1
-            && Game.beatController.CurrentTime + Time.deltaTime * 1.5f >= balls.BeatTime + balls.BeatLength)); // the next frame is the nearest to the beat
+        Assert.True(GameHost.Until(() => balls.ball.GetPosition().index == index - 1
+            && Game.beatController.CurrentTime + Time.deltaTime * 1.5f >= balls.BeatTime + balls.BeatLength, 900)); // the next frame is the nearest to the beat
         Input.Press(KeyCode.Space);
         GameHost.Frames(3);
     }
 
     static void SectionEnds(GameState state)
     {
-        Assert.True(RunUntil(() => Game.state != GameState.Playing));
+        Assert.True(GameHost.Until(() => Game.state != GameState.Playing, 900));
         Assert.Equal(state, Game.state);
     }
 
@@ -95,10 +89,10 @@ public class TutorialTests : IDisposable
         Assert.True(SaveManager.Instance.IsLevelUnlcokked(0, 1)); // the tutorial's stage is finished
 
         TutorialCompletePopup complete = null;
-        Assert.True(RunUntil(() => (complete = UnityEngine.Object.FindObjectOfType<TutorialCompletePopup>()) != null && complete.uiBody.activeInHierarchy));
+        Assert.True(GameHost.Until(() => (complete = UnityEngine.Object.FindObjectOfType<TutorialCompletePopup>()) != null && complete.uiBody.activeInHierarchy, 900));
         complete.confirmButton.onClick.Invoke();
         Assert.True(SaveManager.Instance.IsTutorialCompleted());
-        Assert.True(RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 1));
+        Assert.True(GameHost.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 1, 900));
     }
 
     [Fact]
