@@ -88,7 +88,8 @@ namespace UnityEngine
 
         /// <summary>The serialized field values a prefab holds, from "&lt;prefab&gt;.fields.json" beside the prefab file:
         /// { "path/of/child": { "Component": { "field": value } } }, enums as their names; an event field (a button's m_OnClick)
-        /// takes "Type.Method" or a list of them: the calls of a public method without arguments on that component; a reference
+        /// takes "Type.Method" or a list of them: the calls of a public method without arguments on that component ("Type.Method(text)":
+        /// with that string argument); a reference
         /// to an object of the prefab (a GameObject or component field, an array of them, or one inside a plain-data field) is its path
         /// ("" the root).</summary>
         internal static void FillPrefabFields(GameObject root, string prefabFile)
@@ -156,10 +157,12 @@ namespace UnityEngine
         {
             foreach (JsonElement call in value.ValueKind == JsonValueKind.Array ? value.EnumerateArray().ToArray() : new[] { value })
             {
-                string text = call.GetString();
+                string text = call.GetString(), argument = null;
+                int paren = text.IndexOf('(');
+                if (paren > 0) { argument = text.Substring(paren + 1, text.Length - paren - 2); text = text.Substring(0, paren); }
                 int dot = text.LastIndexOf('.');
                 Type type = FindType(text.Substring(0, dot));
-                ev.persistentCalls.Add(new Events.PersistentCall { target = root?.GetComponentInChildren(type, true), typeName = type.FullName, methodName = text.Substring(dot + 1) });
+                ev.persistentCalls.Add(new Events.PersistentCall { target = root?.GetComponentInChildren(type, true), typeName = type.FullName, methodName = text.Substring(dot + 1), argument = argument });
             }
         }
 

@@ -8,19 +8,21 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
-    /// <summary>A call a scene or prefab holds: a public method without arguments of a component, the one of the prefab's
-    /// tree (target) or, if none there, the live one of that type.</summary>
+    /// <summary>A call a scene or prefab holds: a public method of a component without arguments or with the string argument
+    /// it holds, the one of the prefab's tree (target) or, if none there, the live one of that type.</summary>
     [System.Serializable]
     public class PersistentCall
     {
         public Object target;
         public string typeName;
         public string methodName;
+        public string argument;
 
         internal void Invoke()
         {
             Object t = target != null ? target : Object.FindObjectOfType(Engine.FindType(typeName));
-            if (t != null) ((UnityAction)System.Delegate.CreateDelegate(typeof(UnityAction), t, methodName))();
+            if (t != null && argument != null) ((UnityAction<string>)System.Delegate.CreateDelegate(typeof(UnityAction<string>), t, methodName))(argument);
+            else if (t != null) ((UnityAction)System.Delegate.CreateDelegate(typeof(UnityAction), t, methodName))();
         }
     }
 

@@ -84,7 +84,13 @@ namespace ALLETOR.GuiManager
 			return openPopups.Count == 0 ? null : openPopups[openPopups.Count - 1];
 		}
 
-		public void OpenPanel(string id, Dictionary<object, object> messages = null)
+		// A button's call in the scene data.
+		public void OpenPanel(string id)
+		{
+			OpenPanel(id, null);
+		}
+
+		public void OpenPanel(string id, Dictionary<object, object> messages)
 		{
 			PanelEntry next = GetLoadedPanelWithId(id);
 			if (next.panel == null)
