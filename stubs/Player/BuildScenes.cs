@@ -32,7 +32,7 @@ public static class BuildScenes
             .With("IngameGuiManager", "IngameGuiManager", "UnityEngine.Canvas")
             .With("Config Database", "ConfigDatabase")
             .With("Accesories Database", "AccesoriesDatabase")
-            .With("Quality Manager", "QualityManager")
+            .With("Quality Manager")
             .With("Audio Events")
             .With("Tap Indicator", "TapIndicatorImage", "UnityEngine.MeshFilter", "UnityEngine.MeshRenderer")
             .With("Level Prefab", "Level")

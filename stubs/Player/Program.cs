@@ -90,6 +90,8 @@ public static class Program
             case Dropdown dropdown: return "option=" + dropdown.value + (dropdown.value < dropdown.options.Count ? " \"" + dropdown.options[dropdown.value].text + "\"" : "");
             case Slider slider: return "value=" + slider.value.ToString(System.Globalization.CultureInfo.InvariantCulture);
             case AudioSource audio: return (audio.isPlaying ? "playing" : "silent") + " volume=" + audio.volume.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            case Renderer r when r.isPartOfStaticBatch: return "static-batched";
+            case Behaviour b when !b.enabled: return "disabled";
             default: return null;
         }
     }

@@ -1,4 +1,4 @@
-// Engine stand-in: UnityEngine.Graphics, GL and StaticBatchingUtility. Nothing is drawn, so these do nothing.
+// Engine stand-in: UnityEngine.Graphics, GL and StaticBatchingUtility. Nothing is drawn, so these do nothing but mark the statically batched renderers.
 namespace UnityEngine
 {
     public static class Graphics
@@ -17,6 +17,6 @@ namespace UnityEngine
 
     public static class StaticBatchingUtility
     {
-        public static void Combine(GameObject staticBatchRoot) { }
+        public static void Combine(GameObject staticBatchRoot) { foreach (Renderer r in staticBatchRoot.GetComponentsInChildren<Renderer>(true)) r.isPartOfStaticBatch = true; }
     }
 }

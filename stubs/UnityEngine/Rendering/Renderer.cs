@@ -9,6 +9,9 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
 
+        /// <summary>Set by StaticBatchingUtility.Combine: the renderer is drawn by its root's static batch.</summary>
+        public bool isPartOfStaticBatch { get; internal set; }
+
         public Material sharedMaterial
         {
             get { return slots.Length == 0 ? null : slots[0]; }
