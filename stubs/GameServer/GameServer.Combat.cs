@@ -65,7 +65,9 @@ public sealed partial class GameServer
                 CombatDataSync sync = CombatDataSync.Deserialize(body);
                 if (c == null || sync.Data == null) break;
                 sync.Id = a.Id;
+                uint miles = MilepostOf(c, a);
                 UpdateMember(c, a, sync.Data.Score, sync.Data.Range);
+                if (c.Mode == 1) Milepost(c, a, miles);
                 foreach (Account m in c.Accounts.Where(m => m != a)) Send(m, MSGID.COMBAT_DATA_SYNC, sync, CombatDataSync.Serialize);
                 break;
             case MSGID.COMBAT_MEMBER_GAME_OVER:
@@ -192,6 +194,24 @@ public sealed partial class GameServer
         if (m == null) return;
         m.CurScore = Math.Max(m.CurScore, score);
         m.CurRange = Math.Max(m.CurRange, range);
+    }
+
+    /// <summary>The relay's mileposts: every MilepostRange of distance reached in a game pays MilepostCoins.</summary>
+    const uint MilepostRange = 50, MilepostCoins = 10;
+
+    static uint MilepostOf(Combat c, Account a)
+    {
+        CombatMember m = c.Members.Find(x => x.Id == a.Id);
+        return m == null ? 0 : m.CurRange / MilepostRange;
+    }
+
+    void Milepost(Combat c, Account a, uint before)
+    {
+        for (uint i = before + 1; i <= MilepostOf(c, a); i++)
+        {
+            a.Coin += MilepostCoins;
+            Send(a, MSGID.COMBAT_MILEPOST_NOTIFY, new CombatMilepostNotify { Range = i * MilepostRange, Coin = MilepostCoins }, CombatMilepostNotify.Serialize);
+        }
     }
 
     static uint LeftTime(Combat c)

@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// The player's ball on the level. It stands on a tile (<see cref="GetPosition"/>), is given one action per beat by
 /// its <see cref="BallController"/> and moves to the action's target during the beat, landing there on the next one
-/// (<see cref="Increment"/>). Pickups, checkpoints and deaths that an action leads to happen at their point of the
+/// (<see cref="Increment"/>, which hands the reached index on to the PvP progress). Pickups, checkpoints and deaths that an action leads to happen at their point of the
 /// beat; a landing on no tile is a fall.
 /// </summary>
 public class Ball : MonoBehaviour
@@ -132,6 +132,10 @@ public class Ball : MonoBehaviour
 	public void Increment()
 	{
 		position = target;
+		if (isPlaying && IsPlayersBall())
+		{
+			Client.GameMain.GameManager.singleton.OnBallIncrement(position.index);
+		}
 		if (isPlaying && !isDead && IsPlayersBall() && !GameController.Instance.ballController.DebugInvincible
 			&& (willBeKilled || GameController.Instance.levelController.level.LevelData.IsTileEmpty(position)))
 		{
