@@ -240,6 +240,9 @@ namespace Client.UI
                     GameManager.singleton.ToggleUMengOnceEvent("tutorial_arena_crntRsltNext", dict, true);
                 }
                 
+                if (GameManager.singleton.IsCurrentGameMode(EGameMode.eGameMode_Arena))
+                    DlgArenaEnd.singleton.SetVisible(true);
+                else
                 GameController.Instance.DelayedReturnToMainMenu();
             }
             return true;
