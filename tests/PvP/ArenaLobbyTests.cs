@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using System.Net.Sockets;
 using Client.GameMain;
 using Client.UI;
 using Elvizo;
@@ -13,51 +11,19 @@ using Xunit;
 public class ArenaLobbyTests : IDisposable
 {
     const string Dlg = "UIRoot/eNormal/";
-    TcpClient m_client;
-    NetworkStream m_stream;
-
-    void Send(MSGID id, byte[] body)
-    {
-        byte[] frame = new byte[8 + body.Length];
-        pelvivel.NetworkMgr.WriteInt(frame, 0, 4 + body.Length, pelvivel.Endian.Big);
-        pelvivel.NetworkMgr.WriteInt(frame, 4, (int)id, pelvivel.Endian.Big);
-        Buffer.BlockCopy(body, 0, frame, 8, body.Length);
-        m_stream.Write(frame, 0, frame.Length);
-    }
-
-    void Read(MSGID wanted)
-    {
-        m_client.ReceiveTimeout = 10000;
-        while (true)
-        {
-            byte[] head = Exactly(8);
-            byte[] body = Exactly(pelvivel.NetworkMgr.ReadInt(head, 0, pelvivel.Endian.Big) - 4);
-            if (pelvivel.NetworkMgr.ReadInt(head, 4, pelvivel.Endian.Big) == (int)wanted) return;
-        }
-    }
-
-    byte[] Exactly(int n)
-    {
-        byte[] b = new byte[n];
-        for (int read = 0, got; read < n; read += got)
-            if ((got = m_stream.Read(b, read, n - read)) <= 0) throw new EndOfStreamException();
-        return b;
-    }
+    ProtocolPeer m_other;
 
     /// <summary>A new player on the menu and the other player, who asks for the same match and is ready at once.</summary>
     void OtherAsksFor(ROOMTYPE type, uint subType)
     {
-        m_client = new TcpClient("127.0.0.1", GameHost.Server.Port);
-        m_stream = m_client.GetStream();
-        Send(MSGID.LOGIN, ClientLoginRequest.SerializeToBytes(new ClientLoginRequest { Account = "other" + Guid.NewGuid(), Token = "", Version = "", Language = "en", ThirdAccount = "" }));
-        Read(MSGID.LOGIN);
-        Send(MSGID.COMBAT_MATCH, CombatMatchReq.SerializeToBytes(new CombatMatchReq { RoleId = 1, Name = "other", Type = (uint)type, SubType = subType }));
+        m_other = new ProtocolPeer();
+        m_other.Send(MSGID.COMBAT_MATCH, CombatMatchReq.SerializeToBytes(new CombatMatchReq { RoleId = 1, Name = "other", Type = (uint)type, SubType = subType }));
     }
 
     void OtherReadyUntilTheStageStarts()
     {
-        Read(MSGID.COMBAT_MATCH_NOTIFY);
-        Send(MSGID.COMBAT_READY, CombatReadyReq.SerializeToBytes(new CombatReadyReq()));
+        m_other.Read(MSGID.COMBAT_MATCH_NOTIFY);
+        m_other.Send(MSGID.COMBAT_READY, CombatReadyReq.SerializeToBytes(new CombatReadyReq()));
         Assert.True(GameHost.Until(() => GameController.Instance != null && GameController.Instance.state == GameState.BallAppeared), "the stage did not start");
     }
 
@@ -65,7 +31,7 @@ public class ArenaLobbyTests : IDisposable
     {
         GameManager.singleton.CurrentGameMode = EGameMode.eGameMode_Arena; // the game's first mode
         SaveManager.Instance.SetUnlockedLevelIndex(0);
-        if (m_client != null) m_client.Close();
+        if (m_other != null) m_other.Dispose();
         Engine.LoadSceneNow(6);
     }
 
@@ -90,7 +56,7 @@ public class ArenaLobbyTests : IDisposable
         OtherReadyUntilTheStageStarts();
         Assert.True(DlgArenaIngame.singleton.IsVisible());
 
-        Send(MSGID.COMBAT_MEMBER_GAME_OVER, CombatMemberGameOver.SerializeToBytes(new CombatMemberGameOver { Data = new CombatData() }));
+        m_other.Send(MSGID.COMBAT_MEMBER_GAME_OVER, CombatMemberGameOver.SerializeToBytes(new CombatMemberGameOver { Data = new CombatData() }));
         GameManager.singleton.SendGameOver();
         Assert.True(GameHost.Until(() => DlgResult.singleton.IsVisible(), 600), "no result");
         GameHost.Click(Dlg + "DlgResult/Center/BtnNext");

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Sockets;
 using Client.GameMain;
-using Elvizo;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,7 +10,7 @@ using Xunit;
 public class LeaderBoardTests : IDisposable
 {
     const string Rows = "UIRoot/eNormal/DlgLeaderBoard/Center/ListRank/Viewport/Content/Item";
-    readonly List<TcpClient> m_others = new List<TcpClient>();
+    readonly List<ProtocolPeer> m_others = new List<ProtocolPeer>();
 
     public void Dispose()
     {
@@ -20,20 +18,7 @@ public class LeaderBoardTests : IDisposable
         Client.UI.DlgRelayMain.singleton.SetVisible(false);
         SaveManager.Instance.GetLevelProgress(1, 2).finished = false;
         SaveManager.Instance.RegisterTutorialCompleted(20, false);
-        foreach (TcpClient c in m_others) c.Close();
-    }
-
-    void LogIn(string account)
-    {
-        TcpClient client = new TcpClient("127.0.0.1", GameHost.Server.Port);
-        byte[] body = ClientLoginRequest.SerializeToBytes(new ClientLoginRequest { Account = account, Token = "", Version = "", Language = "en", ThirdAccount = "" });
-        byte[] frame = new byte[8 + body.Length];
-        pelvivel.NetworkMgr.WriteInt(frame, 0, 4 + body.Length, pelvivel.Endian.Big);
-        pelvivel.NetworkMgr.WriteInt(frame, 4, (int)MSGID.LOGIN, pelvivel.Endian.Big);
-        Buffer.BlockCopy(body, 0, frame, 8, body.Length);
-        client.GetStream().Write(frame, 0, frame.Length);
-        client.GetStream().ReadByte(); // the answer has begun: the account exists
-        m_others.Add(client);
+        foreach (ProtocolPeer p in m_others) p.Dispose();
     }
 
     static string Name(int row) { return GameObject.Find(Rows + row + "/Info/LabelName").GetComponent<Text>().text; }
@@ -42,8 +27,8 @@ public class LeaderBoardTests : IDisposable
     public void EachRowShowsItsOwnRank_RowsPastTheListAreEmpty()
     {
         GameHost.Boot();
-        LogIn("second");
-        LogIn("third");
+        m_others.Add(new ProtocolPeer("second"));
+        m_others.Add(new ProtocolPeer("third"));
         SaveManager.Instance.GetLevelProgress(1, 2).finished = true; // the relay's rules: level 1-3 and tutorial step 20
         SaveManager.Instance.RegisterTutorialCompleted(20);
         GameHost.Click("MainMenuGuiManager/Main Menu Controller Panel(Clone)/Root/Buttons/RelayLockedGo");

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net.Sockets;
 using Client.GameMain;
 using Elvizo;
 using Game;
@@ -12,57 +10,7 @@ using Xunit;
 // speaks the protocol on its own socket.
 public class MatchFlowTests : IDisposable
 {
-    Opponent m_other;
-
-    sealed class Opponent : IDisposable
-    {
-        readonly TcpClient m_client;
-        readonly NetworkStream m_stream;
-        public ulong Id;
-
-        public Opponent(int port)
-        {
-            m_client = new TcpClient("127.0.0.1", port);
-            m_stream = m_client.GetStream();
-            Send(MSGID.LOGIN, ClientLoginRequest.SerializeToBytes(new ClientLoginRequest { Account = "opponent" + Guid.NewGuid(), Token = "", Version = "", Language = "en", ThirdAccount = "" }));
-            Id = ClientLoginResponse.Deserialize(Read(MSGID.LOGIN)).Id;
-        }
-
-        public void Send(MSGID id, byte[] body)
-        {
-            byte[] frame = new byte[8 + body.Length];
-            pelvivel.NetworkMgr.WriteInt(frame, 0, 4 + body.Length, pelvivel.Endian.Big);
-            pelvivel.NetworkMgr.WriteInt(frame, 4, (int)id, pelvivel.Endian.Big);
-            Buffer.BlockCopy(body, 0, frame, 8, body.Length);
-            m_stream.Write(frame, 0, frame.Length);
-        }
-
-        /// <summary>The body of the next frame with that id (others are passed over).</summary>
-        public byte[] Read(MSGID wanted)
-        {
-            m_client.ReceiveTimeout = 10000;
-            while (true)
-            {
-                byte[] head = Exactly(8);
-                byte[] body = Exactly(pelvivel.NetworkMgr.ReadInt(head, 0, pelvivel.Endian.Big) - 4);
-                if (pelvivel.NetworkMgr.ReadInt(head, 4, pelvivel.Endian.Big) == (int)wanted) return body;
-            }
-        }
-
-        byte[] Exactly(int n)
-        {
-            byte[] b = new byte[n];
-            for (int read = 0; read < n;)
-            {
-                int got = m_stream.Read(b, read, n - read);
-                if (got <= 0) throw new EndOfStreamException();
-                read += got;
-            }
-            return b;
-        }
-
-        public void Dispose() { m_client.Close(); }
-    }
+    ProtocolPeer m_other;
 
     public void Dispose()
     {
@@ -87,7 +35,7 @@ public class MatchFlowTests : IDisposable
     public void TheFirstArenaGameIsFreeTheNextPaysTheFeeAndOnlyTheWinnerTakesTheReward()
     {
         GameHost.NewPlayer();
-        m_other = new Opponent(GameHost.Server.Port);
+        m_other = new ProtocolPeer();
         DataPvp_arena arena = DataPvp_arenaManager.Instance.DataList.First(d => d.CostType == (int)CURRENCYTYPE.COIN && d.CostValue > 0);
         ArenaGameData.singleton.ArenaMode = (ArenaGameData.EArenaMode)arena.ArenaId;
         Assert.True(SaveManager.Instance.FirstPVPArena);
@@ -105,7 +53,7 @@ public class MatchFlowTests : IDisposable
     public void RelayWinsRaiseTheLeagueScoreUntilTheRankOfTheTableIsReached()
     {
         GameHost.NewPlayer();
-        m_other = new Opponent(GameHost.Server.Port);
+        m_other = new ProtocolPeer();
         RelayGameData relay = RelayGameData.singleton;
         uint first = relay.LeagueRankId;
         int next = relay.GetRequiredScore((int)relay.LeagueRankId + 1);
