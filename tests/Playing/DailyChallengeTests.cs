@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Client.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
