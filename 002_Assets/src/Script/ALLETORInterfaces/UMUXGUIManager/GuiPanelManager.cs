@@ -95,7 +95,7 @@ namespace ALLETOR.GuiManager
 			PanelEntry next = GetLoadedPanelWithId(id);
 			if (next.panel == null)
 				return;
-			if (current != null)
+			if (current != null && current != next)
 				history.Add(new KeyValuePair<string, Dictionary<object, object>>(current.id, currentMessages));
 			ChangePanel(next, messages);
 		}
