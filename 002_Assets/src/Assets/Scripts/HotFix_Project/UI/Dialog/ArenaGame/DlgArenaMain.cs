@@ -129,6 +129,7 @@ namespace Client.UI
         private bool OnButtonBackClick(UICommon.IXUIObject uiObject)
         {
             SetVisible(false);
+            ALLETOR.GuiManager.GuiPanelManager.Instance.OpenPanel("Main Menu Controller Panel", null);
             return true;
         }
     }
