@@ -2,6 +2,7 @@
 // (one a line, standing in for the screen and touch input); logs go to standard error, the commands' output to standard output.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -152,14 +153,16 @@ public static class Program
                 if (value is Component comp) return comp.gameObject;
             }
         }
-        string[] parts = target.Split(new[] { '/' }, 2);
-        foreach (GameObject root in Engine.Roots)
-        {
-            if (root.name != parts[0]) continue;
-            Transform found = parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
-            if (found != null) return found.gameObject;
-        }
-        return null;
+        string[] names = target.Split('/');
+        var found = Engine.Roots.Where(r => r.name == names[0]).SelectMany(r => Below(r.transform, names, 1)).Select(t => t.gameObject).ToList();
+        return found.FirstOrDefault(go => go.activeInHierarchy) ?? found.FirstOrDefault(); // a shown object before a hidden one of the same path
+    }
+
+    /// <summary>Every object at the path's names from index i on below t (a hidden list template and its shown copy may share one).</summary>
+    static IEnumerable<Transform> Below(Transform t, string[] names, int i)
+    {
+        if (i == names.Length) return new[] { t };
+        return t.Cast<Transform>().Where(child => child.name == names[i]).SelectMany(child => Below(child, names, i + 1));
     }
 
     static void Click(string target)
