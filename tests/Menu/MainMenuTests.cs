@@ -1,3 +1,4 @@
+using ALLETOR.GuiManager;
 using Client.GameMain;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -71,5 +72,69 @@ public class MainMenuTests
         Assert.True(GameHost.Find("UIRoot/eTop/DlgTips").activeInHierarchy);
         Assert.True(GameHost.Menu.gameObject.activeInHierarchy);
         Assert.Null(UnityEngine.Object.FindObjectOfType<PelviVelPanel>());
+    }
+
+    [Fact]
+    public void OptionsReturn_AfterTheMenuPanelOpenedAgain_GoesBackToTheMenu()
+    {
+        GameHost.Boot();
+        Assert.True(GameHost.Until(() => MailsDataManager.instance.initialiazed), "no mails"); // the mailbox opens once they came
+        GameHost.Click(Panel + "Root/Buttons/MailsButton");
+        GameHost.Click("UIRoot/eNormal/DlgMails/UIFrame/ReturnButton");
+        Assert.True(GameHost.Menu != null && GameHost.Menu.gameObject.activeInHierarchy);
+        GameHost.Click(Panel + "Root/Buttons/OptionObj"); // the second opening added its listener again: the options open twice
+        Assert.True(GameHost.Find("UIRoot/eNormal/DlgOptions").activeInHierarchy);
+        GameHost.Click("UIRoot/eNormal/DlgOptions/BottomLeft/ReturnButton");
+        Assert.True(GameHost.Menu != null && GameHost.Menu.gameObject.activeInHierarchy);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<PelviVelPanel>());
+    }
+
+    [Fact]
+    public void ALockedLevelOnTheWorldMap_ShowsTheLockedPopup_AndStaysLocked()
+    {
+        GameHost.NewPlayer(); // only the tutorial's stage is open
+        GameHost.Click(Panel + "Root/Buttons/AdventureButton");
+        PlatformCoin open = GameHost.Find(Map + "WorldMap/Platforms/Platform 0").GetComponent<PlatformCoin>();
+        PlatformCoin locked = GameHost.Find(Map + "WorldMap/Platforms/Platform 1").GetComponent<PlatformCoin>();
+        Assert.True(locked.locked);
+        Assert.True(locked.lockObject.activeSelf);
+
+        locked.SendMessage("OnMouseUpAsButton");
+        GameHost.Frames(30);
+        var popup = (GenericMessagePopup)GuiPanelManager.Instance.GetTopPopup();
+        Assert.Equal("LEVEL LOCKED", popup.headerText.text);
+        Assert.False(locked.selected);
+        Assert.True(open.selected);
+        popup.okayButton.onClick.Invoke();
+        GameHost.Frames(30);
+        Assert.Null(GuiPanelManager.Instance.GetTopPopup());
+
+        locked.SendMessage("OnMouseUpAsButton"); // asked again after the popup: still refused
+        GameHost.Frames(30);
+        Assert.NotNull(GuiPanelManager.Instance.GetTopPopup());
+        Assert.False(locked.selected);
+        Assert.False(SaveManager.Instance.IsLevelUnlcokked(locked.levelPackNumber, locked.levelNumber));
+        ((GenericMessagePopup)GuiPanelManager.Instance.GetTopPopup()).okayButton.onClick.Invoke();
+        GameHost.Frames(30);
+    }
+
+    [Fact]
+    public void OptionsLanguageButton_ChangesTheLanguageAndTheShownTexts_AndBack()
+    {
+        const string Options = "UIRoot/eNormal/DlgOptions/Options/";
+        const string Sound = Options + "BottomButtonContainer/MusicSound/StateButtonSound";
+        GameHost.Boot();
+        GameHost.Click(Panel + "Root/Buttons/OptionObj");
+        Assert.Equal("English", GameHost.Text(Options + "TopButtomContainer/Language/StateButtonLanguage"));
+        Assert.Equal("On", GameHost.Text(Sound));
+
+        GameHost.Click(Options + "TopButtomContainer/Language/ButtonLanguage");
+        Assert.Equal("简体中文", GameHost.Text(Options + "TopButtomContainer/Language/StateButtonLanguage"));
+        Assert.Equal("开", GameHost.Text(Sound));
+        Assert.Equal("zh-CHS", SaveManager.Instance.GetLanguageCode("en"));
+
+        GameHost.Click(Options + "TopButtomContainer/Language/ButtonLanguage"); // the last language leads to the first
+        Assert.Equal("English", GameHost.Text(Options + "TopButtomContainer/Language/StateButtonLanguage"));
+        Assert.Equal("On", GameHost.Text(Sound));
     }
 }

@@ -83,6 +83,25 @@ public class MetaTests
     }
 
     [Fact]
+    public void EachAchievementRowShowsItsOwnPointsAndProgress()
+    {
+        DlgAchievements.singleton.Show(true);
+        GameHost.Frames(2);
+        const string Rows = "UIRoot/eNormal/DlgAchievements/scrollRect/Viewport/Content/Item";
+        var list = DataAchievementManager.Instance.DataList;
+        for (int i = 0; i < list.Count; i++)
+        {
+            AchievementItem row = GameHost.Find(Rows + i).GetComponent<AchievementItem>();
+            int total = list[i].GameCondition == (int)AchievementCondition.SeqWinInVoidRace ? 1 : list[i].ConditionCount;
+            Assert.Equal(list[i].Point.ToString(), row.pointText.text);
+            Assert.EndsWith("/" + total, row.processText.text);
+        }
+        UIAchievements ui = UnityEngine.Object.FindObjectOfType<UIAchievements>(); // its own detail: the selected first row
+        Assert.Equal(list[0].Point.ToString(), ui.pointText.text);
+        Assert.Equal(GameHost.Find(Rows + "0").GetComponent<AchievementItem>().processText.text, ui.processText.text);
+    }
+
+    [Fact]
     public void AChestCountsDownOpensWhenReadyAndOpensNowForGems()
     {
         ChestsDataManager chests = ChestsDataManager.singleton;
