@@ -51,7 +51,7 @@ public static class BuildScenes
             .With("Level Prefab", "Level")
             .With("LevelEditorInputManager")
             .With("LevelEditorMainGuiController", "LevelEditorMainGuiController")
-            .With("LevelEditorEnvironmentConfig", "LevelEditorEnvironmentConfig")
+            .With("LevelEditorEnvironmentConfig")
             .With("LevelEditorEnvironmentController", "LevelEditorEnvironmentController")
             .With("LevelEditorCurvyController", "LevelEditorCurvyController")
             .With("Environment Manager", "EnvironmentManager")

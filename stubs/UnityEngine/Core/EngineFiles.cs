@@ -32,7 +32,10 @@ namespace UnityEngine
 
         static List<string> ResourceFolders()
         {
-            return resourceFolders ??= Parts().SelectMany(p => Directory.GetDirectories(p, "Resources", SearchOption.AllDirectories)).ToList();
+            resourceFolders ??= Parts().SelectMany(p => Directory.GetDirectories(p, "Resources", SearchOption.AllDirectories)).ToList();
+            // what the game's editor saved into Resources while running (Unity's editor: Assets/Resources): the data folder's Resources
+            string saved = Path.Combine(Application.DataFolder(), "Resources");
+            return Directory.Exists(saved) ? resourceFolders.Append(saved).ToList() : resourceFolders;
         }
 
         internal static string StreamingAssetsFolder()

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Text;
 using FluffyUnderware.Curvy;
 using FluffyUnderware.Curvy.Components;
@@ -75,6 +76,13 @@ public class GameSpline : MonoBehaviour
 			sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0:R} {1:R} {2:R}", p.x, p.y, p.z));
 		}
 		FileManager.Save(SplineName, sb.ToString(), FileManager.DirectoryType.GameDirectory, FileManager.FileType.CurvyPrefab, true);
+		// the prefab that Resources.Load finds by CurvyPrefabs/<name>: what the editor saves into Resources, under the data folder
+		string prefab = Path.Combine(Application.persistentDataPath, "Resources", FileManager.curvyFilesFolderPath, SplineName + ".prefab");
+		if (!File.Exists(prefab))
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(prefab));
+			File.WriteAllText(prefab, ": GameSpline, CurvySpline\n");
+		}
 	}
 
 	public CurvySplineSegment AddLastControlPoint(Vector3 position)
@@ -105,8 +113,8 @@ public class GameSpline : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Moves every control point sideways (across the spline's tangent, in the plane given by orientation) by offset,
-	/// the first and last ones further along the tangent by their own offsets.
+	/// Moves every control point sideways (by orientation taken in the spline's own frame at that point: right is
+	/// the spline's right-hand side) by offset, the first and last ones further along the tangent by their own offsets.
 	/// </summary>
 	public IEnumerator OffsetControlPointsWihtTangent(float offset, float beginControlpointOffset, float endControlpointOffset, Vector3 orientation)
 	{
@@ -118,7 +126,7 @@ public class GameSpline : MonoBehaviour
 		{
 			float tf = controlPoints.Count > 1 ? (float)i / (controlPoints.Count - 1) : 0f;
 			Vector3 tangent = spline.GetTangent(tf);
-			Vector3 side = Vector3.Cross(tangent, orientation).normalized;
+			Vector3 side = Quaternion.LookRotation(tangent) * orientation;
 			Vector3 position = controlPoints[i].position + side * offset;
 			if (i == 0)
 			{

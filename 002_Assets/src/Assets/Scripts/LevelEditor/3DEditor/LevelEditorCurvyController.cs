@@ -255,6 +255,7 @@ public class LevelEditorCurvyController : MonoBehaviour
     private void InitSpline(GameSpline spline, string splineName)
     {
         int layer = LevelEditorController.Instance.ActualLayer;
+        spline.SplineName = splineName;
 
         spline.transform.SetParentAndZero(root.transform);
         spline.transform.ChangeLayersRecursively(splineLayerName);
