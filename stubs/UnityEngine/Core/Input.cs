@@ -35,12 +35,25 @@ namespace UnityEngine
 
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
-        public static bool GetButtonDown(string buttonName) { return false; }
+        // The engine's default input settings: the keys a button answers from (the buttons the game polls).
+        static readonly Dictionary<string, KeyCode[]> buttonKeys = new Dictionary<string, KeyCode[]>
+        {
+            { "Fire2", new[] { KeyCode.LeftAlt, KeyCode.Mouse1 } },
+        };
 
-        public static bool GetButtonUp(string buttonName) { return false; }
+        static bool Button(string name, Func<KeyCode, bool> state)
+        {
+            if (buttonKeys.TryGetValue(name, out KeyCode[] keys)) foreach (KeyCode k in keys) if (state(k)) return true;
+            return false;
+        }
 
-        public static bool GetButton(string buttonName) { return false; }
+        public static bool GetButtonDown(string buttonName) { return Button(buttonName, GetKeyDown); }
 
+        public static bool GetButtonUp(string buttonName) { return Button(buttonName, GetKeyUp); }
+
+        public static bool GetButton(string buttonName) { return Button(buttonName, GetKey); }
+
+        // Axes such as "Mouse ScrollWheel" move with the mouse and its wheel: this player has none.
         public static float GetAxis(string axisName) { return 0f; }
 
         public static float GetAxisRaw(string axisName) { return 0f; }
