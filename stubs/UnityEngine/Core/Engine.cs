@@ -580,7 +580,8 @@ namespace UnityEngine
         public static void LoadSceneNow(int index)
         {
             SceneSpec spec = BuildScenes[index];
-            foreach (GameObject root in roots.ToArray())
+            // the scene's roots go as the objects of one tree go (DestroyNow): the last first
+            foreach (GameObject root in roots.ToArray().Reverse())
                 if (!root.dontDestroyOnLoad) DestroyNow(root);
             var created = new List<GameObject>();
             suspended++;
