@@ -41,4 +41,18 @@ public class LevelEditorShortcutTests
         Click(panel, "Toolbar/Redo");
         Assert.Equal(1, Tiles2D());
     }
+
+    [Fact]
+    public void TheRightMouseButtonIsTheContextMenuInputOfTheProfile()
+    {
+        GameHost.UseFreshDataFolder();
+        BuildScenes.Register();
+        Engine.LoadSceneNow(5);
+        GameHost.Frames(10);
+        var actions = new System.Collections.Generic.List<LevelEditorActionType>();
+        LevelEditorInputManager.Instance.onEditorActionActivated += actions.Add;
+
+        Key(KeyCode.Mouse1);
+        Assert.Equal(new[] { LevelEditorActionType.OpenContextMenu }, actions);
+    }
 }

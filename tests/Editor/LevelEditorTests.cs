@@ -56,6 +56,81 @@ public class LevelEditorTests
         return tile != null && !tile.IsEmpty;
     }
 
+    static Level View(string name) { return Level2DEditorController.Instance.levelRoot.transform.Find(name).GetComponent<Level>(); }
+
+    static void Key(KeyCode key, int frames = 2) { Input.Press(key); GameHost.Frames(frames); }
+
+    static Vector3[] SplinePoints()
+    {
+        return LevelEditorCurvyController.Instance.ActualSpline().CurvySpline.ControlPoints.Select(p => p.transform.localPosition).ToArray();
+    }
+
+    static Vector3[] EnvironmentItems() { return Object.FindObjectsOfType<EnvironmentItem>().Select(i => i.transform.position).ToArray(); }
+
+    [Fact]
+    public void AShippedLevelWithCoinsLoadsIntoBothViews()
+    {
+        StartEditor();
+        Gui.OpenLevel();
+        OpenFromList("level_1_1");
+        Level level2D = View("Level 2D");
+        var tiles = level2D.LevelData.tiles.Cast<TileData>().ToList();
+        Assert.Contains(tiles, t => t.pickupData.type == PickupType.Coin);
+        Assert.Equal(tiles.Count, View("Level 3D").TileCount);
+        Assert.Equal(tiles.Count, level2D.TileCount);
+        Assert.All(level2D.Tiles.Values.Where(t => t.data.pickupData.type == PickupType.Coin), t => Assert.NotNull(t.pickup));
+        Assert.StartsWith("Name: level_1_1\n", GameHost.Find("GuiPanelManager/Level Editor Controller Panel(Clone)/Info Text").GetComponent<UnityEngine.UI.Text>().text);
+    }
+
+    [Fact]
+    public void ASplineIsAddedSavedAndLoadedBackWithTheLevel()
+    {
+        string data = StartEditor();
+        Gui.CreateNewLevel();
+        EnterName("curve");
+        PaintNext();
+        PaintNext();
+        Key(KeyCode.K);
+        Vector3[] points = SplinePoints();
+        Assert.Equal(2, points.Length);
+        Assert.True(points[1].x > points[0].x);
+        Key(KeyCode.S);
+        Assert.True(File.Exists(Path.Combine(data, "Levels", "CurvyPrefabs", "Curvy_curve_0.txt")));
+
+        Gui.CreateNewLevel();
+        EnterName("other");
+        Gui.OpenLevel();
+        OpenFromList("curve");
+        Assert.Equal("Curvy_curve_0", LevelEditorCurvyController.Instance.ActualSpline().SplineName);
+        Assert.Equal(points, SplinePoints());
+    }
+
+    [Fact]
+    public void AnEnvironmentWithItemsIsSavedClearedAndLoadedBack()
+    {
+        string data = StartEditor();
+        Gui.CreateNewLevel();
+        EnterName("scenery");
+        for (int i = 0; i < 4; i++) PaintNext();
+        Key(KeyCode.K);
+        var panel = Object.FindObjectOfType<LevelEditorGUI>();
+        panel.transform.Find("Toolbar/Main Spline Clones").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        GameHost.Frames(2);
+        panel.transform.Find("Toolbar/Assistant Splines").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        GameHost.Frames(2);
+        Key(KeyCode.G, 40);
+        Vector3[] items = EnvironmentItems();
+        Assert.NotEmpty(items);
+
+        Key(KeyCode.E);
+        Assert.True(File.Exists(Path.Combine(data, "Levels", "EnvironmentSaveFiles", "Environment_scenery.txt")));
+        Key(KeyCode.End);
+        Assert.Empty(EnvironmentItems());
+        Key(KeyCode.F8);
+        OpenFromList("Environment_scenery");
+        Assert.Equal(items.OrderBy(p => p.x), EnvironmentItems().OrderBy(p => p.x));
+    }
+
     [Fact]
     public void ALevelIsPaintedSavedLoadedRenamedAndDeleted()
     {
@@ -129,9 +204,17 @@ public class LevelEditorTests
         GameHost.Frames(2);
         Assert.NotNull(Popup<SurePopup>());
         Assert.Null(Object.FindObjectOfType<SceneLoader>());
-        Popup<SurePopup>().OnOkayClick();
-        Assert.Equal("Level Loader 2", Object.FindObjectOfType<SceneLoader>().name);
-        GameHost.Frames(150);
+        TextWriter error = System.Console.Error;
+        var log = new StringWriter();
+        System.Console.SetError(log);
+        try
+        {
+            Popup<SurePopup>().OnOkayClick();
+            Assert.Equal("Level Loader 2", Object.FindObjectOfType<SceneLoader>().name);
+            GameHost.Frames(150);
+        }
+        finally { System.Console.SetError(error); }
+        Assert.DoesNotContain("OnDestroy", log.ToString()); // the editor's objects leave without throwing
         Assert.Equal(2, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
         Assert.NotNull(Object.FindObjectOfType<GameController>());
     }
