@@ -130,4 +130,24 @@ public class DialogTests
         Assert.False(DlgPrivatePolicy.singleton.IsVisible());
         Object.DestroyImmediate(entry.gameObject);
     }
+
+    [Fact]
+    public void LeagueUpShowsItsInfoAndBackOnceTheBadgeHasTurnedAndBackClosesIt()
+    {
+        GameHost.Boot();
+        Client.GameMain.RelayGameData.singleton.LastLeagueRankId = 3; // bronze to silver
+        Client.GameMain.RelayGameData.singleton.LeagueRankId = 4;
+        DlgLeagueUp.singleton.SetVisible(true);
+        GameHost.Frames(1);
+        DlgLeagueUpBehaviour view = DlgLeagueUp.singleton.uiBehaviour;
+        Assert.False(view.m_BtnBack.IsVisible());
+        Assert.False(view.m_SpriteInfo.IsVisible());
+
+        GameHost.Frames(30); // the badge turns away and back, then its info shows
+        Assert.True(view.m_SpriteInfo.IsVisible());
+        Assert.Equal(Client.GameMain.GameManager.singleton.GetUniformString("name_league_silver"), Text(view.m_LabelBadgeName));
+        Click(view.m_BtnBack);
+        GameHost.Frames(1);
+        Assert.False(DlgLeagueUp.singleton.IsVisible());
+    }
 }

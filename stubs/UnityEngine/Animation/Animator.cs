@@ -4,6 +4,9 @@
 // {"StateOrTrigger": [{"time": 1.0, "function": "Name"}]}. A Play of that state or a SetTrigger of that trigger
 // (standing for the state it leads to) starts them afresh, dropping the ones still pending (an empty list just drops
 // them); each is sent (SendMessage) to the animator's object once the state has played that many seconds.
+// What a state's clip shows or hides is in Resources/AnimationStates.json, {"StateOrParameter": {"path/under/the/animator": true}}:
+// a Play of that state, a SetTrigger or a SetBool to true of that parameter (standing for the state it leads to) sets those objects
+// active (true) or inactive (false).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,6 +43,24 @@ namespace UnityEngine
             if (!withEvents.Contains(this)) withEvents.Add(this);
         }
 
+        static Dictionary<string, Dictionary<string, bool>> stateTable;
+
+        void ShowState(string name)
+        {
+            if (stateTable == null)
+            {
+                TextAsset file = Resources.Load<TextAsset>("AnimationStates");
+                stateTable = file == null ? new Dictionary<string, Dictionary<string, bool>>()
+                    : JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, bool>>>(file.text);
+            }
+            if (!stateTable.TryGetValue(name, out Dictionary<string, bool> objects)) return;
+            foreach (var o in objects)
+            {
+                Transform t = transform.Find(o.Key);
+                if (t != null) t.gameObject.SetActive(o.Value);
+            }
+        }
+
         /// <summary>Sends the animation events that are due (the player loop calls it each frame).</summary>
         internal static void RunEvents()
         {
@@ -58,6 +79,7 @@ namespace UnityEngine
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
             StartEvents(stateName);
+            ShowState(stateName);
             States[Math.Max(layer, 0)] = new AnimatorStateInfo(stateName, float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime);
         }
 
@@ -70,9 +92,9 @@ namespace UnityEngine
             return States.TryGetValue(layerIndex, out AnimatorStateInfo info) ? info : new AnimatorStateInfo(null, 0f);
         }
 
-        public void SetTrigger(string name) { Parameters[name] = true; StartEvents(name); }
+        public void SetTrigger(string name) { Parameters[name] = true; StartEvents(name); ShowState(name); }
 
-        public void SetBool(string name, bool value) { Parameters[name] = value; }
+        public void SetBool(string name, bool value) { Parameters[name] = value; if (value) ShowState(name); }
 
         public bool GetBool(string name) { return Get(name, false); }
 
