@@ -72,4 +72,34 @@ public class FightRoomTests : IDisposable
         Assert.Equal(EGameMode.eGameMode_RealFight, GameManager.singleton.CurrentGameMode);
         Assert.Equal(notify.MapIds, ArenaGameData.singleton.ArenaMapIds);
     }
+
+    [Fact]
+    public void TheRealFightsEndShowsItsRankingAfterTheResult()
+    {
+        GameHost.NewPlayer();
+        SaveManager.Instance.GetLevelProgress(1, 5).finished = true;
+        SaveManager.Instance.RegisterTutorialCompleted(20);
+        GameHost.Click("MainMenuGuiManager/Main Menu Controller Panel(Clone)/Root/Buttons/ArenaLockedGo");
+        GameHost.Frames(5);
+        GameHost.Click(Dlg + "CenterMain/BtnCreateRoom");
+        Assert.True(GameHost.Until(() => FightingDataManager.instance.roomID != 0));
+        m_other = new ProtocolPeer();
+        OtherInRoom(MSGID.COMBAT_MATCH_APPOINT, (uint)FightingDataManager.instance.roomID);
+        OtherInRoom(MSGID.COMBAT_MATCH_READY, (uint)FightingDataManager.instance.roomID);
+        Assert.True(GameHost.Until(() => RightButton().interactable));
+        GameHost.Click(Dlg + "RightDown/BtnRightDown");
+        m_other.Send(MSGID.PVP_COMBAT_MATCH, PvpCombatMatchReq.SerializeToBytes(new PvpCombatMatchReq { Name = "other", Type = (uint)ROOMTYPE.ARENA }));
+        m_other.Read(MSGID.PVP_COMBAT_MATCH_NOTIFY);
+        m_other.Send(MSGID.PVP_COMBAT_READY, CombatReadyReq.SerializeToBytes(new CombatReadyReq()));
+        Assert.True(GameHost.Until(() => GameController.Instance != null && GameController.Instance.state == GameState.BallAppeared), "the stage did not start");
+
+        m_other.Send(MSGID.COMBAT_MEMBER_GAME_OVER, CombatMemberGameOver.SerializeToBytes(new CombatMemberGameOver { Data = new CombatData() }));
+        GameManager.singleton.SendGameOver();
+        Assert.True(GameHost.Until(() => Client.UI.DlgResult.singleton.IsVisible(), 600), "no result");
+        GameHost.Click("UIRoot/eNormal/DlgResult/Center/BtnNext");
+        Assert.True(GameHost.Until(() => Client.UI.DlgRelayEnds.singleton.IsVisible()), "no ranking");
+        Assert.Equal(m_other.Name, GameHost.Text("UIRoot/eNormal/DlgRelayEnds/Center/ListRank/Row2/LabelName"));
+        GameHost.Click("UIRoot/eNormal/DlgRelayEnds/Bottom/BtnNext");
+        Assert.False(Client.UI.DlgRelayEnds.singleton.IsVisible());
+    }
 }
