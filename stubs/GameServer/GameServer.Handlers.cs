@@ -206,7 +206,8 @@ public sealed partial class GameServer
         Send(s, MSGID.MODIFY_NAME_AVATAR, rsp, Elvizo.ModifyNameAvatar.Serialize);
     }
 
-    /// <summary>The client uploads its save after its own grants: its coins and diamonds become the account's.</summary>
+    /// <summary>The client uploads its save after its own grants: its coins and diamonds become the account's, less the
+    /// stage coins it has not reported yet (notSavedCoin: CLIENT_ADD_COIN brings them).</summary>
     static void TakeCurrencyFromSave(Account a)
     {
         foreach (string part in a.Save.Split(new[] { "#####" }, StringSplitOptions.RemoveEmptyEntries))
@@ -224,7 +225,8 @@ public sealed partial class GameServer
             }
             Match coins = Regex.Match(json, "\"coins\"\\s*:\\s*(\\d+)");
             Match diamonds = Regex.Match(json, "\"diamonds\"\\s*:\\s*(\\d+)");
-            if (coins.Success) a.Coin = uint.Parse(coins.Groups[1].Value);
+            Match unsent = Regex.Match(json, "\"notSavedCoin\"\\s*:\\s*(-?\\d+)");
+            if (coins.Success) a.Coin = (uint)Math.Max(0L, long.Parse(coins.Groups[1].Value) - (unsent.Success ? long.Parse(unsent.Groups[1].Value) : 0));
             if (diamonds.Success) a.Diamond = uint.Parse(diamonds.Groups[1].Value);
         }
     }

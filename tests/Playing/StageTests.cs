@@ -63,6 +63,62 @@ public class StageTests : IDisposable
         Assert.Equal(1f, SaveManager.Instance.GetLevelProgress(0, 2).percent);
     }
 
+    /// <summary>A new player (1000 coins) finishes level_1_1 with its 2 coins (as a stage whose coins no other run took): the result panel.</summary>
+    static PVEResultPanel FinishWithBothCoins(int number)
+    {
+        SaveManager.Instance.ResetNotSavedCoin(); // what a stage before left unreported was another player's (the run keeps one save)
+        GameHost.NewPlayer();
+        GameController game = StartPlaying(number);
+        JumpFrom(5);
+        JumpFrom(8);
+        Assert.True(GameHost.Until(() => game.state == GameState.FinishedSuccess));
+        GameHost.Frames(30);
+        var result = UnityEngine.Object.FindObjectOfType<PVEResultPanel>();
+        Assert.Equal("2", result.coinsText.text);
+        return result;
+    }
+
+    /// <summary>The result panel's return (it reports the stage's coins), then the world map's back: the menu's coins.</summary>
+    static string ReturnToTheMenu(PVEResultPanel result)
+    {
+        result.returnButton.onClick.Invoke();
+        Assert.True(GameHost.Until(() => GameHost.Find("MainMenuGuiManager/WorldMapPanel(Clone)/Root/BackButton") != null, 900));
+        GameHost.Wait(1);
+        GameHost.Click("MainMenuGuiManager/WorldMapPanel(Clone)/Root/BackButton");
+        Assert.True(GameHost.Until(() => GameHost.Menu != null));
+        GameHost.Wait(1);
+        return GameHost.Text("MainMenuGuiManager/Main Menu Controller Panel(Clone)/Root/TopBar/Currency/CoinsText");
+    }
+
+    /// <summary>The server's count, as a new login brings it.</summary>
+    static uint ServerCoins()
+    {
+        GameNetManager.singleton.DisConnect();
+        GameNetManager.singleton.ConnectToServer(false);
+        Assert.True(GameHost.Until(() => GameNetManager.singleton.IsLogin));
+        return AccountDataManager.singleton.coinsFromServer;
+    }
+
+    [Fact]
+    public void AStagesCoinsAreCountedOnceInTheMenuAfterReturning()
+    {
+        PVEResultPanel result = FinishWithBothCoins(3);
+        Assert.Equal("1002", ReturnToTheMenu(result));
+        Assert.Equal(1002u, ServerCoins());
+        Assert.Equal(1002, SaveManager.Instance.coins);
+    }
+
+    [Fact]
+    public void ALoginBeforeTheStagesCoinsAreReportedKeepsThemAndCountsThemOnce()
+    {
+        PVEResultPanel result = FinishWithBothCoins(4);
+        Assert.Equal(1000u, ServerCoins()); // not reported yet
+        Assert.Equal(1002, SaveManager.Instance.coins);
+        SaveManager.Instance.SaveToServer(); // an upload meanwhile (every grant uploads the save)
+        Assert.Equal("1002", ReturnToTheMenu(result));
+        Assert.Equal(1002u, ServerCoins());
+    }
+
     [Fact]
     public void TapOutsideTheBeatWindowIsNoJump()
     {

@@ -82,7 +82,7 @@ public partial class GameNetManager
     {
         SaveManager.Instance.LocalPlayerId = rsp.Id.ToString();
         SaveManager.Instance.FirstPVPArena = rsp.FirstPvpArena != 0;
-        SaveManager.Instance.SetCoins((int)rsp.Coin);
+        SaveManager.Instance.SetCoins((int)rsp.Coin + SaveManager.Instance.GetNotSavedCoin()); // the stage coins not reported yet (SendAddCoins) are the client's own
         SaveManager.Instance.SetDiamonds((int)rsp.Diamond);
         AccountDataManager.singleton.OnLogin(rsp.Id, rsp.Avatar, rsp.Flag, rsp.Coin, rsp.Diamond, rsp.Name, rsp.Language,
             rsp.NoAds != 0, rsp.AdsRewardItemTime, rsp.AdsRewardBoxCount);
