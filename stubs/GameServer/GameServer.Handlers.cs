@@ -291,6 +291,12 @@ public sealed partial class GameServer
             Error(s, MSGID.SHOP_BUY_ITEM, EC.COMMON_NO_ITEM);
             return;
         }
+        DataItem data = DataItemManager.Instance.GetDataByItemId(row.ItemId);
+        if (data != null && (ITEMTYPE)data.ItemType == ITEMTYPE.BOX && Enumerable.Range(3, 3).All(p => Box(s.Account, p).BoxId != 0))
+        {
+            Error(s, MSGID.SHOP_BUY_ITEM, EC.COMMON_NO_ITEM); // every league chest slot is full: refused before paying
+            return;
+        }
         if (!Pay(s, MSGID.SHOP_BUY_ITEM, row.CostType, row.CostValue)) return;
         ItemData item = Item(row.ItemId, Math.Max(1, row.ItemCount));
         Grant(s.Account, item);

@@ -71,6 +71,34 @@ public class ShopTests
     }
 
     [Fact]
+    public void AChestWithEveryLeagueSlotFullIsRefusedBeforePaying()
+    {
+        GameHost.Click(Shop + "Tags/CoinsTag"); // 1000 coins for 10 gems: 2000 coins
+        GameHost.Click(Shop + "CoinItemsList/Item" + RowOf(1, d => d.ItemCount == 1000 && d.CostType == 2) + "/PurchaseButton");
+        GameHost.Click("UIRoot/eNormal/DlgSecondConfirmInPurchase/Body/ConfirmButton");
+        Assert.True(GameHost.Until(() => SaveManager.Instance.coins == 2000));
+
+        GameHost.Click(Shop + "Tags/ChestsTag");
+        int wooden = RowOf(3, d => d.ItemId == 15001);
+        int price = DataShopManager.Instance.GetDataListByShopId(3)[wooden].CostValue;
+        ChestsDataManager chests = ChestsDataManager.singleton;
+        for (int i = 0; i < 4; i++)
+        {
+            GameHost.Click(Shop + "ChestItemsList/Item" + wooden + "/PurchaseButton");
+            GameHost.Click("UIRoot/eNormal/DlgSecondConfirmInPurchase/Body/ConfirmButton");
+            GameHost.Wait(1);
+        }
+        Assert.All(chests.leagueChestsData, c => Assert.Equal(15001u, c.BoxId)); // three slots, three chests
+        Assert.Equal(2000 - 3 * price, SaveManager.Instance.coins); // the fourth was not paid
+        Assert.False(DlgMoneyEmergency.singleton.IsVisible());
+
+        GameNetManager.singleton.DisConnect(); // nor on the server
+        GameNetManager.singleton.ConnectToServer(false);
+        Assert.True(GameHost.Until(() => GameNetManager.singleton.IsLogin));
+        Assert.Equal((uint)(2000 - 3 * price), AccountDataManager.singleton.coinsFromServer);
+    }
+
+    [Fact]
     public void RealMoneyOrderStaysUnpaidAndItsReplayGrantsNothing()
     {
         GameHost.Click(Shop + "Tags/GemsTag");
