@@ -239,7 +239,8 @@ public sealed partial class GameServer
         foreach (Combat c in m_combats.Where(c => c.Start != 0 && LeftTime(c) == 0).ToList()) Finish(c);
     }
 
-    /// <summary>Places by score then distance; the winner's league score rises (the others' falls) and his winner chest fills.</summary>
+    /// <summary>Places by score then distance; each league score changes by its place's gain in pvp_rank_score (the table
+    /// DlgRelayEnd shows) and the winner's chest fills.</summary>
     void Finish(Combat c)
     {
         m_combats.Remove(c);
@@ -249,9 +250,10 @@ public sealed partial class GameServer
             CombatMember m = order[i];
             Account a = c.Accounts.Find(x => x.Id == m.Id);
             m.Position = (uint)i + 1;
+            DataPvp_rank_score placeScore = DataPvp_rank_scoreManager.Instance.GetDataByRank(i + 1);
+            if (placeScore != null) a.Score = (uint)Math.Max(0L, (long)a.Score + placeScore.Score);
             if (i == 0 && order.Count > 1)
             {
-                a.Score += 10;
                 BoxInfo winner = Box(a, 2);
                 if (winner.Value < 10)
                 {
@@ -260,10 +262,6 @@ public sealed partial class GameServer
                     gain.GainBox = winner;
                     Send(a, MSGID.BOX_GAIN, gain, BoxGainResponse.Serialize);
                 }
-            }
-            else if (a.Score >= 5)
-            {
-                a.Score -= 5;
             }
             a.Rank = Math.Max(a.Rank, RankOf(a.Score));
             if (c.Mode == 1 && i < 3) GainLeagueBox(a, BoxLeague);

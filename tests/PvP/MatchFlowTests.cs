@@ -17,7 +17,8 @@ public class MatchFlowTests : IDisposable
         if (m_other != null) m_other.Dispose();
     }
 
-    void Play(EGameMode mode, uint opponentScore, uint myScore)
+    /// <summary>A match against the second player, both games over; the end as the second player reads it.</summary>
+    CombatFinishNotify Play(EGameMode mode, uint opponentScore, uint myScore)
     {
         GameManager.singleton.CurrentGameMode = mode;
         GameNetManager.singleton.SendMatch(mode);
@@ -27,8 +28,9 @@ public class MatchFlowTests : IDisposable
         GameHost.Wait(1);
         m_other.Send(MSGID.COMBAT_MEMBER_GAME_OVER, CombatMemberGameOver.SerializeToBytes(new CombatMemberGameOver { Id = m_other.Id, Data = new CombatData { Score = opponentScore, Range = opponentScore } }));
         GameNetManager.singleton.SendGameOver(new CombatMemberGameOver { Id = PvpSyncManager.singleton.MyID, Data = new CombatData { Score = myScore, Range = myScore } });
-        m_other.Read(MSGID.COMBAT_FINISH_NOTIFY);
+        CombatFinishNotify finish = CombatFinishNotify.Deserialize(m_other.Read(MSGID.COMBAT_FINISH_NOTIFY));
         GameHost.Wait(1);
+        return finish;
     }
 
     [Fact]
@@ -58,8 +60,6 @@ public class MatchFlowTests : IDisposable
         uint first = relay.LeagueRankId;
         int next = relay.GetRequiredScore((int)relay.LeagueRankId + 1);
 
-        Play(EGameMode.eGameMode_Relay, 50, 5); // a loss takes nothing below zero
-        Assert.Equal(0u, relay.LeagueScore);
         while (relay.LeagueScore < next)
         {
             Assert.Equal(first, relay.LeagueRankId);
@@ -70,5 +70,18 @@ public class MatchFlowTests : IDisposable
         Assert.Equal(first + 1, relay.LeagueRankId);
         Assert.Equal(first, relay.LastLeagueRankId);
         Assert.Equal(relay.LeagueScore - next, (uint)relay.GetCurRankScore((int)relay.LeagueScore, (int)first + 1));
+    }
+
+    [Fact]
+    public void EachRelayPlaceGainsTheRankScoreTablesPointsTheEndDialogShows()
+    {
+        GameHost.NewPlayer();
+        m_other = new ProtocolPeer();
+        CombatFinishNotify finish = Play(EGameMode.eGameMode_Relay, 50, 5); // second
+        // DlgRelayEnd shows "+" and the pvp_rank_score row of each place
+        int first = DataPvp_rank_scoreManager.Instance.GetDataByRank(1).Score, second = DataPvp_rank_scoreManager.Instance.GetDataByRank(2).Score;
+        Assert.Equal((uint)second, RelayGameData.singleton.LeagueScore);
+        Assert.Equal((uint)first, finish.Members.Find(m => m.Id == m_other.Id).Score);
+        Assert.Equal(2u, finish.Members.Find(m => m.Id == PvpSyncManager.singleton.MyID).Position);
     }
 }
