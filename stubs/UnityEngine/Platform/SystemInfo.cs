@@ -1,11 +1,10 @@
 // Engine stand-in: UnityEngine.SystemInfo, read from this machine (processor, memory, name); there is no graphics device
-// (as in a player started without graphics), and the unique id is a hash of the machine's id or name.
+// (as in a player started without graphics), and the unique id is made once and kept in the file DeviceId.txt of the data
+// folder (not in PlayerPrefs, which a new save clears): each data folder is one device.
 using System;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
-using System.Security.Cryptography;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -28,8 +27,14 @@ namespace UnityEngine
         {
             get
             {
-                string id = ReadFirst("/etc/machine-id", "/var/lib/dbus/machine-id") ?? Environment.MachineName;
-                return string.Concat(SHA1.HashData(Encoding.UTF8.GetBytes(id)).Select(b => b.ToString("x2")));
+                string file = Path.Combine(Application.DataFolder(), "DeviceId.txt");
+                string id = ReadFirst(file);
+                if (string.IsNullOrEmpty(id))
+                {
+                    id = Guid.NewGuid().ToString("N");
+                    File.WriteAllText(file, id);
+                }
+                return id;
             }
         }
 

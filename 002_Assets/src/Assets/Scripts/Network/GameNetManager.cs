@@ -13,7 +13,6 @@ using UnityEngine;
 /// </summary>
 public partial class GameNetManager : Singleton<GameNetManager>
 {
-    const string AccountKey = "NetAccount";
     const string TokenKey = "NetToken";
 
     readonly NetworkMgr m_net = NetworkMgr.Instance;
@@ -116,15 +115,8 @@ public partial class GameNetManager : Singleton<GameNetManager>
             return;
         }
         m_fLastReceive = Time.realtimeSinceStartup;
-        string account = PlayerPrefs.GetString(AccountKey, string.Empty);
-        if (string.IsNullOrEmpty(account))
-        {
-            account = Guid.NewGuid().ToString("N");
-            PlayerPrefs.SetString(AccountKey, account);
-            PlayerPrefs.Save();
-        }
         ClientLoginRequest req = new ClientLoginRequest();
-        req.Account = account;
+        req.Account = SystemInfo.deviceUniqueIdentifier; // the device is the account (as MainMenuControllerPanel names it): it outlives a lost save
         req.Token = PlayerPrefs.GetString(TokenKey, string.Empty);
         req.Version = (int)VERSION.PROTO_A + "." + (int)VERSION.PROTO_B + "." + (int)VERSION.PROTO_C;
         req.Flag = 0;
