@@ -1,5 +1,6 @@
 // Stand-in for the game's mail HTTP service: JSON posts to /mail/checkNewMail, /mail/getMailList, /mail/readMail,
 // /mail/deleteMail and /mail/redeemCode on loopback, keeping each account's mails; the game server claims attachments through Claim.
+// Beside it, the more-games list (GET /moregames/games.json) from moregames.json next to mails.json.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,6 +25,7 @@ public class MailService
     }
 
     readonly JsonObject seed;
+    readonly string moreGames;
     readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
     readonly object gate = new object();
     HttpListener listener;
@@ -33,6 +35,8 @@ public class MailService
     public MailService(string dataFile)
     {
         seed = JsonNode.Parse(File.ReadAllText(dataFile)).AsObject();
+        string list = Path.Combine(Path.GetDirectoryName(dataFile), "moregames.json");
+        moreGames = File.Exists(list) ? File.ReadAllText(list) : null;
     }
 
     /// <summary>The service's base: the setting GAME_HTTP, else this machine.</summary>
@@ -76,6 +80,7 @@ public class MailService
     /// <summary>Answers one request: the path and the posted JSON give the reply JSON (null for an unknown path).</summary>
     public string Handle(string path, string body)
     {
+        if (path == "/moregames/games.json") return moreGames;
         JsonObject req = string.IsNullOrEmpty(body) ? new JsonObject() : JsonNode.Parse(body).AsObject();
         string mailId = (string)req["mail_id"];
         lock (gate)
