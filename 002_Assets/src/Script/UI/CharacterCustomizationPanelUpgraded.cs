@@ -123,7 +123,7 @@ public class CharacterCustomizationPanelUpgraded : ElvizoPanel
 
     private void OnPreWillClosedAction()
     {
-        SaveManager.Instance.Save(SaveDataType.MainMenuSaveData);
+        SaveManager.Instance.Save(SaveDataType.MainMenuSaveData, encrypted: false);
     }
 
     protected internal override void OnOpened(Dictionary<object, object> messages = null)

@@ -1655,7 +1655,7 @@ public class SaveManager : MonoBehaviour
     }
     #endregion
 
-    public void Save(SaveDataType saveDataType, bool doBackup = false)
+    public void Save(SaveDataType saveDataType, bool doBackup = false, bool encrypted = true)
     {
         saveDatabase.Save(saveDataType, doBackup);
     }
