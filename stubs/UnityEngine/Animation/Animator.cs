@@ -78,12 +78,6 @@ namespace UnityEngine
 
         public void SetInteger(string name, int value) { Parameters[name] = value; }
 
-        public int GetInteger(string name) { return Get(name, 0); }
-
-        public void SetFloat(string name, float value) { Parameters[name] = value; }
-
-        public float GetFloat(string name) { return Get(name, 0f); }
-
         T Get<T>(string name, T fallback) { return Parameters.TryGetValue(name, out object v) && v is T t ? t : fallback; }
     }
 

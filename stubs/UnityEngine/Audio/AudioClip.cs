@@ -34,13 +34,6 @@ namespace UnityEngine
             return true;
         }
 
-        public bool SetData(float[] data, int offsetSamples)
-        {
-            if (this.data.Length == 0) return false;
-            for (int i = 0; i < data.Length; i++) this.data[(offsetSamples * channels + i) % this.data.Length] = data[i];
-            return true;
-        }
-
         /// <summary>Decodes a RIFF/WAVE file; what is not one gives a blank clip.</summary>
         internal static AudioClip FromWav(byte[] wav, string name)
         {

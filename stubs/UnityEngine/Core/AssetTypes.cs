@@ -10,9 +10,6 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; internal set; }
-
-        public Rect rect { get; internal set; }
     }
 
     public class Texture2D : Texture

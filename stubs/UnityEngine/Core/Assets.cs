@@ -30,19 +30,6 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            var so = (ScriptableObject)Activator.CreateInstance(type, true);
-            so.name = "";
-            return so;
-        }
-    }
-
-    public class ResourceRequest : AsyncOperation
-    {
-        public Object asset { get; internal set; }
     }
 
     public static class Resources
@@ -118,21 +105,11 @@ namespace UnityEngine
 
         public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
 
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-
         public static Object[] LoadAll(string path, Type type)
         {
             return Engine.ResourceFolderFiles(path).Select(p => Load(p, type)).Where(o => o != null).ToArray();
         }
 
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-
-        public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest { asset = Load(path, type) }; }
-
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
-
-        public static void UnloadAsset(Object asset) { }
     }
 }

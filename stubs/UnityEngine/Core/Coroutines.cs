@@ -34,8 +34,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -45,15 +43,6 @@ namespace UnityEngine
         public bool MoveNext() { return keepWaiting; }
 
         public virtual void Reset() { }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float until;
-
-        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
     }
 
     public sealed class WaitUntil : CustomYieldInstruction
@@ -77,15 +66,10 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         internal Func<bool> doneWhen = () => true;
-        internal Action onAllowed;
 
         public bool isDone { get { return doneWhen(); } }
 
-        public float progress { get { return isDone ? 1f : (allowSceneActivation ? 0f : 0.9f); } }
-
         public bool allowSceneActivation { get; set; } = true;
-
-        public int priority { get; set; }
 
         public event Action<AsyncOperation> completed;
 

@@ -285,11 +285,6 @@ namespace UnityEngine
             foreach (Coroutine co in coroutines.Where(c => c.owner == owner && c.routine == routine).ToArray()) Finish(co);
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, string methodName)
-        {
-            foreach (Coroutine co in coroutines.Where(c => c.owner == owner && c.methodName == methodName).ToArray()) Finish(co);
-        }
-
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in coroutines.Where(c => ReferenceEquals(c.owner, owner)).ToArray()) Finish(co);
@@ -305,11 +300,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
             invocations.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invocations.Any(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
         }
 
         static void RunInvocations()

@@ -21,17 +21,7 @@ namespace UnityEngine
 
         internal static IEnumerable<KeyCode> KeysUpThisFrame() { foreach (var p in pressFrame) if (p.Value + 1 == Time.frameCount) yield return p.Key; }
 
-        static KeyCode Parse(string name) { return Enum.TryParse(name, true, out KeyCode k) ? k : KeyCode.None; }
-
-        public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
-
-        public static bool GetKey(string name) { return GetKey(Parse(name)); }
-
-        public static bool GetKeyUp(string name) { return GetKeyUp(Parse(name)); }
-
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
@@ -47,29 +37,15 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; set; }
 
-        public static bool anyKeyDown { get { foreach (int f in pressFrame.Values) if (f == Time.frameCount) return true; return false; } }
-
         public static int touchCount { get { return 0; } }
 
         public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
-
-        public static bool multiTouchEnabled { get; set; }
     }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
-
-        public Vector2 position { get; set; }
-
         public Vector2 rawPosition { get; set; }
-
-        public Vector2 deltaPosition { get; set; }
-
-        public TouchPhase phase { get; set; }
     }
-
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public enum KeyCode
     {

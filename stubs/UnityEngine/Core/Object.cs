@@ -25,8 +25,6 @@ namespace UnityEngine
             return copy;
         }
 
-        public HideFlags hideFlags { get; set; }
-
         public int GetInstanceID() { return instanceId; }
 
         public override string ToString() { return (name ?? "") + " (" + GetType().Name + ")"; }
@@ -56,8 +54,6 @@ namespace UnityEngine
         }
 
         public static void DestroyImmediate(Object obj) { if (obj != null) Engine.DestroyNow(obj); }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -91,11 +87,6 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original, Transform parent) { return Engine.Clone(original, parent, false); }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Instantiate<Object>(original, position, rotation, null);
-        }
-
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
         public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
@@ -118,7 +109,4 @@ namespace UnityEngine
             return typed;
         }
     }
-
-    [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSave = 52, HideAndDontSave = 61 }
 }

@@ -53,17 +53,11 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { Set(key, value); }
 
-        public static void SetFloat(string key, float value) { Set(key, value); }
-
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
 
         public static int GetInt(string key) { return GetInt(key, 0); }
 
         public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-
-        public static float GetFloat(string key, float defaultValue) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
 
         public static string GetString(string key) { return GetString(key, ""); }
 

@@ -18,11 +18,7 @@ namespace UnityEngine
 
         public static float unscaledDeltaTime { get { return FrameSeconds; } }
 
-        public static float smoothDeltaTime { get { return deltaTime; } }
-
         public static float fixedDeltaTime { get; set; } = 0.02f;
-
-        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 
         public static int frameCount { get; private set; }
 

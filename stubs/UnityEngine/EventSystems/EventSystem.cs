@@ -12,35 +12,19 @@ namespace UnityEngine.EventSystems
 
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
 
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
 
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
 
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
 
-    public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
-
-    public interface ICancelHandler : IEventSystemHandler { void OnCancel(BaseEventData eventData); }
-
     public interface IInitializePotentialDragHandler : IEventSystemHandler { void OnInitializePotentialDrag(PointerEventData eventData); }
-
-    public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
 
     public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
 
     public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
 
     public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
-
-    public interface IUpdateSelectedHandler : IEventSystemHandler { void OnUpdateSelected(BaseEventData eventData); }
-
-    public interface IMoveHandler : IEventSystemHandler { void OnMove(AxisEventData eventData); }
-
-    public enum MoveDirection { Left, Up, Right, Down, None }
 
     [RequireComponent(typeof(RectTransform))]
     public class UIBehaviour : MonoBehaviour
@@ -56,43 +40,11 @@ namespace UnityEngine.EventSystems
         protected virtual void OnDestroy() { }
 
         public virtual bool IsActive() { return isActiveAndEnabled; }
-
-        public bool IsDestroyed() { return this == null; }
     }
 
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-
-        public bool used { get; private set; }
-
-        public void Use() { used = true; }
-
-        public GameObject selectedObject
-        {
-            get { return EventSystem.current?.currentSelectedGameObject; }
-            set { EventSystem.current?.SetSelectedGameObject(value); }
-        }
-    }
-
-    public class AxisEventData : BaseEventData
-    {
-        public AxisEventData(EventSystem eventSystem) : base(eventSystem) { }
-
-        public Vector2 moveVector { get; set; }
-
-        public MoveDirection moveDir { get; set; } = MoveDirection.None;
-    }
-
-    public struct RaycastResult
-    {
-        public GameObject gameObject { get; set; }
-
-        public Vector3 worldPosition;
-
-        public Vector2 screenPosition;
-
-        public bool isValid { get { return gameObject != null; } }
     }
 
     public class PointerEventData : BaseEventData
@@ -105,31 +57,17 @@ namespace UnityEngine.EventSystems
 
         public Vector2 delta { get; set; }
 
-        public Vector2 pressPosition { get; set; }
-
-        public int pointerId { get; set; }
-
         public int clickCount { get; set; } = 1;
 
         public InputButton button { get; set; }
 
         public GameObject pointerPress { get; set; }
 
-        public GameObject pointerEnter { get; set; }
-
         public GameObject pointerDrag { get; set; }
-
-        public RaycastResult pointerCurrentRaycast { get; set; }
-
-        public RaycastResult pointerPressRaycast { get; set; }
 
         public Vector2 scrollDelta { get; set; }
 
-        public bool dragging { get; set; }
-
     }
-
-    public abstract class BaseRaycaster : UIBehaviour { }
 
     public class EventSystem : UIBehaviour
     {
@@ -160,8 +98,6 @@ namespace UnityEngine.EventSystems
         public void SetSelectedGameObject(GameObject selected) { SetSelectedGameObject(selected, new BaseEventData(this)); }
 
         public bool IsPointerOverGameObject() { return false; }
-
-        public bool IsPointerOverGameObject(int pointerId) { return false; }
     }
 
     public static class ExecuteEvents
@@ -174,14 +110,6 @@ namespace UnityEngine.EventSystems
 
         public static EventFunction<IPointerUpHandler> pointerUpHandler { get; } = (h, d) => h.OnPointerUp((PointerEventData)d);
 
-        public static EventFunction<ISubmitHandler> submitHandler { get; } = (h, d) => h.OnSubmit(d);
-
-        public static EventFunction<ICancelHandler> cancelHandler { get; } = (h, d) => h.OnCancel(d);
-
-        public static EventFunction<IPointerEnterHandler> pointerEnterHandler { get; } = (h, d) => h.OnPointerEnter((PointerEventData)d);
-
-        public static EventFunction<IPointerExitHandler> pointerExitHandler { get; } = (h, d) => h.OnPointerExit((PointerEventData)d);
-
         public static EventFunction<IInitializePotentialDragHandler> initializePotentialDrag { get; } = (h, d) => h.OnInitializePotentialDrag((PointerEventData)d);
 
         public static EventFunction<IBeginDragHandler> beginDragHandler { get; } = (h, d) => h.OnBeginDrag((PointerEventData)d);
@@ -190,17 +118,9 @@ namespace UnityEngine.EventSystems
 
         public static EventFunction<IEndDragHandler> endDragHandler { get; } = (h, d) => h.OnEndDrag((PointerEventData)d);
 
-        public static EventFunction<IDropHandler> dropHandler { get; } = (h, d) => h.OnDrop((PointerEventData)d);
-
-        public static EventFunction<IScrollHandler> scrollHandler { get; } = (h, d) => h.OnScroll((PointerEventData)d);
-
         public static EventFunction<ISelectHandler> selectHandler { get; } = (h, d) => h.OnSelect(d);
 
         public static EventFunction<IDeselectHandler> deselectHandler { get; } = (h, d) => h.OnDeselect(d);
-
-        public static EventFunction<IUpdateSelectedHandler> updateSelectedHandler { get; } = (h, d) => h.OnUpdateSelected(d);
-
-        public static EventFunction<IMoveHandler> moveHandler { get; } = (h, d) => h.OnMove((AxisEventData)d);
 
 
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler

@@ -30,8 +30,6 @@ namespace UnityEngine.Events
     {
         internal List<PersistentCall> persistentCalls = new List<PersistentCall>();
 
-        public int GetPersistentEventCount() { return persistentCalls.Count; }
-
         protected void InvokePersistent() { foreach (PersistentCall c in persistentCalls.ToArray()) c.Invoke(); }
     }
 
@@ -70,10 +68,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction<T0, T1> call) { listeners.Add(call); }
 
-        public void RemoveListener(UnityAction<T0, T1> call) { listeners.Remove(call); }
-
-        public void RemoveAllListeners() { listeners.Clear(); }
-
         public void Invoke(T0 arg0, T1 arg1) { InvokePersistent(); foreach (UnityAction<T0, T1> a in listeners.ToArray()) a(arg0, arg1); }
     }
 
@@ -81,12 +75,6 @@ namespace UnityEngine.Events
     public abstract class UnityEvent<T0, T1, T2> : UnityEventBase
     {
         readonly List<UnityAction<T0, T1, T2>> listeners = new List<UnityAction<T0, T1, T2>>();
-
-        public void AddListener(UnityAction<T0, T1, T2> call) { listeners.Add(call); }
-
-        public void RemoveListener(UnityAction<T0, T1, T2> call) { listeners.Remove(call); }
-
-        public void RemoveAllListeners() { listeners.Clear(); }
 
         public void Invoke(T0 arg0, T1 arg1, T2 arg2) { InvokePersistent(); foreach (UnityAction<T0, T1, T2> a in listeners.ToArray()) a(arg0, arg1, arg2); }
     }

@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         public const float PI = MathF.PI;
         public const float Infinity = float.PositiveInfinity;
-        public const float NegativeInfinity = float.NegativeInfinity;
         public const float Deg2Rad = PI * 2f / 360f;
         public const float Rad2Deg = 1f / Deg2Rad;
         public static readonly float Epsilon = float.Epsilon;
@@ -28,7 +27,6 @@ namespace UnityEngine
         // Round and RoundToInt round halves to even, like the engine.
         public static float Round(float f) { return MathF.Round(f); }
         public static float Floor(float f) { return MathF.Floor(f); }
-        public static float Ceil(float f) { return MathF.Ceiling(f); }
         public static int RoundToInt(float f) { return (int)MathF.Round(f); }
         public static int FloorToInt(float f) { return (int)MathF.Floor(f); }
         public static int CeilToInt(float f) { return (int)MathF.Ceiling(f); }
@@ -55,11 +53,6 @@ namespace UnityEngine
         public static float Repeat(float t, float length)
         {
             return Clamp(t - Floor(t / length) * length, 0f, length);
-        }
-
-        public static bool Approximately(float a, float b)
-        {
-            return Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8f);
         }
     }
 }

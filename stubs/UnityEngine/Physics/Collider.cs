@@ -4,8 +4,6 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        public bool enabled { get; set; } = true;
-
         public bool isTrigger { get; set; }
 
         /// <summary>The world-space box around the shape's local box.</summary>

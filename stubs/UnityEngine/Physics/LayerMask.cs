@@ -12,12 +12,6 @@ namespace UnityEngine
         };
         static int nextUserLayer = 8;
 
-        public int value { get; set; }
-
-        public static implicit operator int(LayerMask mask) { return mask.value; }
-
-        public static implicit operator LayerMask(int intVal) { return new LayerMask { value = intVal }; }
-
         public static int NameToLayer(string layerName)
         {
             if (string.IsNullOrEmpty(layerName)) return -1;

@@ -23,9 +23,5 @@ namespace UnityEngine
         }
 
         public string ip { get; private set; }
-
-        public bool isDone { get { return reply.IsCompleted; } }
-
-        public int time { get { return isDone ? (int)reply.Result : -1; } }
     }
 }

@@ -33,8 +33,6 @@ namespace UnityEngine
 
         public int eventMask { get; set; } = -1;
 
-        public float nearClipPlane { get; set; } = 0.3f;
-
         public float farClipPlane { get; set; } = 1000f;
 
         public int pixelWidth { get { return Mathf.RoundToInt(rect.width * (targetTexture != null ? targetTexture.width : screenWidth)); } }

@@ -50,13 +50,5 @@ namespace UnityEngine
         public bool SetPass(int pass) { return true; }
 
         public Color GetColor(int nameID) { return Get(nameID, Color.white); }
-
-        public float GetFloat(int nameID) { return Get(nameID, 0f); }
-
-        public float GetFloat(string name) { return GetFloat(Shader.PropertyToID(name)); }
-
-        public Vector4 GetVector(int nameID) { return Get(nameID, Vector4.zero); }
-
-        public Texture GetTexture(int nameID) { return Get<Texture>(nameID, null); }
     }
 }

@@ -3,10 +3,8 @@ namespace UnityEngine
 {
     public sealed class ParticleSystem : Component
     {
-        bool playing, prewarm, emitting = true;
+        bool playing, prewarm;
         Color startColor = Color.white;
-
-        public bool isPlaying { get { return playing; } }
 
         /// <summary>Plays this system and the ones below it.</summary>
         public void Play() { foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) p.playing = true; }
@@ -33,8 +31,6 @@ namespace UnityEngine
             readonly ParticleSystem system;
 
             internal EmissionModule(ParticleSystem system) { this.system = system; }
-
-            public bool enabled { get { return system.emitting; } set { system.emitting = value; } }
         }
 
         public struct MinMaxGradient

@@ -30,8 +30,6 @@ namespace UnityEngine
 
         public static void DisableKeyword(string keyword) { keywords.Remove(keyword); }
 
-        public static bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
-
         public static void SetGlobalFloat(string name, float value) { globals[PropertyToID(name)] = value; }
 
         public static void SetGlobalFloat(int nameID, float value) { globals[nameID] = value; }
@@ -39,9 +37,5 @@ namespace UnityEngine
         public static void SetGlobalColor(int nameID, Color value) { globals[nameID] = (Vector4)value; }
 
         public static void SetGlobalVector(int nameID, Vector4 value) { globals[nameID] = value; }
-
-        public static float GetGlobalFloat(int nameID) { return globals.TryGetValue(nameID, out object v) && v is float f ? f : 0f; }
-
-        public static Vector4 GetGlobalVector(int nameID) { return globals.TryGetValue(nameID, out object v) && v is Vector4 f ? f : Vector4.zero; }
     }
 }

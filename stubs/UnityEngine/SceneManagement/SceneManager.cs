@@ -7,12 +7,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex { get; internal set; }
-
-        public string name { get { return buildIndex >= 0 && buildIndex < Engine.BuildScenes.Count ? Engine.BuildScenes[buildIndex].Name : null; } }
-
-        public bool isLoaded { get { return buildIndex == Engine.activeScene; } }
-
-        public bool IsValid() { return buildIndex >= 0; }
     }
 
     public enum LoadSceneMode { Single, Additive }
@@ -23,20 +17,9 @@ namespace UnityEngine.SceneManagement
 
         public static event Action<Scene> sceneUnloaded;
 
-        public static int sceneCountInBuildSettings { get { return Engine.BuildScenes.Count; } }
-
         public static Scene GetActiveScene() { return new Scene { buildIndex = Engine.activeScene }; }
 
-        static int IndexOf(string sceneName)
-        {
-            int index = Engine.BuildScenes.FindIndex(s => s.Name == sceneName);
-            if (index < 0) Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
-            return index;
-        }
-
         public static void LoadScene(int sceneBuildIndex) { Engine.RequestScene(sceneBuildIndex, null); }
-
-        public static void LoadScene(string sceneName) { int i = IndexOf(sceneName); if (i >= 0) LoadScene(i); }
 
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
         {
@@ -44,8 +27,6 @@ namespace UnityEngine.SceneManagement
             Engine.RequestScene(sceneBuildIndex, op);
             return op;
         }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(IndexOf(sceneName)); }
 
         internal static void RaiseLoaded(int index)
         {

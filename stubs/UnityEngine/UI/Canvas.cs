@@ -1,4 +1,4 @@
-// Engine stand-in: UnityEngine.Canvas and CanvasGroup, UnityEngine.UI.CanvasScaler and GraphicRaycaster; nothing is drawn, the settings are kept.
+// Engine stand-in: UnityEngine.Canvas and CanvasGroup, UnityEngine.UI.CanvasScaler; nothing is drawn, the settings are kept.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine
@@ -10,12 +10,6 @@ namespace UnityEngine
     {
         public RenderMode renderMode { get; set; }
 
-        public bool overrideSorting { get; set; }
-
-        public int sortingOrder { get; set; }
-
-        public string sortingLayerName { get; set; } = "Default";
-
         public float scaleFactor { get; set; } = 1f;
 
         Camera camera;
@@ -26,11 +20,7 @@ namespace UnityEngine
 
     public sealed class CanvasGroup : Behaviour
     {
-        public float alpha { get; set; } = 1f;
-
         public bool interactable { get; set; } = true;
-
-        public bool blocksRaycasts { get; set; } = true;
 
         public bool ignoreParentGroups { get; set; }
     }
@@ -41,23 +31,6 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(Canvas))]
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-
-        public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
-
-        public ScaleMode uiScaleMode { get; set; }
-
-        public ScreenMatchMode screenMatchMode { get; set; }
-
         public Vector2 referenceResolution { get; set; } = new Vector2(800f, 600f);
-
-        public float matchWidthOrHeight { get; set; }
-
-        public float referencePixelsPerUnit { get; set; } = 100f;
-
-        public float scaleFactor { get; set; } = 1f;
     }
-
-    [RequireComponent(typeof(Canvas))]
-    public class GraphicRaycaster : BaseRaycaster { }
 }

@@ -1,4 +1,4 @@
-// Engine stand-in: UnityEngine.UI.ColorBlock and Navigation, the settings a Selectable keeps for its states and for moving between widgets.
+// Engine stand-in: UnityEngine.UI.ColorBlock, the settings a Selectable keeps for its states.
 namespace UnityEngine.UI
 {
     [System.Serializable]
@@ -30,24 +30,5 @@ namespace UnityEngine.UI
                 };
             }
         }
-    }
-
-    [System.Serializable]
-    public struct Navigation
-    {
-        [System.Flags]
-        public enum Mode { None = 0, Horizontal = 1, Vertical = 2, Automatic = 3, Explicit = 4 }
-
-        public Mode mode { get; set; }
-
-        public Selectable selectOnUp { get; set; }
-
-        public Selectable selectOnDown { get; set; }
-
-        public Selectable selectOnLeft { get; set; }
-
-        public Selectable selectOnRight { get; set; }
-
-        public static Navigation defaultNavigation { get { return new Navigation { mode = Mode.Automatic }; } }
     }
 }

@@ -11,19 +11,12 @@ namespace UnityEngine.UI
         public class OptionData
         {
             [SerializeField] string m_Text;
-            [SerializeField] Sprite m_Image;
 
             public OptionData() { }
 
             public OptionData(string text) { m_Text = text; }
 
-            public OptionData(Sprite image) { m_Image = image; }
-
-            public OptionData(string text, Sprite image) { m_Text = text; m_Image = image; }
-
             public string text { get { return m_Text; } set { m_Text = value; } }
-
-            public Sprite image { get { return m_Image; } set { m_Image = value; } }
         }
 
         [System.Serializable]
@@ -41,8 +34,6 @@ namespace UnityEngine.UI
 
         public int value { get { return m_Value; } set { Set(value, true); } }
 
-        public void SetValueWithoutNotify(int input) { Set(input, false); }
-
         void Set(int input, bool sendCallback)
         {
             int v = Mathf.Clamp(input, 0, options.Count - 1);
@@ -59,11 +50,7 @@ namespace UnityEngine.UI
             if (captionText != null) captionText.text = data?.text ?? "";
         }
 
-        public void AddOptions(List<OptionData> added) { options.AddRange(added); RefreshShownValue(); }
-
         public void AddOptions(List<string> added) { foreach (string s in added) options.Add(new OptionData(s)); RefreshShownValue(); }
-
-        public void AddOptions(List<Sprite> added) { foreach (Sprite s in added) options.Add(new OptionData(s)); RefreshShownValue(); }
 
         public void ClearOptions() { options.Clear(); m_Value = 0; RefreshShownValue(); }
 

@@ -1,4 +1,4 @@
-// Engine stand-in: UnityEngine.UI layout (layout groups, ContentSizeFitter, LayoutElement, LayoutRebuilder, AspectRatioFitter) and UnityEngine.RectOffset.
+// Engine stand-in: UnityEngine.UI layout (layout groups, ContentSizeFitter, LayoutElement, AspectRatioFitter) and UnityEngine.RectOffset.
 // A group places its active children from its top-left corner when enabled and after each frame, or at once on ForceRebuildLayoutImmediate.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
@@ -11,8 +11,6 @@ namespace UnityEngine
         public int left, right, top, bottom;
 
         public RectOffset() { }
-
-        public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
 
         public int horizontal { get { return left + right; } }
 
@@ -33,10 +31,6 @@ namespace UnityEngine.UI
         public float preferredWidth { get; set; } = -1f;
 
         public float preferredHeight { get; set; } = -1f;
-
-        public float flexibleWidth { get; set; } = -1f;
-
-        public float flexibleHeight { get; set; } = -1f;
     }
 
     public abstract class LayoutGroup : UIBehaviour
@@ -236,8 +230,6 @@ namespace UnityEngine.UI
         [SerializeField] AspectMode m_AspectMode;
         [SerializeField] float m_AspectRatio = 1f;
 
-        public AspectMode aspectMode { get { return m_AspectMode; } set { m_AspectMode = value; Fit(); } }
-
         public float aspectRatio { get { return m_AspectRatio; } set { m_AspectRatio = value; Fit(); } }
 
         /// <summary>Sets the size from the ratio: one side from the other, or to fit inside or cover the parent.</summary>
@@ -260,18 +252,5 @@ namespace UnityEngine.UI
             }
             rt.sizeDelta = size;
         }
-    }
-
-    public static class LayoutRebuilder
-    {
-        /// <summary>Lays out the groups under this rect now, innermost first.</summary>
-        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot)
-        {
-            if (layoutRoot == null) return;
-            foreach (Transform child in layoutRoot) if (child is RectTransform rt) ForceRebuildLayoutImmediate(rt);
-            if (layoutRoot.GetComponent<LayoutGroup>() is LayoutGroup g && g.isActiveAndEnabled) g.SetLayout();
-        }
-
-        public static void MarkLayoutForRebuild(RectTransform rect) { }
     }
 }

@@ -1,4 +1,4 @@
-// Engine stand-in: UnityEngine.UIVertex and UnityEngine.UI VertexHelper, BaseMeshEffect, Shadow, Outline, Mask and RectMask2D.
+// Engine stand-in: UnityEngine.UIVertex and UnityEngine.UI VertexHelper, BaseMeshEffect, Shadow and Outline.
 // Nothing is drawn; the vertex lists are plain data that graphics and mesh effects fill and change.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
@@ -12,9 +12,6 @@ namespace UnityEngine
         public Vector4 tangent;
         public Color32 color;
         public Vector4 uv0;
-        public Vector4 uv1;
-        public Vector4 uv2;
-        public Vector4 uv3;
 
         public static UIVertex simpleVert = new UIVertex { normal = new Vector3(0f, 0f, -1f), tangent = new Vector4(1f, 0f, 0f, -1f), color = new Color32(255, 255, 255, 255) };
     }
@@ -29,17 +26,9 @@ namespace UnityEngine.UI
 
         public int currentVertCount { get { return verts.Count; } }
 
-        public int currentIndexCount { get { return indices.Count; } }
-
         public void Clear() { verts.Clear(); indices.Clear(); }
 
         public void Dispose() { Clear(); }
-
-        public void PopulateUIVertex(ref UIVertex vertex, int i) { vertex = verts[i]; }
-
-        public void SetUIVertex(UIVertex vertex, int i) { verts[i] = vertex; }
-
-        public void AddVert(UIVertex v) { verts.Add(v); }
 
         public void AddVert(Vector3 position, Color32 color, Vector4 uv0)
         {
@@ -51,14 +40,6 @@ namespace UnityEngine.UI
         }
 
         public void AddTriangle(int idx0, int idx1, int idx2) { indices.Add(idx0); indices.Add(idx1); indices.Add(idx2); }
-
-        public void AddUIVertexQuad(UIVertex[] verts)
-        {
-            int start = currentVertCount;
-            foreach (UIVertex v in verts) AddVert(v);
-            AddTriangle(start, start + 1, start + 2);
-            AddTriangle(start + 2, start + 3, start);
-        }
 
         public void AddUIVertexTriangleStream(List<UIVertex> stream)
         {
@@ -75,12 +56,8 @@ namespace UnityEngine.UI
         }
     }
 
-    public interface IMeshModifier { void ModifyMesh(VertexHelper verts); }
-
-    public abstract class BaseMeshEffect : UIBehaviour, IMeshModifier
+    public abstract class BaseMeshEffect : UIBehaviour
     {
-        public Graphic graphic { get { return GetComponent<Graphic>(); } }
-
         public abstract void ModifyMesh(VertexHelper vh);
     }
 
@@ -132,19 +109,5 @@ namespace UnityEngine.UI
             vh.Clear();
             vh.AddUIVertexTriangleStream(verts);
         }
-    }
-
-    public class Mask : UIBehaviour
-    {
-        public bool showMaskGraphic { get; set; } = true;
-
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
-
-        public Graphic graphic { get { return GetComponent<Graphic>(); } }
-    }
-
-    public class RectMask2D : UIBehaviour
-    {
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 }

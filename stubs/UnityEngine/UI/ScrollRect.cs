@@ -60,21 +60,6 @@ namespace UnityEngine.UI
 
         public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
 
-        public Scrollbar horizontalScrollbar { get { return m_HorizontalScrollbar; } set { Link(ref m_HorizontalScrollbar, value, SetHorizontalNormalizedPosition); } }
-
-        public Scrollbar verticalScrollbar { get { return m_VerticalScrollbar; } set { Link(ref m_VerticalScrollbar, value, SetVerticalNormalizedPosition); } }
-
-        void Link(ref Scrollbar field, Scrollbar bar, UnityAction<float> call)
-        {
-            if (field != null) field.onValueChanged.RemoveListener(call);
-            field = bar;
-            if (bar != null) bar.onValueChanged.AddListener(call);
-        }
-
-        void SetHorizontalNormalizedPosition(float value) { horizontalNormalizedPosition = value; }
-
-        void SetVerticalNormalizedPosition(float value) { verticalNormalizedPosition = value; }
-
         RectTransform viewRect { get { return m_Viewport != null ? m_Viewport : transform as RectTransform; } }
 
         /// <summary>The content's rect (min, size) in the space of its parent, the viewport.</summary>
@@ -223,22 +208,13 @@ namespace UnityEngine.UI
 
     public class Scrollbar : Selectable
     {
-        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
-
         [System.Serializable]
         public class ScrollEvent : UnityEvent<float> { }
 
         [SerializeField] float m_Value;
-        [SerializeField] float m_Size = 0.2f;
         [SerializeField] ScrollEvent m_OnValueChanged = new ScrollEvent();
 
-        public Direction direction { get; set; }
-
         public int numberOfSteps { get; set; }
-
-        public float size { get { return m_Size; } set { m_Size = Mathf.Clamp01(value); } }
-
-        public ScrollEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
         public float value { get { return Stepped(m_Value); } set { Set(value, true); } }
 

@@ -8,8 +8,6 @@ namespace UnityEngine.UI
     {
         public virtual Color color { get; set; } = Color.white;
 
-        public bool raycastTarget { get; set; } = true;
-
         static Material defaultGraphicMaterial;
         Material m_Material;
 
@@ -21,12 +19,6 @@ namespace UnityEngine.UI
         }
 
         public RectTransform rectTransform { get { return transform as RectTransform; } }
-
-        public virtual void SetAllDirty() { }
-
-        public virtual void SetVerticesDirty() { }
-
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color = new Color(color.r, color.g, color.b, alpha); }
 
         /// <summary>The mesh of a plain graphic: one quad over its rect, in its colour.</summary>
         protected virtual void OnPopulateMesh(VertexHelper vh)
@@ -58,10 +50,6 @@ namespace UnityEngine.UI
 
         public Font font { get; set; }
 
-        public TextAnchor alignment { get; set; }
-
-        public bool supportRichText { get; set; } = true;
-
         public float preferredWidth { get { return m_Text.Length * fontSize * 0.5f; } }
 
         public float preferredHeight { get { return fontSize * (1 + m_Text.Split('\n').Length - 1); } }
@@ -70,8 +58,6 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
-
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
 
         public Sprite sprite { get; set; }
 
@@ -83,35 +69,19 @@ namespace UnityEngine.UI
 
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
 
-        public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
-
-        public int fillOrigin { get; set; }
-
-        public bool fillClockwise { get; set; } = true;
-
-        public bool preserveAspect { get; set; }
-
         public void SetNativeSize() { }
     }
 
     public class RawImage : MaskableGraphic
     {
         public Texture texture { get; set; }
-
-        public Rect uvRect { get; set; } = new Rect(0f, 0f, 1f, 1f);
     }
 
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
     {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
-
         [SerializeField] bool m_Interactable = true;
 
-        public Transition transition { get; set; } = Transition.ColorTint;
-
         public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
-
-        public Navigation navigation { get; set; } = Navigation.defaultNavigation;
 
         public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
 
@@ -135,8 +105,6 @@ namespace UnityEngine.UI
                 }
             return true;
         }
-
-        public virtual void Select() { EventSystem.current?.SetSelectedGameObject(gameObject); }
 
         public virtual void OnPointerDown(PointerEventData eventData) { }
 
@@ -172,8 +140,6 @@ namespace UnityEngine.UI
         public ToggleEvent onValueChanged = new ToggleEvent();
 
         [SerializeField] ToggleGroup m_Group;
-
-        public Graphic graphic { get; set; }
 
         public ToggleGroup group
         {
@@ -231,15 +197,6 @@ namespace UnityEngine.UI
             foreach (Toggle t in toggles.ToArray())
                 if (t != on) { if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false); }
         }
-
-        public bool AnyTogglesOn() { return toggles.Exists(t => t.isOn); }
-
-        public System.Collections.Generic.IEnumerable<Toggle> ActiveToggles() { return toggles.FindAll(t => t.isOn); }
-
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            foreach (Toggle t in toggles.ToArray()) { if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false); }
-        }
     }
 
     public class InputField : Selectable
@@ -254,13 +211,7 @@ namespace UnityEngine.UI
 
         public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
 
-        public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
-
         public ContentType contentType { get; set; }
-
-        public LineType lineType { get; set; }
-
-        public Graphic placeholder { get; set; }
 
         public OnValidateInput onValidateInput { get; set; }
 
@@ -273,8 +224,6 @@ namespace UnityEngine.UI
         public int characterLimit { get; set; }
 
         [SerializeField] Text m_TextComponent;
-
-        public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; } }
 
         public string text
         {
@@ -293,8 +242,6 @@ namespace UnityEngine.UI
         public bool isFocused { get; private set; }
 
         public void ActivateInputField() { isFocused = true; }
-
-        public void DeactivateInputField() { isFocused = false; }
 
         /// <summary>What typing into the field and ending the edit does.</summary>
         public void TypeAndEndEdit(string value)
