@@ -25,7 +25,6 @@ namespace Battlehub.UIControls
 
     public class ItemDropCancelArgs : ItemDropArgs
     {
-        public bool Cancel;
         public ItemDropCancelArgs(object[] dragItems, object dropTarget, ItemDropAction action) : base(dragItems, dropTarget, action) { }
     }
 

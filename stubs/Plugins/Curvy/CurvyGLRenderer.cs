@@ -13,6 +13,5 @@ namespace FluffyUnderware.Curvy.Components
 	public class GLSlotData
 	{
 		public CurvySpline Spline;
-		public Color LineColor = Color.green;
 	}
 }

@@ -99,14 +99,6 @@ namespace FluffyUnderware.Curvy
 			return Mathf.Lerp(distances[i], distances[i + 1], s - i);
 		}
 
-		public float DistanceToTF(float distance)
-		{
-			Build();
-			if (samples.Count < 2) return 0f;
-			int i = SampleAt(distance, out float f);
-			return (i + f) / (samples.Count - 1);
-		}
-
 		/// <summary>The tf of the point of the spline nearest to a world position.</summary>
 		public float GetNearestPointTF(Vector3 position)
 		{
@@ -199,11 +191,7 @@ namespace FluffyUnderware.Curvy
 	/// <summary>A control point of a CurvySpline (a child object of the spline).</summary>
 	public class CurvySplineSegment : MonoBehaviour
 	{
-		public CurvySpline Spline { get { return transform.parent == null ? null : transform.parent.GetComponent<CurvySpline>(); } }
-
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-
-		public Vector3 localPosition { get { return transform.localPosition; } set { transform.localPosition = value; } }
 	}
 
 	public interface ICurvyMetadata { }

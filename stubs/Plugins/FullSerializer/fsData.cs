@@ -25,15 +25,11 @@ namespace FullSerializer
 		public bool IsDictionary { get { return Type == fsDataType.Object; } }
 		public bool IsList { get { return Type == fsDataType.Array; } }
 		public bool IsString { get { return Type == fsDataType.String; } }
-		public bool IsBool { get { return Type == fsDataType.Boolean; } }
 		public bool IsDouble { get { return Type == fsDataType.Double; } }
-		public bool IsInt64 { get { return Type == fsDataType.Int64; } }
 
 		public Dictionary<string, fsData> AsDictionary { get { return As<Dictionary<string, fsData>>(fsDataType.Object); } }
 		public List<fsData> AsList { get { return As<List<fsData>>(fsDataType.Array); } }
 		public string AsString { get { return As<string>(fsDataType.String); } }
-		public bool AsBool { get { return As<bool>(fsDataType.Boolean); } }
-		public double AsDouble { get { return IsInt64 ? (long)_value : As<double>(fsDataType.Double); } }
 		public long AsInt64 { get { return IsDouble ? (long)(double)_value : As<long>(fsDataType.Int64); } }
 
 		internal object RawValue { get { return _value; } }
@@ -55,7 +51,6 @@ namespace FullSerializer
 
 		public static readonly fsResult Success = new fsResult();
 		public static fsResult Fail(string message) { return new fsResult { _failed = true, _messages = new List<string> { message } }; }
-		public static fsResult Warn(string message) { return new fsResult { _messages = new List<string> { message } }; }
 
 		public bool Succeeded { get { return !_failed; } }
 		public bool Failed { get { return _failed; } }

@@ -53,7 +53,6 @@ namespace FullSerializer
 	public static class fsJsonPrinter
 	{
 		public static string CompressedJson(fsData data) { return ToToken(data).ToString(Formatting.None); }
-		public static string PrettyJson(fsData data) { return ToToken(data).ToString(Formatting.Indented); }
 
 		static JToken ToToken(fsData data)
 		{
