@@ -46,11 +46,6 @@ public class BeatController : MonoBehaviour
 		}
 	}
 
-	public bool IsPlaying
-	{
-		get { return isPlaying; }
-	}
-
 	void Awake()
 	{
 		instance = this;
@@ -77,11 +72,6 @@ public class BeatController : MonoBehaviour
 		{
 			listeners.Add(listener);
 		}
-	}
-
-	public void RemoveBeatListener(IBeatListener listener)
-	{
-		listeners.Remove(listener);
 	}
 
 	public void ClearBeatListener()

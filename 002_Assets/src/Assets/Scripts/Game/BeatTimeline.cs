@@ -10,11 +10,6 @@ public class BeatTimeline
 		this.bpm = bpm;
 	}
 
-	public float BPM
-	{
-		get { return bpm; }
-	}
-
 	public float GetBeatLength()
 	{
 		return 60f / bpm;
