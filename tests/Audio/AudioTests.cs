@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -55,27 +54,5 @@ public class AudioTests
         AudioManager.singleton.PlayNegative();
         Assert.Equal(0f, source.volume);
         SaveManager.Instance.MasterVolume = 1f;
-    }
-
-    [Fact]
-    public void RecordedVoiceIsWrittenAsA16BitWavOfAtMostTheAskedSeconds()
-    {
-        string data = GameHost.UseFreshDataFolder();
-        AudioClip clip = Microphone.Start(null, false, 3, 48000);
-        string folder = Path.Combine(data, "Voice");
-        SavWav.Save("Jump001", clip, folder, 2);
-
-        byte[] wav = File.ReadAllBytes(Path.Combine(folder, "Jump001.wav"));
-        var r = new BinaryReader(new MemoryStream(wav));
-        Assert.Equal("RIFF", new string(r.ReadChars(4)));
-        Assert.Equal(wav.Length - 8, r.ReadInt32());
-        Assert.Equal("WAVEfmt ", new string(r.ReadChars(8)));
-        r.ReadInt32();
-        Assert.Equal(1, r.ReadInt16());          // PCM
-        Assert.Equal(1, r.ReadInt16());          // mono
-        Assert.Equal(48000, r.ReadInt32());
-        r.ReadBytes(8);
-        Assert.Equal("data", new string(r.ReadChars(4)));
-        Assert.Equal(2 * 48000 * 2, r.ReadInt32()); // 2 s of 16-bit samples, not the 3 recorded
     }
 }

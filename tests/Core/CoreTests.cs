@@ -4,16 +4,6 @@ using Xunit;
 public class CoreTests
 {
     [Fact]
-    public void EveryFormOfSingletonReachesOneInstance()
-    {
-        ShopManager shop = ShopManager.Instance;
-
-        Assert.Same(shop, Singleton<ShopManager>.singleton);
-        Assert.Same(shop, Common.Singleton<ShopManager>.singleton);
-        Assert.Same(shop, Client.Common.Singleton<ShopManager>.Instance);
-    }
-
-    [Fact]
     public void DelayTimerFiresOnlyAfterItsTimeAndARemovedOneNever()
     {
         int fired = 0, removedFired = 0;

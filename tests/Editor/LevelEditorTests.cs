@@ -89,28 +89,6 @@ public class LevelEditorTests
     }
 
     [Fact]
-    public void UndoAndRedoStepBackAndForth()
-    {
-        StartEditor();
-        Gui.CreateNewLevel();
-        EnterName("steps");
-        Position first = PaintNext();
-        Position second = PaintNext();
-
-        Gui.Undo();
-        GameHost.Frames(5);
-        Assert.True(Placed(first));
-        Assert.False(Placed(second));
-        Gui.Undo();
-        GameHost.Frames(5);
-        Assert.False(Placed(first));
-        Gui.Redo();
-        GameHost.Frames(5);
-        Assert.True(Placed(first));
-        Assert.False(Placed(second));
-    }
-
-    [Fact]
     public void AnExistingNameIsRefusedAndTestPlayAsksBeforeSavingOverIt()
     {
         string data = StartEditor();

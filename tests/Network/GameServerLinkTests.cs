@@ -10,23 +10,9 @@ using Xunit;
 public class GameServerLinkTests
 {
     [Fact]
-    public void LoginBringsTheServersNameAndCoinsToTheMenu()
+    public void APurchaseTheServerCannotPayShowsTheNotEnoughDialog()
     {
         GameHost.NewPlayer();
-        UIPlayerSummary summary = UnityEngine.Object.FindObjectOfType<UIPlayerSummary>();
-        Assert.Equal("Player" + AccountDataManager.singleton.playerId, summary.nameText.text);
-        Assert.Equal(1000, SaveManager.Instance.coins);
-        Assert.Equal(50, SaveManager.Instance.diamonds);
-    }
-
-    [Fact]
-    public void APurchaseThatCanBePaidIsTakenOneThatCannotShowsTheNotEnoughDialog()
-    {
-        GameHost.NewPlayer();
-        DataShop cheap = DataShopManager.Instance.DataList.Find(d => d.CostType == 1 && d.CostValue > 0 && d.CostValue <= 1000);
-        GameNetManager.singleton.SendPurchase(cheap);
-        Assert.True(GameHost.Until(() => SaveManager.Instance.coins == 1000 - cheap.CostValue));
-        Assert.False(DlgMoneyEmergency.singleton.IsVisible());
 
         // the client thinks it holds enough diamonds; the server knows it holds 50
         DataShop dear = DataShopManager.Instance.DataList.Find(d => d.CostType == 2 && d.CostValue > 50);

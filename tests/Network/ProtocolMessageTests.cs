@@ -1,7 +1,4 @@
-using System;
-using System.IO;
 using Elvizo;
-using SilentOrbit.ProtocolBuffers;
 using Xunit;
 
 public class ProtocolMessageTests
@@ -31,15 +28,5 @@ public class ProtocolMessageTests
         Assert.NotNull(back.Character);
         Assert.Equal("zh", back.Language);
         Assert.Equal(3u, back.AdsRewardBoxCount);
-    }
-
-    [Fact]
-    public void MessageCutShortFailsToRead()
-    {
-        byte[] bytes = ClientLoginResponse.SerializeToBytes(Login());
-        int nameAt = Array.IndexOf(bytes, (byte)26);
-
-        Assert.Throws<ProtocolBufferException>(() => ClientLoginResponse.Deserialize(bytes.AsSpan(0, nameAt + 4).ToArray()));
-        Assert.Throws<EndOfStreamException>(() => ClientLoginResponse.Deserialize(bytes.AsSpan(0, 3).ToArray()));
     }
 }

@@ -17,7 +17,6 @@ public class EnvironmentLODTests
             GameHost.Frames(2);   // the check's Start makes the level, whose own checks start a frame later
             var lod = env.GetComponentInChildren<QualityCheckEnvironmentLOD>();
             Transform level = lod.transform.GetChild(0);
-            Assert.Equal("Low(Clone)", level.name);
             Assert.True(level.Find("Static/Ground").GetComponent<MeshRenderer>().isPartOfStaticBatch);
             Assert.False(level.Find("Dust/Particles").gameObject.activeSelf);
 

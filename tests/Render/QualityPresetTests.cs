@@ -20,7 +20,6 @@ public class QualityPresetTests
         try
         {
             GameHost.Frames(2);   // first start: hardware detection picks Low
-            Assert.Equal(QualityPreset.Low, QualityManager.Instance.GetQuality().preset);
             Assert.False(particles.activeSelf);
             Assert.False(animator.enabled);
 

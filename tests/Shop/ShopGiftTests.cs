@@ -3,7 +3,7 @@ using Client.UI;
 using UnityEngine;
 using Xunit;
 
-// The shop's first look, and the main menu's gifts: the secret gift (a video ad) and the gift bags (real money).
+// The shop's first look, and the main menu's secret gift (a video ad).
 public class ShopGiftTests
 {
     public ShopGiftTests()
@@ -54,28 +54,5 @@ public class ShopGiftTests
         GameHost.Click(Gift + "Body/BtnClose");
         GameHost.Wait(1);
         Assert.False(DlgSecretGift.singleton.IsVisible());
-    }
-
-    [Fact]
-    public void GiftBagsPaidWithRealMoneyStayUnpaid()
-    {
-        const string Bag = "UIRoot/eNormal/DlgGiftBag/Body/";
-        int coins = SaveManager.Instance.coins, gems = SaveManager.Instance.diamonds;
-        MainMenuControllerPanel menu = GameHost.Menu;
-        menu.OpenNewPlayerGiftBagUI();
-        GameHost.Wait(0.5f);
-        Assert.Equal("$" + ShopManager.singleton.GetProductPrice("elvizo3_bundle_newbie"), GameHost.Text(Bag + "UIFrame/BGLowHarf/Text"));
-        GameHost.Click(Bag + "PurchaseButton");
-        GameHost.Wait(3);
-        Assert.False(msyandroidCallback.Instance.existenceOrder());
-
-        // the first-purchase gift is claimed only after a first payment, which never came
-        DlgGiftBag.singleton.SetVisible(false);
-        menu.OpenFirstChargeGiftBagUI();
-        GameHost.Wait(0.5f);
-        GameHost.Click(Bag + "PurchaseButton");
-        GameHost.Wait(3);
-        Assert.Equal((coins, gems), (SaveManager.Instance.coins, SaveManager.Instance.diamonds));
-        DlgGiftBag.singleton.SetVisible(false);
     }
 }

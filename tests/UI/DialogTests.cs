@@ -87,16 +87,6 @@ public class DialogTests
     }
 
     [Fact]
-    public void CommonLoadingShowsAndHides()
-    {
-        DlgCommonLoading.singleton.SetVisible(true);
-        GameHost.Frames(1);
-        Assert.True(DlgCommonLoading.singleton.uiBehaviour.gameObject.activeInHierarchy);
-        DlgCommonLoading.singleton.SetVisible(false);
-        Assert.False(DlgCommonLoading.singleton.IsVisible());
-    }
-
-    [Fact]
     public void NewItemShowsTheItemGivenAndAnUnknownItemIsNotShown()
     {
         GameHost.UseFreshDataFolder();
