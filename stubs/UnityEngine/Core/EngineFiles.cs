@@ -141,6 +141,8 @@ namespace UnityEngine
             {
                 readonly GameObject root;
 
+                public Reference(GameObject root) { this.root = root; }
+
                 public override T Read(ref Utf8JsonReader reader, Type type, JsonSerializerOptions options)
                 {
                     GameObject go = EnsurePath(root, reader.GetString());
