@@ -335,8 +335,7 @@ public partial class GameNetManager
         req.Post<BasicResponse>(MailsDataManager.instance.DeleteMail);
     }
 
-    /// <summary>What a redeemed code gives arrives in the mailbox.</summary>
-    // A redeem code's goods arrive as mail: the list is fetched again once the server takes the code.
+    /// <summary>A redeem code's goods arrive as mail: the list is fetched again once the server takes the code.</summary>
     public void SendGetRedeemList(string code)
     {
         RedeemCodeRequest req = new RedeemCodeRequest();

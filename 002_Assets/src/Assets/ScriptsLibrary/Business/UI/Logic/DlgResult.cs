@@ -241,8 +241,10 @@ namespace Client.UI
                 }
                 
                 if (GameManager.singleton.IsCurrentGameMode(EGameMode.eGameMode_Arena))
+                {
                     DlgArenaEnd.singleton.SetVisible(true);
-                else
+                    return true;
+                }
                 GameController.Instance.DelayedReturnToMainMenu();
             }
             return true;
