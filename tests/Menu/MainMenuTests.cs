@@ -99,7 +99,7 @@ public class MainMenuTests
         Assert.True(locked.locked);
         Assert.True(locked.lockObject.activeSelf);
 
-        locked.SendMessage("OnMouseUpAsButton");
+        locked.SendMessage("OnMouseUpAsButton", null);
         GameHost.Frames(30);
         var popup = (GenericMessagePopup)GuiPanelManager.Instance.GetTopPopup();
         Assert.Equal("LEVEL LOCKED", popup.headerText.text);
@@ -109,7 +109,7 @@ public class MainMenuTests
         GameHost.Frames(30);
         Assert.Null(GuiPanelManager.Instance.GetTopPopup());
 
-        locked.SendMessage("OnMouseUpAsButton"); // asked again after the popup: still refused
+        locked.SendMessage("OnMouseUpAsButton", null); // asked again after the popup: still refused
         GameHost.Frames(30);
         Assert.NotNull(GuiPanelManager.Instance.GetTopPopup());
         Assert.False(locked.selected);
