@@ -19,16 +19,7 @@ public class CharacterChoiceTests
         GameHost.Wait(1);
     }
 
-    /// <summary>A swipe across the character list: the drag begins, moves by dx and ends; the list settles.</summary>
-    static void Swipe(float dx)
-    {
-        GameObject list = GameHost.Find(Dlg + "Bottm/BoxList");
-        var data = new PointerEventData(EventSystem.current) { pointerDrag = list, delta = new Vector2(dx, 0f) };
-        ExecuteEvents.Execute(list, data, ExecuteEvents.beginDragHandler);
-        ExecuteEvents.Execute(list, data, ExecuteEvents.dragHandler);
-        ExecuteEvents.Execute(list, data, ExecuteEvents.endDragHandler);
-        GameHost.Wait(1);
-    }
+    static void Swipe(float dx) { GameHost.Drag(Dlg + "Bottm/BoxList", dx); }
 
     static void SwipeTo(CharacterId id)
     {

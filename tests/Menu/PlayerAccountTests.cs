@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 // The player's name and avatar, from the menu's account and avatar dialogs through the game server (in-process).
-public class AccountTests
+public class PlayerAccountTests
 {
     const string Panel = "MainMenuGuiManager/Main Menu Controller Panel(Clone)/";
     const string Avatars = "UIRoot/eNormal/DlgSelectAvatar/Body/UIAvatars/";
@@ -22,17 +22,7 @@ public class AccountTests
         GameHost.Boot();
     }
 
-    /// <summary>A swipe across the avatar list as the Player gives one: the drag begins, moves by dx and ends; the list settles.</summary>
-    static void Swipe(float dx)
-    {
-        GameObject list = GameHost.Find(Avatars + "ScrollRect");
-        var data = new PointerEventData(EventSystem.current) { pointerDrag = list, delta = new Vector2(dx, 0f) };
-        ExecuteEvents.Execute(list, data, ExecuteEvents.initializePotentialDrag);
-        ExecuteEvents.Execute(list, data, ExecuteEvents.beginDragHandler);
-        ExecuteEvents.Execute(list, data, ExecuteEvents.dragHandler);
-        ExecuteEvents.Execute(list, data, ExecuteEvents.endDragHandler);
-        GameHost.Wait(1);
-    }
+    static void Swipe(float dx) { GameHost.Drag(Avatars + "ScrollRect", dx); }
 
     [Fact]
     public void TheAccountDialogRenamesThePlayerThroughTheServer_AndRefusesAnEmptyName()

@@ -122,4 +122,16 @@ public static class GameHost
         ExecuteEvents.ExecuteHierarchy(go, new PointerEventData(EventSystem.current) { pointerPress = go }, ExecuteEvents.pointerClickHandler);
         Frames(frames);
     }
+
+    /// <summary>A swipe across a scroll list as the Player's drag gives one: the drag begins, moves by dx and ends; the list settles.</summary>
+    public static void Drag(string path, float dx)
+    {
+        GameObject list = Find(path);
+        var data = new PointerEventData(EventSystem.current) { pointerDrag = list, delta = new Vector2(dx, 0f) };
+        ExecuteEvents.Execute(list, data, ExecuteEvents.initializePotentialDrag);
+        ExecuteEvents.Execute(list, data, ExecuteEvents.beginDragHandler);
+        ExecuteEvents.Execute(list, data, ExecuteEvents.dragHandler);
+        ExecuteEvents.Execute(list, data, ExecuteEvents.endDragHandler);
+        Wait(1);
+    }
 }
