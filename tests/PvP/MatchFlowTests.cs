@@ -83,5 +83,8 @@ public class MatchFlowTests : IDisposable
         Assert.Equal((uint)second, RelayGameData.singleton.LeagueScore);
         Assert.Equal((uint)first, finish.Members.Find(m => m.Id == m_other.Id).Score);
         Assert.Equal(2u, finish.Members.Find(m => m.Id == PvpSyncManager.singleton.MyID).Position);
+        Client.UI.DlgRelayEnd.singleton.SetVisible(true); // as the relay dialog shows it back in the menu
+        GameHost.Frames(5);
+        Assert.Equal("+" + second, GameHost.Text("UIRoot/eNormal/DlgRelayEnd/Center/ListRank/Row2/LabelTierCount"));
     }
 }
