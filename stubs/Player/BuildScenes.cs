@@ -26,7 +26,7 @@ public static class BuildScenes
             .With("LevelController", "LevelController")
             .With("BallController", "BallController")
             .With("GameInputController", "GameInputController")
-            .With("CameraController", "CameraController")
+            .With("Camera Controller")
             .With("PlayStatsController", "PlayStatsController")
             .With("StartMachineController", "StartMachineController")
             .With("IngameGuiManager", "IngameGuiManager", "UnityEngine.Canvas")
@@ -59,7 +59,7 @@ public static class BuildScenes
             .With("My Camera")
             .With("Level3DEditorController", "Level3DEditorController")
             .With("Master Camera")
-            .With("Camera Controller", "CameraController")
+            .With("Camera Controller")
             .With("GuiPanelManager", "GuiPanelManager"));
         Engine.BuildScenes.Add(new Engine.SceneSpec("RandomMenu"));
     }

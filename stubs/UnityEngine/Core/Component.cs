@@ -9,6 +9,9 @@ namespace UnityEngine
     {
         GameObject owner;
 
+        /// <summary>The fields its prefab leaves unset (None): wiring passes them by.</summary>
+        internal HashSet<string> unsetFields;
+
         internal virtual void Attach(GameObject go) { owner = go; }
 
         public GameObject gameObject { get { return owner; } }

@@ -416,6 +416,7 @@ namespace UnityEngine
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
             if (to is Behaviour b) b.enabled = ((Behaviour)from).enabled;
+            to.unsetFields = from.unsetFields;
             foreach (FieldInfo f in CopiedFields(from.GetType())) f.SetValue(to, CopyValue(f.GetValue(from), map, 0));
         }
 
@@ -463,7 +464,8 @@ namespace UnityEngine
                     if (c.GetType().Assembly == standIn) continue;
                     for (Type t = c.GetType(); t != null && t.Assembly != standIn; t = t.BaseType)
                         foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                            if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsInitOnly && f.GetValue(c) == null)
+                            if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsInitOnly && f.GetValue(c) == null
+                                && (c.unsetFields == null || !c.unsetFields.Contains(f.Name)))
                             {
                                 object value = WiredValue(go, f, all);
                                 if (value != null) f.SetValue(c, value);

@@ -94,7 +94,7 @@ namespace UnityEngine
         /// takes "Type.Method" or a list of them: the calls of a public method without arguments on that component ("Type.Method(text)":
         /// with that string argument); a reference
         /// to an object of the prefab (a GameObject or component field, an array of them, or one inside a plain-data field) is its path
-        /// ("" the root).</summary>
+        /// ("" the root); null leaves the field unset (None), and the wiring passes it by.</summary>
         internal static void FillPrefabFields(GameObject root, string prefabFile)
         {
             string file = Path.ChangeExtension(prefabFile, ".fields.json");
@@ -108,6 +108,7 @@ namespace UnityEngine
                     foreach (JsonProperty field in comp.Value.EnumerateObject())
                     {
                         FieldInfo f = c.GetType().GetField(field.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                        if (field.Value.ValueKind == JsonValueKind.Null) { f.SetValue(c, null); (c.unsetFields ??= new HashSet<string>()).Add(f.Name); continue; }
                         if (f.GetValue(c) is Events.UnityEventBase ev) AddPersistentCalls(ev, root, field.Value);
                         else if (typeof(Object).IsAssignableFrom(ElementType(f.FieldType)))
                         {

@@ -6,7 +6,7 @@ using FullSerializer;
 /// <summary>
 /// The game's content: level packs with their themes and level files, the balls with their rarity and unlock rules,
 /// the music unlocks, the themes and the level item prefabs. The entries come from the data file "PrefabDatabase"
-/// in the game's Resources; the prefabs are loaded from Resources by name (Balls/&lt;id&gt;, Tiles/&lt;type&gt;, LevelItems/&lt;name&gt;).
+/// in the game's Resources; the prefabs are loaded from Resources by name (Balls/&lt;id&gt;, Tiles/&lt;type&gt;, LevelItems/&lt;name&gt;, Themes/Game Camera).
 /// </summary>
 public class PrefabDatabase : MonoBehaviour
 {
@@ -97,6 +97,7 @@ public class PrefabDatabase : MonoBehaviour
 			theme.platformGlow = Resources.Load<Material>("Themes/" + theme.theme + "/platformGlow");
 			theme.glow = Resources.Load<Material>("Themes/" + theme.theme + "/glow");
 			theme.belowPlatformMaterial = Resources.Load<Material>("Themes/" + theme.theme + "/belowPlatform");
+			theme.gameCamera = Resources.Load<Camera>("Themes/Game Camera"); // one camera prefab for every theme
 		}
 
 		List<TilePrefabData.TileEntry> tileEntries = new List<TilePrefabData.TileEntry>();
