@@ -91,7 +91,15 @@ public class FightRoomTests : IDisposable
         m_other.Send(MSGID.PVP_COMBAT_MATCH, PvpCombatMatchReq.SerializeToBytes(new PvpCombatMatchReq { Name = "other", Type = (uint)ROOMTYPE.ARENA }));
         m_other.Read(MSGID.PVP_COMBAT_MATCH_NOTIFY);
         m_other.Send(MSGID.PVP_COMBAT_READY, CombatReadyReq.SerializeToBytes(new CombatReadyReq()));
-        Assert.True(GameHost.Until(() => GameController.Instance != null && GameController.Instance.state == GameState.BallAppeared), "the stage did not start");
+        System.IO.TextWriter error = Console.Error;
+        var log = new System.IO.StringWriter();
+        Console.SetError(log);
+        try { Assert.True(GameHost.Until(() => GameController.Instance != null && GameController.Instance.state == GameState.BallAppeared), "the stage did not start"); }
+        finally { Console.SetError(error); }
+        Assert.DoesNotContain("LookGamera", log.ToString()); // the names wait for the theme's camera, which comes after the balls
+        Camera camera = GameController.Instance.cameraController.gameCamera;
+        foreach (BallController balls in UnityEngine.Object.FindObjectsOfType<BallController>())
+            Assert.True(Mathf.Abs(Quaternion.Dot(camera.transform.rotation, balls.ball.transform.Find("BallName(Clone)").rotation)) > 0.99f); // each name turned as the camera looks
 
         m_other.Send(MSGID.COMBAT_MEMBER_GAME_OVER, CombatMemberGameOver.SerializeToBytes(new CombatMemberGameOver { Data = new CombatData() }));
         GameManager.singleton.SendGameOver();
