@@ -99,6 +99,16 @@ public class MetaTests
         UIAchievements ui = UnityEngine.Object.FindObjectOfType<UIAchievements>(); // its own detail: the selected first row
         Assert.Equal(list[0].Point.ToString(), ui.pointText.text);
         Assert.Equal(GameHost.Find(Rows + "0").GetComponent<AchievementItem>().processText.text, ui.processText.text);
+
+        // a drag of one row's width selects the next row, and back
+        const string List = "UIRoot/eNormal/DlgAchievements/scrollRect";
+        ScrollRectSnap snap = GameHost.Find(List).GetComponent<ScrollRectSnap>();
+        GameHost.Drag(List, -100f);
+        Assert.Equal(1, snap.Target);
+        Assert.Equal(GameHost.Find(Rows + "1").GetComponent<AchievementItem>().processText.text, ui.processText.text);
+        GameHost.Drag(List, 100f);
+        Assert.Equal(0, snap.Target);
+        Assert.Equal(list[0].Point.ToString(), ui.pointText.text);
     }
 
     [Fact]
