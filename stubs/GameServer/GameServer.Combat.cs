@@ -239,8 +239,8 @@ public sealed partial class GameServer
         foreach (Combat c in m_combats.Where(c => c.Start != 0 && LeftTime(c) == 0).ToList()) Finish(c);
     }
 
-    /// <summary>Places by score then distance; each league score changes by its place's gain in pvp_rank_score (the table
-    /// DlgRelayEnd shows) and the winner's chest fills.</summary>
+    /// <summary>Places by score then distance; outside the arena each league score changes by its place's gain in
+    /// pvp_rank_score (the table DlgRelayEnd and DlgRelayEnds show) and the winner's chest fills.</summary>
     void Finish(Combat c)
     {
         m_combats.Remove(c);
@@ -251,7 +251,7 @@ public sealed partial class GameServer
             Account a = c.Accounts.Find(x => x.Id == m.Id);
             m.Position = (uint)i + 1;
             DataPvp_rank_score placeScore = DataPvp_rank_scoreManager.Instance.GetDataByRank(i + 1);
-            if (placeScore != null) a.Score = (uint)Math.Max(0L, (long)a.Score + placeScore.Score);
+            if (placeScore != null && c.Mode != 2) a.Score = (uint)Math.Max(0L, (long)a.Score + placeScore.Score);
             if (i == 0 && order.Count > 1)
             {
                 BoxInfo winner = Box(a, 2);

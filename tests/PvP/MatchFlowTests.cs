@@ -47,8 +47,9 @@ public class MatchFlowTests : IDisposable
         Assert.False(SaveManager.Instance.FirstPVPArena);
         Assert.Equal(2, ArenaGameData.singleton.GetArenaMembers().Count);
 
-        Play(EGameMode.eGameMode_Arena, 50, 5); // lost, paid
+        CombatFinishNotify finish = Play(EGameMode.eGameMode_Arena, 50, 5); // lost, paid
         Assert.Equal(1000 + arena.Rewards - arena.CostValue, SaveManager.Instance.coins);
+        Assert.All(finish.Members, m => Assert.Equal(0u, m.Score)); // the arena leaves the league score as it was
     }
 
     [Fact]
