@@ -95,7 +95,8 @@ public class LevelEditorTests
         Assert.Equal(2, points.Length);
         Assert.True(points[1].x > points[0].x);
         Key(KeyCode.S);
-        Assert.True(File.Exists(Path.Combine(data, "Levels", "CurvyPrefabs", "Curvy_curve_0.txt")));
+        string file = Path.Combine(data, "Levels", "CurvyPrefabs", "Curvy_curve_0.txt");
+        string saved = File.ReadAllText(file);
 
         Gui.CreateNewLevel();
         EnterName("other");
@@ -103,6 +104,13 @@ public class LevelEditorTests
         OpenFromList("curve");
         Assert.Equal("Curvy_curve_0", LevelEditorCurvyController.Instance.ActualSpline().SplineName);
         Assert.Equal(points, SplinePoints());
+
+        // Open Curve: the saved spline's prefab by its name (LoadGameSplinePrefab) carries its points, saved again unchanged
+        Gui.OpenCurve();
+        OpenFromList("Curvy_curve_0");
+        Assert.Equal(points, SplinePoints());
+        Key(KeyCode.J);
+        Assert.Equal(saved, File.ReadAllText(file));
     }
 
     [Fact]

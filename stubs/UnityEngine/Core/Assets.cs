@@ -66,7 +66,8 @@ namespace UnityEngine
         static GameObject LoadPrefab(string path, string file)
         {
             string key = path.Replace('\\', '/');
-            if (prefabs.TryGetValue(key, out GameObject cached) && cached != null) return cached;
+            string cacheKey = file == null ? key : key + "@" + File.GetLastWriteTimeUtc(file).Ticks; // a prefab saved again loads again
+            if (prefabs.TryGetValue(cacheKey, out GameObject cached) && cached != null) return cached;
             Engine.creatingAsset = true;
             Engine.Suspend();
             try
@@ -94,7 +95,7 @@ namespace UnityEngine
                     Engine.FillPrefabFields(root, file);
                     Engine.Wire(new List<GameObject> { root });
                 }
-                return prefabs[key] = root;
+                return prefabs[cacheKey] = root;
             }
             finally
             {

@@ -66,23 +66,27 @@ public class GameSpline : MonoBehaviour
 		CurvySpline.Refresh();
 	}
 
-	/// <summary>Writes the control points (local positions, "x y z" a line) under SplineName.</summary>
+	/// <summary>Writes the control points (local positions, "x y z" a line) under SplineName, and the prefab that
+	/// Resources.Load finds by CurvyPrefabs/&lt;name&gt;, carrying them as its children: what the editor saves into
+	/// Resources, under the data folder.</summary>
 	public void Save()
 	{
 		StringBuilder sb = new StringBuilder();
-		foreach (CurvySplineSegment cp in CurvySpline.ControlPoints)
+		StringBuilder prefab = new StringBuilder(": GameSpline, CurvySpline\n");
+		List<string> fields = new List<string>();
+		List<CurvySplineSegment> controlPoints = CurvySpline.ControlPoints;
+		for (int i = 0; i < controlPoints.Count; i++)
 		{
-			Vector3 p = cp.transform.localPosition;
+			Vector3 p = controlPoints[i].transform.localPosition;
 			sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0:R} {1:R} {2:R}", p.x, p.y, p.z));
+			prefab.AppendLine("CP" + i.ToString("D4") + ": CurvySplineSegment");
+			fields.Add(string.Format(CultureInfo.InvariantCulture, " \"CP{0:D4}\": {{ \"Transform\": {{ \"localPos\": {{ \"x\": {1:R}, \"y\": {2:R}, \"z\": {3:R} }} }} }}", i, p.x, p.y, p.z));
 		}
 		FileManager.Save(SplineName, sb.ToString(), FileManager.DirectoryType.GameDirectory, FileManager.FileType.CurvyPrefab, true);
-		// the prefab that Resources.Load finds by CurvyPrefabs/<name>: what the editor saves into Resources, under the data folder
-		string prefab = Path.Combine(Application.persistentDataPath, "Resources", FileManager.curvyFilesFolderPath, SplineName + ".prefab");
-		if (!File.Exists(prefab))
-		{
-			Directory.CreateDirectory(Path.GetDirectoryName(prefab));
-			File.WriteAllText(prefab, ": GameSpline, CurvySpline\n");
-		}
+		string file = Path.Combine(Application.persistentDataPath, "Resources", FileManager.curvyFilesFolderPath, SplineName);
+		Directory.CreateDirectory(Path.GetDirectoryName(file));
+		File.WriteAllText(file + ".fields.json", "{\n" + string.Join(",\n", fields) + "\n}\n");
+		File.WriteAllText(file + ".prefab", prefab.ToString());
 	}
 
 	public CurvySplineSegment AddLastControlPoint(Vector3 position)
