@@ -155,13 +155,16 @@ public class MetaTests
         Assert.Equal(2, mails.mails.Count);
         Assert.Equal("Welcome", ui.m_MailsList.GetItemByIndex(0).CachedTransform.Find("TitleText").GetComponent<UnityEngine.UI.Text>().text);
 
+        // The menu's own mail check may answer at any time: its answer reloads the list, and a tap while the list
+        // reloads is ignored (or read back unread), so each tap waits for the mailbox to hold its list.
+        Assert.True(GameHost.Until(() => mails.initialiazed));
         Click(ui.m_MailsList.GetItemByIndex(0).CachedTransform.Find("Bg"));
-        Assert.True(GameHost.Until(() => mails.mails[0].state == "1"));
+        Assert.True(GameHost.Until(() => mails.mails[0].state == "1" && mails.initialiazed));
         Assert.Equal("Welcome", ui.m_TitleLabel.GetText());
 
         int coins = SaveManager.Instance.coins, diamonds = SaveManager.Instance.diamonds;
         Click(ui.m_ReceieveButton);
-        Assert.True(GameHost.Until(() => mails.mails[0].state == "2"));
+        Assert.True(GameHost.Until(() => mails.mails[0].state == "2" && mails.initialiazed));
         GameNetManager.singleton.SendReceieveMailAttachments(mails.mails[0].id); // claimed already: refused
         GameHost.Wait(2);
         Assert.Equal(coins + 500, SaveManager.Instance.coins);
@@ -187,6 +190,7 @@ public class MetaTests
         DlgOK.singleton.SetVisible(false); // its "enter a code" notice
 
         ui.m_InputField.SetText("GIFT2024");
+        Assert.True(GameHost.Until(() => MailsDataManager.instance.initialiazed)); // a reload for the menu's check is done
         Click(ui.m_BtnOK);
         Assert.False(DlgRedeemCode.singleton.IsVisible());
         Assert.True(GameHost.Until(() => MailsDataManager.instance.mails.Count == 3));
