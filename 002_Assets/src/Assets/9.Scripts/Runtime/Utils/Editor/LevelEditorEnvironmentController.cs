@@ -227,12 +227,13 @@ public class LevelEditorEnvironmentController : MonoBehaviour
 		
 		Vector3 position = wordPosition;
 
+		float scaleMultiplier = GetRandNumber(prefabData.environmentPrefabMinMaxScaleMultiplier) * splineData.defaultEnvironmentScaleMultiplier;
 		Vector3 scale = EnvironmentManager.Instance.GetEnvironmentPrefabData(prefabData.environmentPrefab).defaultScale *
-		                GetRandNumber(prefabData.environmentPrefabMinMaxScaleMultiplier) * splineData.defaultEnvironmentScaleMultiplier;
+		                scaleMultiplier;
 
 		EnvironmentItemData environmentItemData = new EnvironmentItemData(
 			prefabData.environmentPrefab, position, scale,
-			GetRandNumber(prefabData.environmentPrefabMinMaxScaleMultiplier) * splineData.defaultEnvironmentScaleMultiplier, rotation);
+			scaleMultiplier, rotation);
 
 		EnvironmentItem environmentItem = EnvironmentManager.Instance.CreateEnvironmentItem(environmentItemData);
 
@@ -271,10 +272,13 @@ public class LevelEditorEnvironmentController : MonoBehaviour
 	{
 		LevelEditorEnvironmentConfig.ThemeData.EnvironmentSplineData.EnvironmentPrefabData selectedPrefabData = null;
 		float randomWeight = UnityEngine.Random.Range(0f, 1f);
+		var eligible = prefabDataList.Where(p => p.environmentPrefab != lastGeneratedPrefabDataType).ToList();
+		bool allowRepeat = eligible.Count == 0;
+		randomWeight = Mathf.Min(randomWeight, (allowRepeat ? prefabDataList : eligible).Max(p => p.weight));
 		while (selectedPrefabData == null)
 		{
 			LevelEditorEnvironmentConfig.ThemeData.EnvironmentSplineData.EnvironmentPrefabData prefabData = prefabDataList[UnityEngine.Random.Range(0, prefabDataList.Count)];
-			if (prefabData.weight >= randomWeight && prefabData.environmentPrefab != lastGeneratedPrefabDataType)
+			if (prefabData.weight >= randomWeight && (allowRepeat || prefabData.environmentPrefab != lastGeneratedPrefabDataType))
 			{
 				lastGeneratedPrefabDataType = prefabData.environmentPrefab;
 				selectedPrefabData = prefabData;
