@@ -68,6 +68,10 @@ public class UIAchievements : MonoBehaviour {
 
 		sectionReardButton.onClick.AddListener(() => {
 			int level = AchievementsDataManager.singleton.rewardLevel;
+			if(level >= mRewardList.Count)
+			{
+				return;
+			}
 			int curPoint = AchievementsDataManager.singleton.points;
 			int needPoint = mRewardList[level].AchievementPoint;
 			if(curPoint < needPoint)
@@ -250,7 +254,7 @@ public class UIAchievements : MonoBehaviour {
 
 	private void ShowSection()
 	{
-		int level = AchievementsDataManager.singleton.rewardLevel;
+		int level = Mathf.Min(AchievementsDataManager.singleton.rewardLevel, mRewardList.Count - 1);
 		ShowSectionProcess(level);
 
 		string rewardStr = mRewardList[level].Rewards;
