@@ -45,6 +45,7 @@ public abstract class PropertyWindowElement : MonoBehaviour
     public virtual void OnSelectionChange (Tile tile)
     {
         selectTile = tile;
+        select = null;
         if (tile!=null) {
 
             select = LevelEditorController.Instance.GetTileDataWithPosition(tile.data.position);
