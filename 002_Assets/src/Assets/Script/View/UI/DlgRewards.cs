@@ -75,6 +75,8 @@ namespace Client.UI
           
             uiBehaviour.m_LabelItem.SetText(itemName);
             uiBehaviour.m_LabelDes.SetText(itemDes);
+            uiBehaviour.m_LabelItem.SetVisible(true);
+            uiBehaviour.m_LabelDes.SetVisible(true);
         }
 
         public override ECanvasLayer CanvasLayer
@@ -163,6 +165,7 @@ namespace Client.UI
 
         void InitRewardItem(IXUIListItem xuiItem, ItemData itemData)
         {
+            xuiItem.SetVisible(true);
             DataItem itemdata = DataItemManager.Instance.GetDataByItemId((int)itemData.ItemId);
             if (null != itemdata)
             {
