@@ -33,7 +33,7 @@ public class BlobMatrialController : MonoBehaviour {
 
 		Vector4 bottom = new Vector2(bounds.min.y,bounds.max.y - bounds.min.y);
 
-		blobRender = mesh.GetComponent<MeshRenderer> ();
+		blobRender = mesh.GetComponent<Renderer> ();
 		if(blobRender == null)
 			return;
 		foreach(Material mat in blobRender.materials)
