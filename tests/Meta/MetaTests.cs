@@ -41,8 +41,13 @@ public class MetaTests
         Assert.Equal("0/" + mission.ConditionCount, ui.processText.text);
         DlgDailyMissions.singleton.SetVisible(false);
 
+        missions.initialiazed = false;
+        GameNetManager.singleton.SendUpdateMissionsData(); // the list comes again, as at each login
+        Assert.True(GameHost.Until(() => missions.initialiazed));
         Client.GameMain.GameManager.singleton.CurrentGameMode = EGameMode.eGameMode_PVE; // a stage of the adventure is played
-        for (int i = 0; i < mission.ConditionCount; i++)
+        GameConditionController.singleton.onConditionReached((GameCondition)mission.GameCondition);
+        Assert.Equal(1, SaveDataManager.singleton.missionsSave.recordedMissionProcess);
+        for (int i = 1; i < mission.ConditionCount; i++)
             GameConditionController.singleton.onConditionReached((GameCondition)mission.GameCondition);
         Assert.True(GameHost.Until(() => missions.missions[0].State == (uint)MissionState.WaitComplete));
 

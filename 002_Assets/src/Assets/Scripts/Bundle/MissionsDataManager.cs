@@ -179,6 +179,7 @@ public class MissionsDataManager  {
                 }
             }
 
+            GameConditionController.singleton.onConditionReached -= OnConditionReached;
             GameConditionController.singleton.onConditionReached += OnConditionReached;       
         }
 
