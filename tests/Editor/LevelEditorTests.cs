@@ -150,6 +150,16 @@ public class LevelEditorTests
         Assert.True(Placed(cell));
         Gui.SaveLevel();
         Assert.True(File.Exists(Path.Combine(folder, "first.txt")));
+        string backup = Path.Combine(data, "Levels", "Backup", "first.txt");
+        Assert.True(File.Exists(backup));
+        Gui.RecoverFromBackup();
+        GameHost.Frames(2);
+        Popup<OpenFilePopup>().GetComponentsInChildren<FileListElement>().Single(e => e.name == "first").deleteButton.onClick.Invoke();
+        GameHost.Frames(2);
+        Assert.False(File.Exists(backup));
+        Assert.True(File.Exists(Path.Combine(folder, "first.txt")));
+        Popup<OpenFilePopup>().Close();
+        GameHost.Frames(2);
 
         Gui.CreateNewLevel();
         EnterName("second");

@@ -205,6 +205,9 @@ public class LevelEditorMainGuiController : MonoBehaviour
         }
         else
         {
+            testFromStart = false;
+            testFromSelection = false;
+            testAsEndless = false;
             FileManager.onExistsFileNotOverrideEvent += OnOverrideNeccessary;
             LevelEditorController.Instance.SaveLevel(true);
             FileManager.onExistsFileNotOverrideEvent -= OnOverrideNeccessary;
@@ -291,7 +294,7 @@ public class LevelEditorMainGuiController : MonoBehaviour
 
     private void RecoverPopupDelete(string name)
     {
-        LevelEditorController.Instance.RemoveLevel(name, FileManager.DirectoryType.GameDirectory, FileManager.FileType.LevelSave);
+        LevelEditorController.Instance.RemoveLevel(name, FileManager.DirectoryType.GameDirectory, FileManager.FileType.LevelBackupSave);
     }
     #endregion
 
@@ -362,6 +365,8 @@ public class LevelEditorMainGuiController : MonoBehaviour
         {
             FileManager.onExistsFileNotOverrideEvent += OnOverrideNeccessary;
             testFromStart = true;
+            testFromSelection = false;
+            testAsEndless = false;
             if (LevelEditorController.Instance.SaveLevel(false))
             {
                 LevelEditorController.Instance.TestLevel();
@@ -379,7 +384,9 @@ public class LevelEditorMainGuiController : MonoBehaviour
         else
         {
             FileManager.onExistsFileNotOverrideEvent += OnOverrideNeccessary;
+            testFromStart = false;
             testFromSelection = true;
+            testAsEndless = false;
             if (LevelEditorController.Instance.SaveLevel(false))
             {
                 LevelEditorController.Instance.TestLevelToSelectedPosition(Level2DEditorController.Instance.lastSelectedTileData, false);
@@ -397,6 +404,7 @@ public class LevelEditorMainGuiController : MonoBehaviour
         else
         {
             FileManager.onExistsFileNotOverrideEvent += OnOverrideNeccessary;
+            testFromStart = false;
             testFromSelection = true;
             testAsEndless = true;
             if (LevelEditorController.Instance.SaveLevel(false))
