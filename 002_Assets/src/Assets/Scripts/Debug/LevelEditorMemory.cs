@@ -38,7 +38,7 @@ public class LevelEditorMemory : MonoBehaviour
             }
             if (instance == null)
             {
-                var go = Instantiate(Resources.Load("Level Memory")) as LevelEditorMemory;
+                var go = (Instantiate(Resources.Load("Level Memory")) as GameObject).GetComponent<LevelEditorMemory>();
                 go.transform.parent = LevelEditorController.Instance.transform;
                 instance = go;
             }
