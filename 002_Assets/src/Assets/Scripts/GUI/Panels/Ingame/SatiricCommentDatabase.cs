@@ -60,10 +60,13 @@ public class SatiricCommentDatabase : MonoBehaviour
     private void Awake()
     {
         instance = this;
+        Init();
     }
 
     private void Init()
     {
+        dailyStageFinishedPossibleEntryList.Clear();
+        diedOnDailyStagePossibleEntryList.Clear();
         dailyStageFinishedPossibleEntryList.Add(dailyStageFinished);
         dailyStageFinishedPossibleEntryList.Add(normalStageFinished);
         diedOnDailyStagePossibleEntryList.Add(diedOnDailyStage);
