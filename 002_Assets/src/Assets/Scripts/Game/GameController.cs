@@ -179,7 +179,7 @@ public class GameController : MonoBehaviour, IInputListener, IBeatListener
                 }
                 else if (i == 2)
                 {
-                    ServerField.farthestDistance2 = AbsBehaviour<ServerField>.Instance.userInfo[i].CurRange;
+                    ServerField.farthestDistance3 = AbsBehaviour<ServerField>.Instance.userInfo[i].CurRange;
                 }
             }
             AbsBehaviour<ServerField>.Instance.SendLeftTime();
