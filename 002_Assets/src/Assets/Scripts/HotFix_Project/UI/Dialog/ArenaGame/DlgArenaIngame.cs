@@ -62,6 +62,7 @@ namespace Client.UI
         {
             base.OnShow();
             outOfTime = false;
+            isupdate = false;
 
             this.isOpenning = true;
 
