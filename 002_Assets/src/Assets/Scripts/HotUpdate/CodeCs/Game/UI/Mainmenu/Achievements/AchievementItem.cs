@@ -95,6 +95,14 @@ public class AchievementItem : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        if (mInitialiazed)
+        {
+            AchievementsDataManager.singleton.receieveAchienementReward -= UpdateProcess;
+        }
+    }
+
     public void Show(DataAchievement aData, int index)
     {
         mParent = rect.parent.GetComponent<RectTransform>();
