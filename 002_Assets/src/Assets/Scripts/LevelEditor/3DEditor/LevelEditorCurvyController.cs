@@ -231,7 +231,7 @@ public class LevelEditorCurvyController : MonoBehaviour
 
         foreach (var pair in level.SplinesForLayer)
         {
-            InitSpline(pair.Value, level.LevelData.splinesForLayer[pair.Key].prefabName);
+            InitSpline(pair.Value, level.LevelData.splinesForLayer[pair.Key].prefabName, pair.Key);
         }
     }
 
@@ -254,7 +254,11 @@ public class LevelEditorCurvyController : MonoBehaviour
 
     private void InitSpline(GameSpline spline, string splineName)
     {
-        int layer = LevelEditorController.Instance.ActualLayer;
+        InitSpline(spline, splineName, LevelEditorController.Instance.ActualLayer);
+    }
+
+    private void InitSpline(GameSpline spline, string splineName, int layer)
+    {
         spline.SplineName = splineName;
 
         spline.transform.SetParentAndZero(root.transform);
