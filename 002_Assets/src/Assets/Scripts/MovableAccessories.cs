@@ -147,7 +147,7 @@ public class MovableAccessories : AbsBehaviour<MovableAccessories>
                         OktojalOther(handLeftSpot.Prefab, ac, AccesoryType.Hand, handId: handid);
                         handRightSpot.Prefab = AccesoriesDatabase.Instance.GetHand(handid).PrefabRightHand;
                         OktojalOther(handRightSpot.Prefab, ac, AccesoryType.Hand, handId: handid);
-                        Debuger.Log(LOGID.Old, handLeftSpot.Prefab.name + "  JKHJHUHN    " + handRightSpot.Prefab.name);
+                        Debuger.Log(LOGID.Old, (handLeftSpot.Prefab != null ? handLeftSpot.Prefab.name : "null") + "  JKHJHUHN    " + (handRightSpot.Prefab != null ? handRightSpot.Prefab.name : "null"));
 
                         break;
                     }
@@ -161,7 +161,7 @@ public class MovableAccessories : AbsBehaviour<MovableAccessories>
         {
             return;
         }
-        if (transform.parent.name != "Ball Controller")
+        if (transform.parent == null || transform.parent.name != "Ball Controller")
         {
             var activeScene= UnityEngine.SceneManagement.SceneManager.GetActiveScene();
             if (activeScene.buildIndex == 2)
@@ -437,7 +437,7 @@ public class MovableAccessories : AbsBehaviour<MovableAccessories>
 
                 accessoriesList[i].instancedObject = tP;
                 accessoriesList[i].accHelper = accessoriesList[i].instancedObject.GetComponent<AccessoryColorHelper>();
-                if (accessoriesList[i].accHelper.movables.Count > 0)
+                if (accessoriesList[i].accHelper != null && accessoriesList[i].accHelper.movables.Count > 0)
                 {
                     for (int k = 0; k < accessoriesList[i].accHelper.movables.Count; k++)
                     {
@@ -499,7 +499,7 @@ public class MovableAccessories : AbsBehaviour<MovableAccessories>
 
                 accessoriesList[i].moveType = AccessoriesMoveType.move;
 
-                if (accessoriesList[i].accHelper.particleTrigger != null)
+                if (accessoriesList[i].accHelper != null && accessoriesList[i].accHelper.particleTrigger != null)
                 {
                     accessoriesList[i].accHelper.particleTrigger.Play();
                 }
