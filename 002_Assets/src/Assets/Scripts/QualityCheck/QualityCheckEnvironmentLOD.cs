@@ -33,7 +33,7 @@ public class QualityCheckEnvironmentLOD : QualityCheck
 
             GameObject newWorldMapEnvObject = Instantiate(worldmapEnvLODLevels[LODlevel], transform);
             newWorldMapEnvObject.transform.SetAsFirstSibling();
-            BatchingUtility.Combine(newWorldMapEnvObject, false);
+            BatchingUtility.Combine(newWorldMapEnvObject.transform.Find("Static").gameObject, false);
 
             instancedWorldMapEnvObjectLODlevel = LODlevel;
             worldMapEnvObject = newWorldMapEnvObject;
