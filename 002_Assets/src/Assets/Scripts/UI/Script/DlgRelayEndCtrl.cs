@@ -114,7 +114,7 @@ namespace Client.UI
                     if(data == null){
                         Logger.LogError("Please check the Character.csv " + (int)list[i].RoleId);
                     }
-                    if (i == 0)
+                    else if (i == 0)
                     {
                         ShowCharacter(uiBehaviour.m_RankCharacter01.CachedTransform.Find("3DCamera"), data.CharacterId, i);
                         Debuger.Log(LOGID.Old, "show rank 01" + data.CharacterId);
@@ -194,6 +194,7 @@ namespace Client.UI
                     if (head != null)
                     {
                         DataItem dataItem = DataItemManager.Instance.GetDataByItemId((int)list[i].Avatar);
+                        if (dataItem == null) dataItem = DataItemManager.Instance.GetDataByItemId(0x4e20);
                         Sprite sprite = GameManager.singleton.LoadSprite(dataItem.Icon);
                         head.SetSprite(sprite);
                     }
