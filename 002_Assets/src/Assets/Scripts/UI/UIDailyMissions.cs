@@ -72,6 +72,14 @@ public class UIDailyMissions : MonoBehaviour {
         timeText.text = PublicMethods.singleton.TimeToString(MissionsDataManager.singleton.missionsFreshTimeLeft);
     }
 
+    void OnDestroy() {
+        if (MissionsDataManager.singleton == null) {
+            return;
+        }
+        MissionsDataManager.singleton.receieveSingleMissionReward -= ShowMissionInfo;
+        MissionsDataManager.singleton.freshFullData -= ShowView;
+    }
+
   
     void ShowView() {
         if (MissionsDataManager.singleton.isToday) {

@@ -36,6 +36,12 @@ public class MissionItem : MonoBehaviour
         MissionsDataManager.singleton.freshFullData += Show;
     }
 
+    void OnDestroy()
+    {
+        MissionsDataManager.singleton.receieveSingleMissionReward -= OnSingleMissionCompleted;
+        MissionsDataManager.singleton.freshFullData -= Show;
+    }
+
     void OnEnable()
     {
         if (!mInitialiazed)
