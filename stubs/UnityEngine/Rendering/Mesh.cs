@@ -18,6 +18,17 @@ namespace UnityEngine
 
         public int vertexCount { get { return verts.Length; } }
 
+        public Rendering.IndexFormat indexFormat { get; set; }
+
+        public void Clear()
+        {
+            verts = norms = new Vector3[0];
+            tangs = new Vector4[0];
+            cols = new Color[0];
+            uvs = Enumerable.Repeat(new Vector4[0], 8).ToArray();
+            submeshes = new[] { new int[0] };
+        }
+
         public Vector3[] vertices { get { return (Vector3[])verts.Clone(); } set { verts = (Vector3[])value.Clone(); } }
 
         public Vector3[] normals { get { return (Vector3[])norms.Clone(); } set { norms = (Vector3[])value.Clone(); } }
@@ -58,4 +69,9 @@ namespace UnityEngine
 
         public int[] GetTriangles(int submesh) { return (int[])submeshes[submesh].Clone(); }
     }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum IndexFormat { UInt16, UInt32 }
 }

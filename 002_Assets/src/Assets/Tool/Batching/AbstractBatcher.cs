@@ -229,6 +229,7 @@ public abstract class AbstractBatcher : MonoBehaviour
                 c = new Combined();
                 c.filter = go.AddComponent<MeshFilter>();
                 c.filter.sharedMesh = new Mesh();
+                c.filter.sharedMesh.indexFormat = UnityEngine.Rendering.IndexFormat.UInt32;
                 c.filter.sharedMesh.name = "Batch " + name + " " + part.material.name;
                 go.AddComponent<MeshRenderer>().sharedMaterial = part.material;
                 combined[part.material] = c;
@@ -256,6 +257,7 @@ public abstract class AbstractBatcher : MonoBehaviour
 
         foreach (Combined c in changed)
         {
+            c.filter.sharedMesh.Clear();
             c.filter.sharedMesh.vertices = c.vertices.ToArray();
             c.filter.sharedMesh.normals = c.normals.ToArray();
             c.filter.sharedMesh.uv = c.uv.ToArray();
