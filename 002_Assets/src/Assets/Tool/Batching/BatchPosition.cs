@@ -60,7 +60,7 @@ public class BatchPosition : AbstractBatcher{
     {
         get
         {
-            return InstanceWithTag(null);
+            return InstanceWithTag(string.Empty);
         }
     }
 
