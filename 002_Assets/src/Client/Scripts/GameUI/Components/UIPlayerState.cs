@@ -28,6 +28,7 @@ public class UIPlayerState : MonoBehaviour
 
     private bool mMissionInAlert; //是否存在任务提示
     private bool mAchievementAlert; //是否存在成就提示
+    private Queue<DataAchievement> mPendingAchievements = new Queue<DataAchievement>(); //等待提示的成就
 
     //已激活的技能效果
     private Dictionary<EffectType, SpellEffectItem> mTriggeredEffectItems = new Dictionary<EffectType, SpellEffectItem>();
@@ -278,8 +279,7 @@ public class UIPlayerState : MonoBehaviour
     {
         DataAchievement data = DataAchievementManager.Instance.GetDataById(id);
         if(data == null) return;
-        achievementIconImage.sprite = GameManager.singleton.LoadSprite(data.IconPath);
-        achievementNameText.text = GameManager.singleton.GetUniformString(data.Name); 
+        mPendingAchievements.Enqueue(data);
         if(mMissionInAlert)
         {
             TimerManager.Instance.AddDelayTimer("WaitingMissionAlert", mAlertTime, AchievementAlert);
@@ -308,6 +308,12 @@ public class UIPlayerState : MonoBehaviour
     private void AlertAchievement()
     {
         mAchievementAlert = true;
+        if(mPendingAchievements.Count > 0)
+        {
+            DataAchievement data = mPendingAchievements.Dequeue();
+            achievementIconImage.sprite = GameManager.singleton.LoadSprite(data.IconPath);
+            achievementNameText.text = GameManager.singleton.GetUniformString(data.Name);
+        }
         TimerManager.Instance.AddDelayTimer("State_AchievementAlert", mAlertTime, () =>
         {
             achievementAlert.anchoredPosition = Vector2.zero;
