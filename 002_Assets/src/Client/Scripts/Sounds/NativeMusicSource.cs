@@ -243,6 +243,8 @@ public class NativeMusicSource : NativeAudioSource {
 
     public override void Release() {
         base.Release();
+        onResumeAllEvent -= OnResume;
+        onPauseAllEvent -= OnPause;
         if ((PlatformChecker.PlatformType == PlatformTypes.ANDROID_NATIVE ||
              PlatformChecker.PlatformType == PlatformTypes.ANDROID)
             && musicCuts) {
@@ -276,7 +278,7 @@ public class NativeMusicSource : NativeAudioSource {
                                 Logger.Log("MusicSource [BUG]");
                                 break;
                             }
-                            if (cut.nextMusicCuts.beat == beatIndex/beatPackValue) {
+                            if (cut.nextMusicCuts.beat == (beatIndex - 1)/beatPackValue + 1) {
                                 StopMusicCut();
                                 actualMusicCut = cut.nextMusicCuts;
                                 break;
@@ -314,7 +316,7 @@ public class NativeMusicSource : NativeAudioSource {
                         StartCoroutine(StartNextBeat(false, cut));
                         break;
                     }
-                    if (cut.nextMusicCuts.beat == beatIndex/beatPackValue) {
+                    if (cut.nextMusicCuts.beat == beatIndex/beatPackValue + 1) {
                         StartCoroutine(StartNextBeat(true, cut));
                         break;
                     }
