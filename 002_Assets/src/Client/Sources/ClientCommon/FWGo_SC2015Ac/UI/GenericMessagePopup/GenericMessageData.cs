@@ -122,6 +122,7 @@ public class GenericMessageData {
         return GenericMessageData.New()
             .Header(LanguageManager.Instance.GetTextValue("Popup.Generic.NotEnoughMoney").ToUpper())
             .Message(LanguageManager.Instance.GetTextValue("Popup.Generic.NotEnoughMoney.CoinDescription").ToUpper())
+            .Okay(OnOkay)
             .Closeable()
             .ToDictionary();
     }
@@ -130,6 +131,7 @@ public class GenericMessageData {
         return GenericMessageData.New()
             .Header(LanguageManager.Instance.GetTextValue("Popup.Generic.NotEnoughMoney").ToUpper())
             .Message(LanguageManager.Instance.GetTextValue("Popup.Generic.NotEnoughMoney.DiamondDescription").ToUpper())
+            .Okay(OnOkay)
             .Closeable(OnClose)
             .ToDictionary();
     }
