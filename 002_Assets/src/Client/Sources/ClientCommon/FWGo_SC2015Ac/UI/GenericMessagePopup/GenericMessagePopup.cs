@@ -38,8 +38,8 @@ public class GenericMessagePopup : ElvizoPanel {
         }
 
         pageIndex = 0;
-        OnPageChange = delegate { };
         data = obj as GenericMessageData;
+        OnPageChange = data.OnPageChange;
 
         okayButton.gameObject.SetActive(data.okayButton);
         shopButton.gameObject.SetActive(data.shopButton);
