@@ -173,7 +173,7 @@ namespace Client.UI
                     {
                         Logger.LogError("Please check the Character.csv " + (int)AbsBehaviour<msyandroidCallback>.Instance.listPlayers[i].RoleId);
                     }
-                    if (i == (int)0)
+                    else if (i == (int)0)
                     {
                         //获取装备数据
                         GetEquip(AbsBehaviour<msyandroidCallback>.Instance.listPlayers, i);
@@ -275,6 +275,7 @@ namespace Client.UI
                     if (null != spriteHead)
                     {
                         DataItem dataItem = DataItemManager.Instance.GetDataByItemId((int)AbsBehaviour<msyandroidCallback>.Instance.listPlayers[i].Avatar);
+                        if (null == dataItem) dataItem = DataItemManager.Instance.GetDataByItemId(0x4e20);
                         Sprite valueSprite = GameManager.singleton.LoadSprite(dataItem.Icon);
                         spriteHead.SetSprite(valueSprite);
                     }
