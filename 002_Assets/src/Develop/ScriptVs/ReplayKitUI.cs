@@ -144,6 +144,9 @@ public class ReplayKitUI : MonoBehaviour
     private void ReplaykitInitFailed()
     {
         XPlugin.XPluginAPI.instance.StopBroadcast();
+        mDecteting = false;
+        mStreamingTrue = false;
+        mBroadcastingTrue = false;
         main.SetActive(true);
         loading.SetActive(false);
         NotifyController.Instance.NotifyTip("ReplayKit Failed!");
