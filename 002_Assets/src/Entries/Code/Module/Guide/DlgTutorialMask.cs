@@ -280,7 +280,7 @@ namespace   Client.UI
                                 if (subData.Length == 4)
                                 {
                                     x = GameManager.Instance.GetAdapted(int.Parse(subData[0]));
-                                    y = GameManager.Instance.GetAdaptedHeight(0);
+                                    y = GameManager.Instance.GetAdaptedHeight(int.Parse(subData[1]));
                                     width = int.Parse(subData[2]);
                                     height = int.Parse(subData[3]);
 
