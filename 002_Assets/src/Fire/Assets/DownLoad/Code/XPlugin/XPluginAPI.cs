@@ -331,7 +331,6 @@ namespace XPlugin
             if (!BOBroadcast.Instance.Broadcasting)
             {
                 BOBroadcast.Instance.BroadcastStart();
-                BOBroadcast.Instance.BroadcastFinish();
             }
             Debuger.Log (LOGID.Old, " @ BOBroadcastSample.OnStartStopButtonClicked(): " + BOBroadcast.Instance.GetError());
         }
