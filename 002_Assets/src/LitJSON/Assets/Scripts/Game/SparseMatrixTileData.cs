@@ -31,6 +31,7 @@ using UnityEngine;
 				var tileData = new TileData(pair.Value);
 				this.data.Add(pair.Key, tileData);
 			}
+			RecalculateBoundsOnDelete();
         }
 
         public SparseMatrixTileData(Config.XSparseMatrixTileData xdata):this()
@@ -39,6 +40,7 @@ using UnityEngine;
             {
                 this.data.Add((int)xdata.Indexs[i], new TileData(xdata.Data[i]));
             }
+            RecalculateBoundsOnDelete();
         }
 
         [fsIgnore]
