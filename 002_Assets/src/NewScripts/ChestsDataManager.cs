@@ -262,11 +262,14 @@ public class ChestsDataManager
 
     public void Clear()
     {
+        TimerManager.Instance.DestroyTimer("FreeChest");
+        TimerManager.Instance.DestroyTimer("WinnerChest");
         freeChestData = null;
         winnerChestData = null;
 
         for (int i = 0; i < leagueChestsData.Length; i++)
         {
+            TimerManager.Instance.DestroyTimer("LeagueChest_" + i);
             leagueChestsData[i] = null;
         }
     }
