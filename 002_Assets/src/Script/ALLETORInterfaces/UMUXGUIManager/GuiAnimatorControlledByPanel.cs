@@ -41,6 +41,9 @@ namespace ALLETOR.GuiManager
 			if (animator != null)
 				animator.Play(state);
 			yield return null;
+			while (animator != null && animator.GetCurrentAnimatorStateInfo(0).IsName(state)
+				&& animator.GetCurrentAnimatorStateInfo(0).normalizedTime < 1f)
+				yield return null;
 			runningAnimation = false;
 		}
 	}
