@@ -24,7 +24,11 @@ public class GameSpline : MonoBehaviour
 		{
 			if (curvySpline == null)
 			{
-				curvySpline = GetComponent<CurvySpline>() ?? gameObject.AddComponent<CurvySpline>();
+				curvySpline = GetComponent<CurvySpline>();
+				if (curvySpline == null)
+				{
+					curvySpline = gameObject.AddComponent<CurvySpline>();
+				}
 			}
 			return curvySpline;
 		}
