@@ -743,8 +743,8 @@ namespace Client.UI {
 						if (data == null) {
 							Logger.LogError("can find avatar item with key " + realTimeBuffUpdate.Avatar);
 						}
-						Sprite icon = GameManager.singleton.LoadSprite(data.Icon);
-						spriteHead.SetSprite(icon);
+						Sprite icon = data != null ? GameManager.singleton.LoadSprite(data.Icon) : null;
+						if (data != null) spriteHead.SetSprite(icon);
 						spriteHead.SetVisible(true);
                         if (SaveManager.Instance.TapIndicator)
                         {
@@ -913,8 +913,8 @@ namespace Client.UI {
 						if (data == null) {
 							Logger.LogError("can find avatar item with key " + realTimeBuffUpdate.Avatar);
 						}
-						Sprite icon = GameManager.singleton.LoadSprite(data.Icon);
-						spriteHead.SetSprite(icon);
+						Sprite icon = data != null ? GameManager.singleton.LoadSprite(data.Icon) : null;
+						if (data != null) spriteHead.SetSprite(icon);
 						spriteHead.SetVisible(true);
 
                         if (SaveManager.Instance.TapIndicator)
