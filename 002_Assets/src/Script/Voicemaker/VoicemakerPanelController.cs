@@ -308,6 +308,11 @@ public class VoicemakerPanelController : ElvizoPanel
 
         yield return new WaitForSeconds(this.audioClip.length * (1f / audioSource.pitch));
 
+        if (this.state == State.Recording)
+        {
+            yield break;
+        }
+
         ButtonPressed(ActionType.Stop);
     }
 
@@ -318,6 +323,7 @@ public class VoicemakerPanelController : ElvizoPanel
             yield return null;
             
             this.recordNumber += 1;
+            int currentRecord = this.recordNumber;
             audioSource.pitch = 1f;
             state = State.Recording;
 
@@ -333,6 +339,11 @@ public class VoicemakerPanelController : ElvizoPanel
             yield return new WaitForSeconds(0.6f);
             onRecordAudioBegin.Invoke(this.clipSize - 0.6f);
             yield return new WaitForSeconds(this.clipSize);
+
+            if (this.recordNumber != currentRecord)
+            {
+                yield break;
+            }
         }
 
         ButtonPressed(ActionType.Stop);
