@@ -46,10 +46,12 @@ public class SaveTests
     }
 
     [Fact]
-    public void ADamagedSaveIsReadFromItsBackupAndWithoutOneTheSaveStartsOver()
+    public void ADamagedSaveIsReadFromItsBackupAndWithoutOneOnlyThatSaveStartsOver()
     {
         string data = GameHost.UseFreshDataFolder();
         SaveDatabase db = Start();
+        db.OptionsSave.Settings.masterVolume = 0;
+        db.Save(SaveDataType.OptionsSaveData, true);
         db.InGameSave.Player.coins = 77;
         db.Save(SaveDataType.InGameSaveData, true);
         db.InGameSave.Player.coins = 78;
@@ -66,6 +68,7 @@ public class SaveTests
         File.Delete(file + "_backup");
         db = Start();
         Assert.Equal(0, db.InGameSave.Player.coins);
+        Assert.Equal(0, db.OptionsSave.Settings.masterVolume);
         Assert.True(File.Exists(file + "_backup"));
         Stop(db);
     }

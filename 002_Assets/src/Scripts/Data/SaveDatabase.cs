@@ -182,15 +182,36 @@ public class SaveDatabase : MonoBehaviour
     private void LoadAll()
     {
         gameSaveDatabase = new GameSaveDatabase();
+        bool anyLoaded = false;
 
         foreach (SaveDataType saveDataType in Enum.GetValues(typeof(SaveDataType)))
         {
             gameSaveDatabase[saveDataType] = Load(saveDataType);
 
-            if (gameSaveDatabase[saveDataType] == null)
+            if (gameSaveDatabase[saveDataType] != null)
             {
-                CreateEmptySaveOnDisk();
-                break;
+                anyLoaded = true;
+            }
+        }
+
+        if (!anyLoaded)
+        {
+            CreateEmptySaveOnDisk();
+        }
+        else
+        {
+            foreach (SaveDataType saveDataType in Enum.GetValues(typeof(SaveDataType)))
+            {
+                if (gameSaveDatabase[saveDataType] == null)
+                {
+                    gameSaveDatabase[saveDataType] =
+                        saveDataType == SaveDataType.MainMenuSaveData ? MainMenuSaveData.CreateEmpty() :
+                        saveDataType == SaveDataType.OptionsSaveData ? OptionsSaveData.CreateEmpty() :
+                        saveDataType == SaveDataType.InGameSaveData ? InGameSaveData.CreateEmpty() :
+                        saveDataType == SaveDataType.WorldMapSaveData ? WorldMapSaveData.CreateEmpty() :
+                        (GameSaveData)ClientSaveData.CreateEmpty();
+                    Save(saveDataType, true);
+                }
             }
         }
         Logger.Log("Break point");
@@ -234,9 +255,17 @@ public class SaveDatabase : MonoBehaviour
                 return null;
             }
 
-            string content = LoadContentFromFile(backupFilePath);
+            try
+            {
+                string content = LoadContentFromFile(backupFilePath);
 
-            gameSaveData = GameSaveDatabase.Deserialize(saveDataType, content);
+                gameSaveData = GameSaveDatabase.Deserialize(saveDataType, content);
+            }
+            catch (Exception backupException)
+            {
+                Logger.LogException(backupException);
+                return null;
+            }
         }
 
         return gameSaveData;
