@@ -33,7 +33,14 @@ public static class ClassCloneCreator
 			copies[source] = arrayCopy;
 			for (int i = 0; i < arrayCopy.Length; i++)
 			{
-				arrayCopy.SetValue(Copy(array.GetValue(i), copies), i);
+				int[] index = new int[array.Rank];
+				int rest = i;
+				for (int d = array.Rank - 1; d >= 0; d--)
+				{
+					index[d] = array.GetLowerBound(d) + rest % array.GetLength(d);
+					rest /= array.GetLength(d);
+				}
+				arrayCopy.SetValue(Copy(array.GetValue(index), copies), index);
 			}
 			return arrayCopy;
 		}
