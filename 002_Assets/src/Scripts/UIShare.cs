@@ -211,6 +211,7 @@ public class UIShare : MonoBehaviour
         mShotPath = Application.persistentDataPath + "/SharedScreenShot" + DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss") + ".jpg";
         File.WriteAllBytes(mShotPath, bytes);
        
+        Destroy(mTexture2D);
         mTexture2D = null;
         screenShot.SetActive(false);
         share.SetActive(true);

@@ -45,6 +45,7 @@ public class ScreenshotCreator : MonoBehaviour
 
         var screenShot = CaptureFromAllCamera();
         SaveImage(screenShot);
+        Destroy(screenShot);
         isTakingScreenshot = false;
     }
 
@@ -55,7 +56,6 @@ public class ScreenshotCreator : MonoBehaviour
         {
             camerasInOrder[i].targetTexture = rt;
             camerasInOrder[i].Render();
-            camerasInOrder[i].targetTexture.DiscardContents();
             camerasInOrder[i].targetTexture = null;
         }
 
@@ -64,6 +64,7 @@ public class ScreenshotCreator : MonoBehaviour
         Texture2D screenShot = new Texture2D(resWidth, resHeight, TextureFormat.RGB24, false);
         screenShot.ReadPixels(new Rect(0, 0, resWidth, resHeight), 0, 0);
         RenderTexture.active = null;
+        rt.DiscardContents();
 
         Destroy(rt);
         return screenShot;
