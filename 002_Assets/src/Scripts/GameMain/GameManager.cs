@@ -633,7 +633,7 @@ namespace Client.GameMain
             {
                 Logger.Log("OnRelogin InitInfo");
             }
-            else if (IsCurrentGameMode(EGameMode.eGameMode_RealFight) && DlgArenaMain.Instance.IsVisible())
+            else if (IsCurrentGameMode(EGameMode.eGameMode_RealFight) && DlgFightMain.Instance.IsVisible())
             {
                 Logger.Log("OnRelogin InitInfo");
                 DlgFightMain.Instance.InitInfo();
