@@ -52,6 +52,7 @@ public class EnvironmentManager : MonoBehaviour
 		this.minHeight = minHeight;
 		if (background != null && this.themeId == themeId)
 		{
+			CreateGround(spline);
 			return;
 		}
 		this.themeId = themeId;
