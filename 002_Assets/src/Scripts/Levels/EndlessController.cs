@@ -97,12 +97,14 @@ public class EndlessController : MonoBehaviour {
     }
 
     public string GetSegmentNameForIndex(int index) {
+        string result = string.Empty;
         foreach (var item in segmentNamesForIndex) {
             if (item.Key >= index) {
-                return item.Value;
+                break;
             }
+            result = item.Value;
         }
-        return string.Empty;
+        return result;
     }
 
     public DailyChallengeSaveData GetAllDailyLevelData(DailyChallengeData data) {
@@ -251,8 +253,7 @@ public class EndlessController : MonoBehaviour {
                 Debuger.Log(LOGID.Old, "GameController.Instance.ballController.onBallAction");
                 GameController.Instance.ballController.onBallAction += OnBallAction;
             }
-
-            if (!isRestarted && !GameManager.singleton.IsCurrentGameMode(EGameMode.eGameMode_RealFight)) {
+            else if (!isRestarted && !GameManager.singleton.IsCurrentGameMode(EGameMode.eGameMode_RealFight)) {
                 Debuger.Log(LOGID.Old, "GameController.Instance.ballController.onBallAction");
                 GameController.Instance.ballController.onBallAction += OnBallAction;
             }
