@@ -264,7 +264,7 @@ public class SegmentDatabase : MonoBehaviour {
                 return weightEntries[i];
             }
         }
-        return weightEntries[0];
+        return difficulty > weightEntries[weightEntries.Count - 1].difficulty ? weightEntries[weightEntries.Count - 1] : weightEntries[0];
     }
 }
 
