@@ -109,7 +109,7 @@ public class CharacterSoundsManager : MonoBehaviour
                         pitch = GetPitchValue(actionType, playMode, characterSoundsEntry.GetAllPitchForAction(actionType, playMode), ref jumpUpPitchIndex);
                     }
 
-                    if (soundsGroup[jumpUpGroupID].Count > 0)
+                    if (jumpUpGroupID < soundsGroup.Count && soundsGroup[jumpUpGroupID].Count > 0)
                     {
                         result = GetJumpSound(actionType, playMode, soundsGroup[jumpUpGroupID], ref jumpUpIndex);
                     }
@@ -127,10 +127,7 @@ public class CharacterSoundsManager : MonoBehaviour
                     List<float> pitches = characterSoundsEntry.GetAllPitchForAction(actionType, playMode);
                     int maxEventType = Mathf.Max(pitches.Count, sounds.Count);
                     maxEventType--;
-                    if (maxEventType <= jumpForwardPitchIndex || maxEventType <= jumpForwardIndex)
-                    {
-                        ResetJumpForwardIndex();
-                    }
+                    bool lastOfSequence = maxEventType <= jumpForwardPitchIndex || maxEventType <= jumpForwardIndex;
                     if (characterSoundsEntry.IsApplyPitchList(actionType, jumpForwardIndex))
                     {
                         pitch = GetPitchValue(actionType, playMode, pitches, ref jumpForwardPitchIndex);
@@ -144,6 +141,10 @@ public class CharacterSoundsManager : MonoBehaviour
                     {
                         result = GetJumpSound(actionType, playMode, GetSoundsEntryForCharacter(CharacterId.Blob).GetAllForAction(actionType, playMode), ref jumpForwardIndex);
 
+                    }
+                    if (lastOfSequence)
+                    {
+                        ResetJumpForwardIndex();
                     }
                     break;
                 }
