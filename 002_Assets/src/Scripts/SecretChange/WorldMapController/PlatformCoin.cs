@@ -234,7 +234,7 @@ public class PlatformCoin : MonoBehaviour
         bool isUnlockLastLevel = false;
 
         // NOTE : 가장 최근에 언락한 레벨이다.
-        if (lastLevel - curLevel == 0)
+        if (lastLevel - curLevel == 0 && save.unlockedAndNotShown)
         {
             isUnlockLastLevel = true;
         }
