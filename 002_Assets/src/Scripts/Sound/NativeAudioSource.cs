@@ -290,7 +290,7 @@ public class NativeAudioSource : IBeatListener
             Logger.Log("Music fade step:" + step);
             float vol = GetVolume();
             step = t + 0.33f;
-            if (fadeIn && vol < gameVolume || !fadeIn && vol > 0f)
+            if (fadeIn && vol < gameVolume * defaultVolume || !fadeIn && vol > 0f)
             {
                 if (fadeIn)
                 {
