@@ -72,7 +72,7 @@ namespace Client.UI
                     {
                         SaveManager.Instance.AddOwnedCharacter((CharacterId)dataC.CharacterId);
                     }
-                    uiBehaviour.m_BtnShare.SetVisible(true);
+                    uiBehaviour.m_BtnShare.SetVisible(JSData.shareOpen != 1 || msyandroidCallback.channelID == "gamegsappch009");
                 }
                 else
                 {
