@@ -524,7 +524,7 @@ public class ServerField : AbsBehaviour<ServerField>
 
 		public void otherGameFarthestDistance(ulong playerID,uint range)
 	{
-        for (int i=0;i<allUserInfo.Count;i++)
+        for (int i=0;i<userInfo.Count;i++)
 		{
 			if(playerID == userInfo[i].Id)
 			{
