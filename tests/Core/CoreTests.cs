@@ -22,4 +22,15 @@ public class CoreTests
         Assert.Equal(1, fired);
         Assert.Equal(0, removedFired);
     }
+
+    [Fact]
+    public void ATimerAddedByAFiringOneRunsAndTheFiringOneFiresOnce()
+    {
+        int fired = 0, addedFired = 0;
+        TimerManager timers = TimerManager.Instance;
+        timers.AddDelayTimer("core-test-adder", 0.1f, () => { fired++; timers.AddDelayTimer("core-test-added", 0.1f, () => addedFired++); });
+        GameHost.Frames(20);
+        Assert.Equal(1, fired);
+        Assert.Equal(1, addedFired);
+    }
 }

@@ -141,7 +141,7 @@ public class TimerManager : MonoBehaviour
     {
         if (mTimersDictionary.Count > 0)
         {
-            foreach (var timer in mTimersDictionary)
+            foreach (var timer in mTimersDictionary.ToList())
             {
                 if (timer.Value == null)
                 {
@@ -192,9 +192,12 @@ public class TimerManager : MonoBehaviour
         else
         {
             mReturnTime = PublicMethods.singleton.DataTimeToUnixTimeStamp();
-            uint tempTimingTime = (uint)(mReturnTime - mLeaveTime);
-            SaveDataManager.singleton.itemsSave.ReturnFromPause((uint)tempTimingTime);
-            MissionsDataManager.singleton.ReturnFromPause((uint)tempTimingTime);
+            if (mLeaveTime > 0)
+            {
+                uint tempTimingTime = (uint)(mReturnTime - mLeaveTime);
+                SaveDataManager.singleton.itemsSave.ReturnFromPause((uint)tempTimingTime);
+                MissionsDataManager.singleton.ReturnFromPause((uint)tempTimingTime);
+            }
             mLeaveTime = 0;
             mReturnTime = 0;
 
