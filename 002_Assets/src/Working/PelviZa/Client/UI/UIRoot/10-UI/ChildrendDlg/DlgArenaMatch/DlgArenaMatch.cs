@@ -196,6 +196,10 @@ namespace Client.UI
                     this.uiBehaviour.m_SpriteVS.CachedTransform.Find("arena_VFX_playerMatched").gameObject.SetActive(true);
                     SaveManager.Instance.RegisterTutorialCompleted(11, true);
                     DataItem dataByItemId = DataItemManager.Instance.GetDataByItemId((int)opponentMember.Avatar);
+                    if (dataByItemId == null)
+                    {
+                        dataByItemId = DataItemManager.Instance.GetDataByItemId(0x4e20);
+                    }
                     Sprite sprite = global::Common.Singleton<GameManager>.singleton.LoadSprite(dataByItemId.Icon);
                     this.uiBehaviour.m_SpriteRightHeadIcon.SetSprite(sprite);
                     this.uiBehaviour.m_SpriteRightHeadIcon.SetVisible(true);
