@@ -268,6 +268,8 @@ namespace Client.UI
                         }
                     }
                 }
+                IXUIButton btnSelected = listItem.GetUIObject("BtnItem") as IXUIButton;
+                btnSelected.SetEnable(false);
                 UnityGameEntry.Instance.StartCoroutine(ShowSelectGift(listItem, 0.5f));
             }
             return true;
