@@ -205,8 +205,12 @@ namespace Client.UI
                     {
                         Logger.LogError("can find avatar item with key " + item.Avatar);
                     }
-                    Sprite image = GameManager.singleton.LoadSprite(itemData.Icon);
-                    m_SpriteHeadIcon.SetSprite(image);
+                    Sprite image = null;
+                    if (itemData != null)
+                    {
+                        image = GameManager.singleton.LoadSprite(itemData.Icon);
+                        m_SpriteHeadIcon.SetSprite(image);
+                    }
                     m_SpriteHeadIcon.SetVisible(true);
 
                     if (SaveManager.Instance.TapIndicator)
@@ -253,8 +257,11 @@ namespace Client.UI
                     if (m_SpriteLeagueIcon != null)
                     {
                         var currentLeague = Game.DataPvp_rankManager.Instance.GetDataByRankId((int)item.Rank);
-                        image = GameManager.singleton.LoadSprite(currentLeague.Icon);
-                        m_SpriteLeagueIcon.SetSprite(image);
+                        if (currentLeague != null)
+                        {
+                            image = GameManager.singleton.LoadSprite(currentLeague.Icon);
+                            m_SpriteLeagueIcon.SetSprite(image);
+                        }
 
                         IXUIList m_ListStar = items.GetUIObject("SpriteLeague/ListStars") as IXUIList;
                         if (m_ListStar != null)
