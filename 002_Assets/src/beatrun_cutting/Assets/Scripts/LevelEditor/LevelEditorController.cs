@@ -450,7 +450,7 @@ public class LevelEditorController : MonoBehaviour
             {
                 for (int i = data.position.height - 1; i >= 0; i--)
                 {
-                    this.DeleteTileAtPosition(new Position(data.position.index, i));
+                    this.DeleteTileAtPosition(new Position(data.position.index, i, data.position.layer));
                 }
             }
         }
