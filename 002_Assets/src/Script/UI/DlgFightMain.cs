@@ -210,7 +210,7 @@ namespace Client.UI {
 				time -= Time.deltaTime;
 
 				if (time <= 0) {
-					theout();
+					OnSecondElapsed();
 					time = 1f;
 				}
 			}
@@ -233,7 +233,7 @@ namespace Client.UI {
 			}
 		}
 
-		public void theout() {
+		public void OnSecondElapsed() {
 			if (ArenaGameData.singleton.RemainTime() <= 0 && rightButtonType == RightButton.BackGame) {
 				rightButtonType = RightButton.Hide;
 				UpdateRightDownButton();
