@@ -134,7 +134,7 @@ namespace Client.UI
                 uiBehaviour.m_ProgressOpponent2.SetVisible(false);
             }
 
-            NewMethod();
+            ScheduleReturnToMainWhenTimeUp();
         }
 
         //刷新倒计时
@@ -181,7 +181,7 @@ namespace Client.UI
         {
             base.FixedUpdate();
 
-            NewMethod();
+            ScheduleReturnToMainWhenTimeUp();
 
             if (Time.unscaledTime - m_lastFixedUpdateTime < 1.0f)//1秒
             {
@@ -270,13 +270,13 @@ namespace Client.UI
             }
         }
 
-        private void NewMethod()
+        private void ScheduleReturnToMainWhenTimeUp()
         {
             if (IsVisible())
             {
                 if (Common.Singleton<ArenaGameData>.singleton.RemainTime() <= 0)
                 {
-                    TimerManager.Instance.AddDelayTimer("returnMain", 8, () => { yiled(); });
+                    TimerManager.Instance.AddDelayTimer("returnMain", 8, () => { ReturnToMainMenu(); });
                 }
                 else
                 {
@@ -285,7 +285,7 @@ namespace Client.UI
             }
         }
 
-        public void yiled()
+        public void ReturnToMainMenu()
         {
             Debuger.Log(LOGID.GoToMain, "回到主界面");
             AudioManager.singleton.PlayNetural();
