@@ -53,7 +53,7 @@ public class CharacterSoundsManager : MonoBehaviour
     {
         BallActionType actionType = action.action;
         SoundType? result = null;
-        if (equivalentActionType.TryGetValue(actionType, out BallActionType asd))
+        if (equivalentActionType.TryGetValue(actionType, out BallActionType equivalentAction))
         {
             BallAction newBA = action;
             newBA.action = equivalentActionType[actionType];
@@ -151,8 +151,8 @@ public class CharacterSoundsManager : MonoBehaviour
             case BallActionType.Appear:
                 {
                     //Uses the first jump forward pitch
-                    List<float> pitchbb = characterSoundsEntry.GetAllPitchForAction(BallActionType.JumpForward, playMode);
-                    pitch = pitchbb.Count > 0 ? pitchbb[0] : 1;
+                    List<float> jumpForwardPitches = characterSoundsEntry.GetAllPitchForAction(BallActionType.JumpForward, playMode);
+                    pitch = jumpForwardPitches.Count > 0 ? jumpForwardPitches[0] : 1;
                     result = SoundType.Game_Blob_Reveal;
                     break;
                 }
