@@ -112,10 +112,10 @@ public class TimerManager : MonoBehaviour
     {
         get
         {
-            var newInstention = GameObject.Find("TimerManager");
-            if (newInstention != null)
+            var timerManagerObject = GameObject.Find("TimerManager");
+            if (timerManagerObject != null)
             {
-                mInstance = newInstention.GetComponent<TimerManager>();
+                mInstance = timerManagerObject.GetComponent<TimerManager>();
             }
 
             if (mInstance == null)
