@@ -128,7 +128,7 @@ public class MainMenuControllerPanel : ElvizoPanel
         Debuger.Log(LOGID.Old, "初始化广告插件，channelID：" + msyandroidCallback.channelID);
     }
 
-    public void delaGB()
+    public void RefreshPveButtonChestAlert()
     {
         if (ChestsDataManager.singleton.winnerChestData == null)
         {
@@ -403,7 +403,7 @@ public class MainMenuControllerPanel : ElvizoPanel
         TimerManager.Instance.AddDelayTimer("dela", 2.5f,
            () =>
            {
-               delaGB();
+               RefreshPveButtonChestAlert();
            });
     }
 
