@@ -27,17 +27,17 @@ public class Splash : MonoBehaviour {
 	public string url = "http://203.0.113.10/Android/updateinfo.xml?YOUR_UPDATE_KEY";
     // Use this for initialization
     void Start () {
-        StartCoroutine(delascence());
+        StartCoroutine(LoadInitSceneAfterDelay());
 
     }
-    IEnumerator delascence()
+    IEnumerator LoadInitSceneAfterDelay()
     {
         yield return new WaitForSeconds(0.5f);
         SceneLoader.LoadLevel(4, false);
 
     }
 
-    IEnumerator sss()
+    IEnumerator FetchUpdateInfo()
     {
         WWW www = new WWW(url);
         yield return www;
