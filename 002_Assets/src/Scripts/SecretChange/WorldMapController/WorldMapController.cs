@@ -435,10 +435,10 @@ public class WorldMapController : MonoBehaviour
         platformParent.transform.SetParent(this.transform, false );
 
         int index = 0;
-        var weirdPack = PrefabDatabase.Instance.levelPacks.Length;
+        var packCount = PrefabDatabase.Instance.levelPacks.Length;
         var levelGap = 5;
         float extra = 0;
-        for (int i = 0; i < weirdPack; i++)
+        for (int i = 0; i < packCount; i++)
         {
             for (int j = 0; j < PrefabDatabase.Instance.levelPacks[i].levelResources.Length; j++)
             {
