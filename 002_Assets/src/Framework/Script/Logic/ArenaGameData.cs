@@ -343,11 +343,11 @@ namespace Client.GameMain
 
         public LevelData GetNextSegmentData()
         {
-            LevelData llevedataList = null;
+            LevelData levelData = null;
             if (NextSegmentMapIndex < ArenaMapIds.Count)
             {
             }
-            return llevedataList;
+            return levelData;
         }
 
         public bool IsLastSegment()
