@@ -38,9 +38,9 @@ public class LevelEditorMemory : MonoBehaviour
             }
             if (instance == null)
             {
-                var go = (Instantiate(Resources.Load("Level Memory")) as GameObject).GetComponent<LevelEditorMemory>();
-                go.transform.parent = LevelEditorController.Instance.transform;
-                instance = go;
+                var memory = (Instantiate(Resources.Load("Level Memory")) as GameObject).GetComponent<LevelEditorMemory>();
+                memory.transform.parent = LevelEditorController.Instance.transform;
+                instance = memory;
             }
             return instance;
         }
