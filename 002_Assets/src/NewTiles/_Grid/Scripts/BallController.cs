@@ -105,7 +105,7 @@ public class BallController : MonoBehaviour, IBeatListener, IInputListener
             ulong id = ulong.Parse(SaveManager.Instance.LocalPlayerId);
             uint condtion = (uint)condition;
             uint currendId = (uint)ball.GetPosition().index;
-            uint currendh = ( uint ) ball.GetPosition().height;
+            uint currentHeight = ( uint ) ball.GetPosition().height;
 
             uint layer= ( uint ) ball.GetPosition().layer;
 
@@ -114,13 +114,13 @@ public class BallController : MonoBehaviour, IBeatListener, IInputListener
 
             if (condition == GameCondition.jump) {
                 if (currendId != 0) {
-                    AbsBehaviour<ServerField>.Instance.SendDataSyns(id, condtion, currendId, currendh, layer, time, chaejidUint);
+                    AbsBehaviour<ServerField>.Instance.SendDataSyns(id, condtion, currendId, currentHeight, layer, time, chaejidUint);
                     GameController.Instance.updateCurRange();
                 }
 
 
             } else if (condtion != 7 && condtion != 13 && condtion != 5 && condtion != 6) {
-                AbsBehaviour<ServerField>.Instance.SendDataSyns(id, condtion, currendId, currendh, layer, time, chaejidUint);
+                AbsBehaviour<ServerField>.Instance.SendDataSyns(id, condtion, currendId, currentHeight, layer, time, chaejidUint);
                 GameController.Instance.updateCurRange();
             }
         }
