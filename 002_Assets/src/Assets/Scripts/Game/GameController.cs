@@ -996,22 +996,22 @@ public class GameController : MonoBehaviour, IInputListener, IBeatListener
         }
     }
 
-    public void add(int x, string y)
+    public void SaveLevelDeathCount(int deathCount, string levelNumber)
     {
-        PlayerPrefs.SetInt(y + "chcurrent", x);
-        Debuger.Log(LOGID.Old, "当前光卡的死亡次数" + PlayerPrefs.GetInt(y + "chcurrent"));
+        PlayerPrefs.SetInt(levelNumber + "chcurrent", deathCount);
+        Debuger.Log(LOGID.Old, "当前光卡的死亡次数" + PlayerPrefs.GetInt(levelNumber + "chcurrent"));
     }
     private void EndGame(bool success)
     {
 
         if (ResultsPanel.GetLevelNumber() != 0)
         {
-            String d = "";
-            d = ResultsPanel.GetLevelNumber().ToString();
-            int kk = PlayerPrefs.GetInt(d + "chcurrent");
-            Debuger.Log(LOGID.Old, "关卡死亡次数" + kk);
-            kk += 1;
-            add(kk, d);
+            String levelNumber = "";
+            levelNumber = ResultsPanel.GetLevelNumber().ToString();
+            int deathCount = PlayerPrefs.GetInt(levelNumber + "chcurrent");
+            Debuger.Log(LOGID.Old, "关卡死亡次数" + deathCount);
+            deathCount += 1;
+            SaveLevelDeathCount(deathCount, levelNumber);
         }
         Assets.Plugins.JSDataSDK.JSData.inst.sylanix_callonFailMission(ResultsPanel.GetLevelNumber().ToString(), "操作不OK");
         Debuger.Log(LOGID.Old, "结束游戏");
