@@ -177,14 +177,14 @@ public class EndlessController : MonoBehaviour {
         }
         Position newRightMost = new Position();
         data.tiles.RecalculateBoundsOnDelete();
-        Position right = data.tiles.GetLeftMost();
-        Position left = data.tiles.GetRightMost();
+        Position segmentStart = data.tiles.GetLeftMost();
+        Position segmentEnd = data.tiles.GetRightMost();
 
-        TileData newStart = data.tiles[right];
-        right.index += startX + 1;
-        right.height += shiftY;
-        left.index += startX + 1;
-        left.height += shiftY;
+        TileData newStart = data.tiles[segmentStart];
+        segmentStart.index += startX + 1;
+        segmentStart.height += shiftY;
+        segmentEnd.index += startX + 1;
+        segmentEnd.height += shiftY;
 
         Level.RuntimeSegment rt = levelController.level.GetLastSegment();
         Level.WorldCoords lastSegWorldCoord = levelController.level.GetWorldCoordsForPosition(rt.end);
@@ -202,13 +202,13 @@ public class EndlessController : MonoBehaviour {
             }
         }
 
-        var y = new Level.RuntimeSegment();
-        y.start = right;
-        y.end = left;
-        y.spline = next;
-        y.env = new List<EnvironmentItem>();
+        var segment = new Level.RuntimeSegment();
+        segment.start = segmentStart;
+        segment.end = segmentEnd;
+        segment.spline = next;
+        segment.env = new List<EnvironmentItem>();
         
-        levelController.level.AddNewSegmentSpline(y);
+        levelController.level.AddNewSegmentSpline(segment);
 
         levelController.level.LevelData.tiles.RecalculateBoundsOnDelete();
 
@@ -216,7 +216,7 @@ public class EndlessController : MonoBehaviour {
         yield return new WaitWhile(() => { return !next.IsInitialized; });
         string env = data.environmentName;
         if (!string.IsNullOrEmpty(env)) {
-            StartCoroutine(EnvironmentManager.Instance.LoadEnvironment(env, next, y.OnEnvLoadSuccess, OnEnvLoadFail, 20));
+            StartCoroutine(EnvironmentManager.Instance.LoadEnvironment(env, next, segment.OnEnvLoadSuccess, OnEnvLoadFail, 20));
         }
         EnvironmentManager.Instance.CreateGround(next);
         if (end) {
@@ -238,7 +238,7 @@ public class EndlessController : MonoBehaviour {
         rightMost = levelController.level.LevelData.tiles.GetRightMost();
         if (levelController.level.Tiles.ContainsKey(rightMost)) {
             levelController.level.Tiles[rightMost].stuffToDestroy.Add(levelController.level.GetLastSegment().spline.gameObject);
-            levelController.level.Tiles[rightMost].segment = y;
+            levelController.level.Tiles[rightMost].segment = segment;
         }
         levelController.level.Prepare();
         levelController.level.Beautify();
