@@ -195,8 +195,8 @@ public class TimerManager : MonoBehaviour
             if (mLeaveTime > 0)
             {
                 uint tempTimingTime = (uint)(mReturnTime - mLeaveTime);
-                SaveDataManager.singleton.itemsSave.ReturnFromPause((uint)tempTimingTime);
-                MissionsDataManager.singleton.ReturnFromPause((uint)tempTimingTime);
+                SaveDataManager.singleton.itemsSave.ReturnFromPause(tempTimingTime);
+                MissionsDataManager.singleton.ReturnFromPause(tempTimingTime);
             }
             mLeaveTime = 0;
             mReturnTime = 0;

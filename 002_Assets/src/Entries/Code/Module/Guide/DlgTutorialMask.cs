@@ -95,7 +95,7 @@ namespace   Client.UI
             uiBehaviour.m_SpriteHead.CachedTransform.localEulerAngles = Vector3.zero;
             uiBehaviour.m_TutorialHandAnim.CachedTransform.localEulerAngles =  Vector3.forward*90;;
             uiBehaviour.m_SpritePointer.CachedTransform.localEulerAngles = Vector3.zero;
-            SaveManager.Instance.equipIndexTime =(int)mainStep;
+            SaveManager.Instance.equipIndexTime = mainStep;
             if (stepIndex == 123&&mainStep==123)
             {
              

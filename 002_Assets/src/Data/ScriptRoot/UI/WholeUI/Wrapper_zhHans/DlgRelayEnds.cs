@@ -133,7 +133,7 @@ namespace Client.UI
             if (trans != null)
                 trans.gameObject.SetActive(false);
             else
-                Debuger.Log((LOGID)LOGID.Old, "Trans null");
+                Debuger.Log(LOGID.Old, "Trans null");
             return true;
         }
 
@@ -151,14 +151,14 @@ namespace Client.UI
             }
             catch (Exception)
             {
-                Debuger.Log((LOGID)LOGID.Old, "当前没有第三名！");
+                Debuger.Log(LOGID.Old, "当前没有第三名！");
             }
 
 
             AbsBehaviour<msyandroidCallback>.Instance.listPlayers.Sort((CombatMember x, CombatMember y) => x.Position.CompareTo(y.Position));
             foreach (var i in AbsBehaviour<msyandroidCallback>.Instance.listPlayers)
             {
-                Debuger.Log((LOGID)LOGID.Old, "排序之后    " + i.CurRange + "最远距离" + i.Id + "角色ID段位" + i.Rank + "dddd");
+                Debuger.Log(LOGID.Old, "排序之后    " + i.CurRange + "最远距离" + i.Id + "角色ID段位" + i.Rank + "dddd");
             }
 
             for (int i = 0; i < uiBehaviour.m_ListRank.Count; ++i)
@@ -173,49 +173,49 @@ namespace Client.UI
                     {
                         Logger.LogError("Please check the Character.csv " + (int)AbsBehaviour<msyandroidCallback>.Instance.listPlayers[i].RoleId);
                     }
-                    else if (i == (int)0)
+                    else if (i == 0)
                     {
                         //获取装备数据
                         GetEquip(AbsBehaviour<msyandroidCallback>.Instance.listPlayers, i);
-                        Debuger.Log((LOGID)LOGID.Old, "DBG++++++++++++++ Equip: " + this.hatid + " handid " + handid);
+                        Debuger.Log(LOGID.Old, "DBG++++++++++++++ Equip: " + this.hatid + " handid " + handid);
                         ShowCharacter(uiBehaviour.m_RankCharacter01.CachedTransform.Find("3DCamera"), dataChar.CharacterId, i, (HatId)this.hatid, this.handid);
 
 
                         //show 3d rank
-                        Debuger.Log((LOGID)LOGID.Old, "show rank 01" + dataChar.CharacterId);
-                        Debuger.Log((LOGID)LOGID.Old, "ins blob" + blobs[i]);
+                        Debuger.Log(LOGID.Old, "show rank 01" + dataChar.CharacterId);
+                        Debuger.Log(LOGID.Old, "ins blob" + blobs[i]);
 
                         uiBehaviour.m_LabelName01.SetText(StringTruncat(AbsBehaviour<msyandroidCallback>.Instance.listPlayers[i].Name,15, "......"));
                     }
-                    else if (i == (int)1)
+                    else if (i == 1)
                     {
                         //获取装备数据
                         GetEquip(AbsBehaviour<msyandroidCallback>.Instance.listPlayers, i);
-                        Debuger.Log((LOGID)LOGID.Old, "DBG++++++++++++++ Equip: " + this.hatid + " handid " + handid);
+                        Debuger.Log(LOGID.Old, "DBG++++++++++++++ Equip: " + this.hatid + " handid " + handid);
                         ShowCharacter(uiBehaviour.m_RankCharacter02.CachedTransform.Find("3DCamera"), dataChar.CharacterId, i, (HatId)hatid, this.handid);
 
                         //show 3d rank
-                        Debuger.Log((LOGID)LOGID.Old, "show rank 02" + dataChar.CharacterId);
-                        Debuger.Log((LOGID)LOGID.Old, "ins blob" + blobs[i]);
+                        Debuger.Log(LOGID.Old, "show rank 02" + dataChar.CharacterId);
+                        Debuger.Log(LOGID.Old, "ins blob" + blobs[i]);
 
                         uiBehaviour.m_LabelName02.SetText(StringTruncat(AbsBehaviour<msyandroidCallback>.Instance.listPlayers[i].Name,15, "......"));
                     }
-                    else if (i == (int)2)
+                    else if (i == 2)
                     {
                         //获取装备数据
                         GetEquip(AbsBehaviour<msyandroidCallback>.Instance.listPlayers, i);
-                        Debuger.Log((LOGID)LOGID.Old, "DBG++++++++++++++ Equip: " + this.hatid + " handid " + handid);
+                        Debuger.Log(LOGID.Old, "DBG++++++++++++++ Equip: " + this.hatid + " handid " + handid);
                         ShowCharacter(uiBehaviour.m_RankCharacter03.CachedTransform.Find("3DCamera"), dataChar.CharacterId, i, (HatId)hatid, this.handid);
 
                         //show 3d rank
-                        Debuger.Log((LOGID)LOGID.Old, "show rank 03" + dataChar.CharacterId);
-                        Debuger.Log((LOGID)LOGID.Old, "ins blob" + blobs[i]);
+                        Debuger.Log(LOGID.Old, "show rank 03" + dataChar.CharacterId);
+                        Debuger.Log(LOGID.Old, "ins blob" + blobs[i]);
                         uiBehaviour.m_LabelName03.SetText(StringTruncat(AbsBehaviour<msyandroidCallback>.Instance.listPlayers[i].Name,15,"......"));
                     }
                     IXUISprite sprite1 = itemListRank.GetUIObject("BoxIcon") as IXUISprite;
                     if (null != sprite1)
                     {
-                        if ((int)i <= 2)
+                        if (i <= 2)
                         {
                             sprite1.SetVisible(false);
                         }
@@ -293,7 +293,7 @@ namespace Client.UI
                     }
                     else
                     {
-                        data = DataItemManager.Instance.GetDataByItemId((int)(21029));
+                        data = DataItemManager.Instance.GetDataByItemId(21029);
                         if (data != null)
                         {
                             Sprite sval = GameManager.singleton.LoadSprite(data.Icon);
@@ -409,23 +409,23 @@ namespace Client.UI
             if (listPlayers[nIndex].EquipHand != 0)
             {
                 DataEquipment dataEquipment = DataEquipmentManager.Instance.GetDataByEquipmentId((int)listPlayers[nIndex].EquipHand);
-                Debuger.Log((LOGID)LOGID.Old, dataEquipment.CpEquipmentId + "装备CPID");
+                Debuger.Log(LOGID.Old, dataEquipment.CpEquipmentId + "装备CPID");
                 this.handid = (HandId)dataEquipment.CpEquipmentId;
             }
             else
             {
-                Debuger.Log((LOGID)LOGID.Old, (int)listPlayers[nIndex].EquipHand + "装备CPID");
+                Debuger.Log(LOGID.Old, (int)listPlayers[nIndex].EquipHand + "装备CPID");
                 this.handid = HandId.None;
             }
             if (listPlayers[nIndex].EquipHead != 0)
             {
                 DataEquipment dataEquipment = DataEquipmentManager.Instance.GetDataByEquipmentId((int)listPlayers[nIndex].EquipHead);
-                Debuger.Log((LOGID)LOGID.Old, dataEquipment.CpEquipmentId + "装备CPID");
+                Debuger.Log(LOGID.Old, dataEquipment.CpEquipmentId + "装备CPID");
                 this.hatid = (HatId)dataEquipment.CpEquipmentId;
             }
             else
             {
-                Debuger.Log((LOGID)LOGID.Old, (int)listPlayers[nIndex].EquipHead + "装备CPID");
+                Debuger.Log(LOGID.Old, (int)listPlayers[nIndex].EquipHead + "装备CPID");
                 this.hatid = HatId.None;
             }
         }
@@ -487,7 +487,7 @@ namespace Client.UI
             if (trans != null)
                 trans.gameObject.SetActive(true);
             else
-                Debuger.Log((LOGID)LOGID.Old, "Trans null");
+                Debuger.Log(LOGID.Old, "Trans null");
         }
 
 
