@@ -86,6 +86,6 @@ public class InitScreen : MonoBehaviour
         Singleton<GameNetManager>.singleton.ConnectToServer(false);
         Debuger.Log(LOGID.GoToMain, "回到主界面");
         // Load the main scene and unload this one async
-        SceneLoader.LoadLevel(1, true);
+        SceneLoader.LoadLevel((int)Scenes.MainMenu, true);
 	}
 }

@@ -164,7 +164,7 @@ public class MovableAccessories : AbsBehaviour<MovableAccessories>
         if (transform.parent == null || transform.parent.name != "Ball Controller")
         {
             var activeScene= UnityEngine.SceneManagement.SceneManager.GetActiveScene();
-            if (activeScene.buildIndex == 2)
+            if (activeScene.buildIndex == (int)Scenes.Ingame)
             {
                 return;
             }

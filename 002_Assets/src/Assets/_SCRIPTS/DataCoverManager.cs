@@ -171,7 +171,7 @@ public class DataCoverManager
         SaveManager.Instance.SaveToServer();
 
         Debuger.Log(LOGID.GoToMain, "回到主界面");
-        SceneLoader.LoadLevel(1, true);
+        SceneLoader.LoadLevel((int)Scenes.MainMenu, true);
     }
 
     private static DataCoverManager mSingleton;

@@ -581,7 +581,7 @@ namespace Client.GameMain
 			}
 			EndlessData endlessData = new EndlessData();
 			hashtable.Add("endlessData", endlessData);
-			SceneLoader.LoadLevel(2, hashtable);
+			SceneLoader.LoadLevel((int)Scenes.Ingame, hashtable);
 		}
 
 		public void ReloadLevel()

@@ -1273,7 +1273,7 @@ public class GameController : MonoBehaviour, IInputListener, IBeatListener
             Hashtable sceneData = new Hashtable();
             editorTestData.isGameData = true;
             sceneData.Add(LevelEditorTestData, editorTestData);
-            SceneLoader.LoadLevel(5, true, sceneData);
+            SceneLoader.LoadLevel((int)Scenes.LevelEditor, true, sceneData);
         }
         else
         {
@@ -1354,7 +1354,7 @@ public class GameController : MonoBehaviour, IInputListener, IBeatListener
             }
         }
         Debuger.Log(LOGID.GoToMain, "回到主界面");
-        SceneLoader.LoadLevel(1, true, sceneData);
+        SceneLoader.LoadLevel((int)Scenes.MainMenu, true, sceneData);
     }
 
     public void RestartGame(bool fromCheckpoint)
@@ -1464,7 +1464,7 @@ public class GameController : MonoBehaviour, IInputListener, IBeatListener
                     Hashtable sceneData = new Hashtable();
                     sceneData.Add(StageData, nextStageData);
 
-                    SceneLoader.LoadLevel(2, true, sceneData);
+                    SceneLoader.LoadLevel((int)Scenes.Ingame, true, sceneData);
                 }
                 catch
                 {

@@ -33,7 +33,7 @@ public class Splash : MonoBehaviour {
     IEnumerator LoadInitSceneAfterDelay()
     {
         yield return new WaitForSeconds(0.5f);
-        SceneLoader.LoadLevel(4, false);
+        SceneLoader.LoadLevel((int)Scenes.Init, false);
 
     }
 

@@ -95,7 +95,7 @@ public class ThreeDMenuController : MonoBehaviour
     StageData stageData = new StageData(levelResource, levelPackNumber, levelNumber);
     Hashtable hash = new Hashtable();
     hash.Add("stageData", stageData);
-    SceneLoader.LoadLevel(2, hash);
+    SceneLoader.LoadLevel((int)Scenes.Ingame, hash);
   }
 
   //for PVP

@@ -68,7 +68,7 @@ public class SceneLoader : MonoBehaviour
 			StartCoroutine(LoadOnLoadingScene());
 		}
 
-        if (scene.buildIndex == 1)
+        if (scene.buildIndex == (int)Scenes.MainMenu)
         {
 			Stopwatch sw = new Stopwatch();
 			sw.Start();
@@ -80,12 +80,12 @@ public class SceneLoader : MonoBehaviour
                 GameObject.Destroy(LoadingScene.Instance.gameObject); ;
             }
         }
-        else if (scene.buildIndex == 3)
+        else if (scene.buildIndex == loadingScene)
         {
             Logger.Log("here in loading");
             Common.Singleton<GameStateManager>.singleton.ChangeGameState(EnumGameState.eState_Loading);
         }
-        else if (scene.buildIndex == 2)
+        else if (scene.buildIndex == (int)Scenes.Ingame)
         {
             Logger.Log("here in game");
             Common.Singleton<GameStateManager>.singleton.ChangeGameState(EnumGameState.eState_Game);

@@ -281,7 +281,7 @@ public class LevelEditorController : MonoBehaviour
         testData.overrideStartPosition = false;
         
         data.Add("LevelEditorTestData", testData);
-        SceneLoader.LoadLevel(2, true, data);
+        SceneLoader.LoadLevel((int)Scenes.Ingame, true, data);
     }
 
     public void TestLevelToSelectedPosition(Position startPosition, bool endless = false)
@@ -293,7 +293,7 @@ public class LevelEditorController : MonoBehaviour
         testData.startPosition = startPosition;
         testData.endless = endless;
         data.Add("LevelEditorTestData", testData);
-        SceneLoader.LoadLevel(2, true, data);
+        SceneLoader.LoadLevel((int)Scenes.Ingame, true, data);
     }
 
     public void Undo()

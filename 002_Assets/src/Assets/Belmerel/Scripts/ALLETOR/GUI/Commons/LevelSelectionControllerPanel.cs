@@ -19,7 +19,7 @@ public class LevelSelectionControllerPanel : ElvizoPanel {
 		
 		Hashtable customSetting = new Hashtable();
 		customSetting.Add("stageData", data);
-		SceneLoader.LoadLevel(2, customSetting); 	
+		SceneLoader.LoadLevel((int)Scenes.Ingame, customSetting); 	
 	}
 	
 	
