@@ -79,12 +79,12 @@ namespace Client.UI
             m_memberScores.Clear();
             InitProgress();
 
-            isInTutorial = XTutorialManager.singleton.CheckTutorialStep(7, 0);
+            isInTutorial = XTutorialManager.singleton.CheckTutorialStep((uint)ETutorialId.eTutorialId_LeagueMode, 0);
 
             if (isInTutorial)
             {
                 GameManager.singleton.IsIngameTutorial = isInTutorial;
-                SaveManager.Instance.RegisterTutorialCompleted(7, true);
+                SaveManager.Instance.RegisterTutorialCompleted((uint)ETutorialId.eTutorialId_LeagueMode, true);
                 GameManager.singleton.ToggleUMengOnceEvent("tutorial_lg_stepInGm_show", true);
             }
 

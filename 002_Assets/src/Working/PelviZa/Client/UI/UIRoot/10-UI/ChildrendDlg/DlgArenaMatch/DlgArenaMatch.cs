@@ -77,7 +77,7 @@ namespace Client.UI
             }
             this.uiBehaviour.m_SpriteVS.CachedTransform.Find("arena_VFX_playerMatched").gameObject.SetActive(false);
             this.uiBehaviour.m_SpriteVS.CachedTransform.localScale = Vector3.one;
-            this.isInTutorial = global::Common.Singleton<XTutorialManager>.singleton.CheckTutorialStep(11, 0);
+            this.isInTutorial = global::Common.Singleton<XTutorialManager>.singleton.CheckTutorialStep((uint)ETutorialId.eTutorialId_ArenaPlayMode, 0);
             this.uiBehaviour.m_CloseButton.SetVisible(false);
             if (this.isInTutorial)
             {
@@ -194,7 +194,7 @@ namespace Client.UI
                 if (opponentMember != null)
                 {
                     this.uiBehaviour.m_SpriteVS.CachedTransform.Find("arena_VFX_playerMatched").gameObject.SetActive(true);
-                    SaveManager.Instance.RegisterTutorialCompleted(11, true);
+                    SaveManager.Instance.RegisterTutorialCompleted((uint)ETutorialId.eTutorialId_ArenaPlayMode, true);
                     DataItem dataByItemId = DataItemManager.Instance.GetDataByItemId((int)opponentMember.Avatar);
                     if (dataByItemId == null)
                     {
