@@ -119,7 +119,7 @@ public class BallController : MonoBehaviour, IBeatListener, IInputListener
                 }
 
 
-            } else if (condtion != 7 && condtion != 13 && condtion != 5 && condtion != 6) {
+            } else if (condition != GameCondition.passSpine && condition != GameCondition.gainPoints && condition != GameCondition.jump && condition != GameCondition.doubleJump) {
                 AbsBehaviour<ServerField>.Instance.SendDataSyns(id, condtion, currendId, currentHeight, layer, time, chaejidUint);
                 GameController.Instance.updateCurRange();
             }
