@@ -194,7 +194,7 @@ namespace Client.UI
                     if (head != null)
                     {
                         DataItem dataItem = DataItemManager.Instance.GetDataByItemId((int)list[i].Avatar);
-                        if (dataItem == null) dataItem = DataItemManager.Instance.GetDataByItemId(0x4e20);
+                        if (dataItem == null) dataItem = DataItemManager.Instance.GetDataByItemId(20000);
                         Sprite sprite = GameManager.singleton.LoadSprite(dataItem.Icon);
                         head.SetSprite(sprite);
                     }

@@ -275,7 +275,7 @@ namespace Client.UI
                     if (null != spriteHead)
                     {
                         DataItem dataItem = DataItemManager.Instance.GetDataByItemId((int)AbsBehaviour<msyandroidCallback>.Instance.listPlayers[i].Avatar);
-                        if (null == dataItem) dataItem = DataItemManager.Instance.GetDataByItemId(0x4e20);
+                        if (null == dataItem) dataItem = DataItemManager.Instance.GetDataByItemId(20000);
                         Sprite valueSprite = GameManager.singleton.LoadSprite(dataItem.Icon);
                         spriteHead.SetSprite(valueSprite);
                     }

@@ -143,11 +143,10 @@ namespace Client.UI
         private void InitInfo()
         {
             DataItem dataByItemId = DataItemManager.Instance.GetDataByItemId((int)global::Common.Singleton<PvpSyncManager>.singleton.Avatar);
-            object[] objArray1 = new object[] { "Avatar ", (int)global::Common.Singleton<PvpSyncManager>.singleton.Avatar };
-            Logger.LogError(string.Concat(objArray1));
+            Logger.LogError("Avatar " + (int)global::Common.Singleton<PvpSyncManager>.singleton.Avatar);
             if (dataByItemId == null)
             {
-                dataByItemId = DataItemManager.Instance.GetDataByItemId(0x4e20);
+                dataByItemId = DataItemManager.Instance.GetDataByItemId(20000);
             }
             Sprite sprite = global::Common.Singleton<GameManager>.singleton.LoadSprite(dataByItemId.Icon);
             this.uiBehaviour.m_SpriteLeftHeadIcon.SetSprite(sprite);
@@ -198,7 +197,7 @@ namespace Client.UI
                     DataItem dataByItemId = DataItemManager.Instance.GetDataByItemId((int)opponentMember.Avatar);
                     if (dataByItemId == null)
                     {
-                        dataByItemId = DataItemManager.Instance.GetDataByItemId(0x4e20);
+                        dataByItemId = DataItemManager.Instance.GetDataByItemId(20000);
                     }
                     Sprite sprite = global::Common.Singleton<GameManager>.singleton.LoadSprite(dataByItemId.Icon);
                     this.uiBehaviour.m_SpriteRightHeadIcon.SetSprite(sprite);
