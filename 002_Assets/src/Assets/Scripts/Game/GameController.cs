@@ -1006,8 +1006,7 @@ public class GameController : MonoBehaviour, IInputListener, IBeatListener
 
         if (ResultsPanel.GetLevelNumber() != 0)
         {
-            String levelNumber = "";
-            levelNumber = ResultsPanel.GetLevelNumber().ToString();
+            String levelNumber = ResultsPanel.GetLevelNumber().ToString();
             int deathCount = PlayerPrefs.GetInt(levelNumber + "chcurrent");
             Debuger.Log(LOGID.Old, "关卡死亡次数" + deathCount);
             deathCount += 1;

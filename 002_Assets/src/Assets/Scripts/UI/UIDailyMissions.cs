@@ -73,9 +73,6 @@ public class UIDailyMissions : MonoBehaviour {
     }
 
     void OnDestroy() {
-        if (MissionsDataManager.singleton == null) {
-            return;
-        }
         MissionsDataManager.singleton.receieveSingleMissionReward -= ShowMissionInfo;
         MissionsDataManager.singleton.freshFullData -= ShowView;
     }
