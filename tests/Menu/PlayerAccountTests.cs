@@ -25,7 +25,7 @@ public class PlayerAccountTests
     static void Swipe(float dx) { GameHost.Drag(Avatars + "ScrollRect", dx); }
 
     [Fact]
-    public void TheAccountDialogRenamesThePlayerThroughTheServer_AndRefusesAnEmptyName()
+    public void TheAccountDialogRenamesThePlayerThroughTheServer_AndRefusesAnEmptyOrTooLongName()
     {
         GameHost.NewPlayer();
         GameHost.Click(Panel + "Root/TopBar/AccountButton");
@@ -39,7 +39,12 @@ public class PlayerAccountTests
         GameHost.Frames(2);
         Assert.Equal("The name cannot be empty.", GameHost.Text("UIRoot/eTop/DlgTips/Center/LabelTips"));
         Assert.Equal("Rolly", field.text);
+        GameHost.Click("UIRoot/eNormal/DlgAccount/Body/UIFrame/CloseButton");
         GameHost.Wait(1);
+        GameHost.Click(Panel + "Root/TopBar/AccountButton"); // opened again: the name is still held to 16 letters
+        field.TypeAndEndEdit("ABCDEFGHIJKLMNOPQ");
+        GameHost.Wait(1);
+        Assert.Equal("Rolly", AccountDataManager.singleton.playerName);
 
         LogInAgain();
         Assert.Equal("Rolly", AccountDataManager.singleton.playerName);

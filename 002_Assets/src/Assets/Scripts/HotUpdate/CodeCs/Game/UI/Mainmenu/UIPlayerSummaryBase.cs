@@ -51,9 +51,6 @@ public class UIPlayerSummaryBase : MonoBehaviour
 
         ShowCurrentRank((int)Common.Singleton<Client.GameMain.RelayGameData>.singleton.LeagueRankId);
         ShowBestRank(SaveDataManager.singleton.PVPSave.recordedRankId);
-
-        prevInputString = inputField.text;
-        inputField.onValueChanged.AddListener(OnNameChanged);
     }
 
     protected void OnDisable()
@@ -85,6 +82,9 @@ public class UIPlayerSummaryBase : MonoBehaviour
         ShowPlayerName();
         ShowCurrentRank((int)Common.Singleton<Client.GameMain.RelayGameData>.singleton.LeagueRankId);
         ShowBestRank(SaveDataManager.singleton.PVPSave.recordedRankId);
+
+        prevInputString = inputField.text;
+        inputField.onValueChanged.AddListener(OnNameChanged);
     }
 
     protected void ShowPlayerName()
