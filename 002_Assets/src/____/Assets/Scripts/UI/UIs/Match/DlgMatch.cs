@@ -185,6 +185,7 @@ namespace Client.UI
                 {
                     DlgTutorialMask.singleton.SetVisible(false);
                 }
+                m_refreshedCount++;
                 return;
             }
 
