@@ -198,9 +198,9 @@ namespace Client.UI
         private void InitCurSelectedInfo()
         {
             DataCharacter dataByCharacterId = DataCharacterManager.Instance.GetDataByCharacterId((int) this.selectedCharId);
-            Debuger.Log(LOGID.Old, string.Concat(new object[] { "当前角色", GameManager.singleton.GetUniformString(dataByCharacterId.Name), "角色类型", dataByCharacterId.Source, "角色ID", dataByCharacterId.CharacterId, "角色名称", dataByCharacterId.Name }));
             if (dataByCharacterId != null)
             {
+                Debuger.Log(LOGID.Old, string.Concat(new object[] { "当前角色", GameManager.singleton.GetUniformString(dataByCharacterId.Name), "角色类型", dataByCharacterId.Source, "角色ID", dataByCharacterId.CharacterId, "角色名称", dataByCharacterId.Name }));
                 uiBehaviour.m_LabelCharacterName.SetText(GameManager.singleton.GetUniformString(dataByCharacterId.Name));
                 if (dataByCharacterId.SpellId == 0)
                 {
