@@ -52,8 +52,9 @@ public class LevelDataTests
         }
         finally { FileManager.onExistsFileNotOverrideEvent -= onRefused; }
 
-        // the shipped folder stays as shipped: a save under a shipped name goes to the game's folder and is read first
-        Assert.True(SerializedLevelDataManager.SaveLevelData(Shipped, level, FileManager.DirectoryType.ResourcesDirectory, FileManager.FileType.LevelSave));
+        // the shipped folder stays as shipped: a save over a shipped level, once asked, goes to the game's folder and is read first
+        Assert.False(SerializedLevelDataManager.SaveLevelData(Shipped, level, FileManager.DirectoryType.ResourcesDirectory, FileManager.FileType.LevelSave));
+        Assert.True(SerializedLevelDataManager.SaveLevelData(Shipped, level, FileManager.DirectoryType.ResourcesDirectory, FileManager.FileType.LevelSave, true));
         Assert.Equal(Grid(level).Count, Grid(LevelData.CreateFromSave(Shipped)).Count);
         Assert.True(SerializedLevelDataManager.RemoveLevelData(Shipped, FileManager.DirectoryType.ResourcesDirectory, FileManager.FileType.LevelSave));
         Assert.Equal(Grid(level).Count + 1, Grid(LevelData.CreateFromSave(Shipped)).Count);

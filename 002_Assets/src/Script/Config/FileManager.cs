@@ -186,7 +186,9 @@ public static class FileManager
 
 	static bool Exists(string fileName, DirectoryType directoryType, FileType fileType)
 	{
-		return directoryType == DirectoryType.Memory ? ExistsLavelSaveInMemory(fileName, fileType) : FindGameFile(fileName, fileType) != null;
+		// a file shipped in Resources is in the Resources directory as well
+		return directoryType == DirectoryType.Memory ? ExistsLavelSaveInMemory(fileName, fileType) : FindGameFile(fileName, fileType) != null
+			|| (directoryType == DirectoryType.ResourcesDirectory && Resources.Load<TextAsset>(FolderOf(fileType) + "/" + fileName) != null);
 	}
 
 	public static LinkedList<string> GetFileNames(DirectoryType directoryType, FileType fileType)
