@@ -17,6 +17,8 @@ public class MainMenuTests
         Assert.Equal(Client.Common.EnumGameState.eGameState_GameMain, GameStateManager.singleton.EGameState);
         Assert.True(GameHost.Menu.gameObject.activeInHierarchy);
         Assert.NotNull(GameHost.Menu.selectedCharacterPosition.GetComponentInChildren<Ball>());
+        Assert.False(GameHost.Menu.DEBUG_Coin.activeSelf); // the debug controls only in a debug build
+        Assert.False(GameHost.Menu.DEBUG_UnlockAllLevels.activeSelf);
     }
 
     [Fact]

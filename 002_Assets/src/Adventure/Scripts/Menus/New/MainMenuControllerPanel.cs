@@ -83,10 +83,10 @@ public class MainMenuControllerPanel : ElvizoPanel
         languageManager.ChangeLanguage(tempCultureInfo);
         Shader.DisableKeyword("WORLD_MAP");
         Debuger.Log(LOGID.Old, "DEV-------按钮状态" + ALLETOR.DebugMode.IsDebug);
-        DEBUG_UnlockAllLevels.gameObject.SetActive(true);
+        DEBUG_UnlockAllLevels.gameObject.SetActive(ALLETOR.DebugMode.IsDebug);
         DEBUG_Endless.gameObject.SetActive(true);
-        DEBUG_DebugModeWarning.gameObject.SetActive(true);
-        DEBUG_Coin.gameObject.SetActive(true);
+        DEBUG_DebugModeWarning.gameObject.SetActive(ALLETOR.DebugMode.IsDebug);
+        DEBUG_Coin.gameObject.SetActive(ALLETOR.DebugMode.IsDebug);
         string date = System.DateTime.Now.ToString("yyyy-MM-dd");
         Debuger.Log(LOGID.Old, date);
 
