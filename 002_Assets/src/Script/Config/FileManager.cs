@@ -186,9 +186,8 @@ public static class FileManager
 
 	static bool Exists(string fileName, DirectoryType directoryType, FileType fileType)
 	{
-		// a file shipped in Resources is in the Resources directory as well
-		return directoryType == DirectoryType.Memory ? ExistsLavelSaveInMemory(fileName, fileType) : FindGameFile(fileName, fileType) != null
-			|| (directoryType == DirectoryType.ResourcesDirectory && Resources.Load<TextAsset>(FolderOf(fileType) + "/" + fileName) != null);
+		// the Resources directory holds the shipped files as well, as LoadBytes reads them
+		return directoryType == DirectoryType.Memory ? ExistsLavelSaveInMemory(fileName, fileType) : LoadBytes(fileName, directoryType, fileType) != null;
 	}
 
 	public static LinkedList<string> GetFileNames(DirectoryType directoryType, FileType fileType)
